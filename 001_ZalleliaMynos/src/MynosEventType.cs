@@ -1,0 +1,105 @@
+using Zallelia.Mynos.Attributes;
+
+namespace Zallelia.Mynos
+{
+	/// <summary>
+	/// Kinds of events raised by the engine, from input and scene changes to variable changes.
+	/// </summary>
+	public enum MynosEventType
+	{
+		/// <summary>
+		/// The member order fixes each event's integer value, so inserting or reordering shifts
+		/// stored or compared numbers.
+		/// </summary>
+		ActionAreaEntered,
+		ActionAreaLeaved,
+		AnimatedSpriteEnded,
+		AnimationDone,
+		AnimationFrameReached,
+		/// <summary>
+		/// The three variable-changed events match the bool, int and string tables of the variable
+		/// table.
+		/// </summary>
+		BoolVariableValueChanged,
+		ComponentActivated,
+		ComponentDeactivated,
+		CharacterMovementSpeedChanged,
+		CharacterSwitched,
+		CharacterSwitchEnabled,
+		CreditsStarted,
+		CreditsStopped,
+		DecisionMade,
+		DestinationReached,
+		DialogueEnded,
+		DialogueLayerChanged,
+		DialogueOptionActivated,
+		DialogueOptionDisabled,
+		DialogueOptionEnabled,
+		DialogueShowing,
+		DialogueStarted,
+		DialogueVariableChanged,
+		DoubleLeftMouseClick,
+		EnteredSceneFirstTime,
+		EntityActivated,
+		EntityDeactivated,
+		EntityDestroyed,
+		FadeInEnd,
+		FadeOutEnd,
+		FollowerHit,
+		GameInitializing,
+		GamePaused,
+		GameResumed,
+		GameSaved,
+		GameStarted,
+		HasStopped,
+		HotspotClicked,
+		HotspotClickedSecondary,
+		HotspotClickedWithItem,
+		HotspotClickedWithLocalItem,
+		HotspotHovered,
+		HotspotReached,
+		HotspotReachedSecondary,
+		HotspotReachedWithItem,
+		HotspotReachedWithLocalItem,
+		IntVariableValueChanged,
+		InventoryShowing,
+		IsMoving,
+		ItemCombined,
+		KeyDown,
+		KeyPressed,
+		KeyUp,
+		LanguageChanged,
+		LeftMouseClick,
+		LocalItemHovered,
+		LocalItemClicked,
+		LocalItemReached,
+		LocalItemPickedUp,
+		MainCharacterChanged,
+		MenuShowing,
+		MiddleMouseClick,
+		MouseWheelDown,
+		MouseWheelUp,
+		MovieStarted,
+		MovieStopped,
+		NewGameStarted,
+		ObstacleDetected,
+		RightMouseClick,
+		RotateToFinished,
+		SavegameDeleted,
+		SavegameLoaded,
+		SceneAssetsLoaded,
+		SceneAssetsReleased,
+		SceneChanged,
+		SceneChangeApplied,
+		SceneEnded,
+		SceneHistoryApplied,
+		ScreenshotDeleted,
+		ScreenshotTaken,
+		SpeakTextStarted,
+		SpeakTextStopped,
+		StringVariableValueChanged,
+		TimerElapsed,
+		TriggerFinished,
+		VoiceLanguageChanged
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows LockFont while the parent button is locked and restores the starting font when it unlocks.
+/// </summary>
+class ChangeTextColorOnLock : MonoBehaviour
+{
+    public Font LockFont;
+
+    private Font standardFont;
+    private bool currenLockState = false;
+    private GuiButton button;
+
+    void Start()
+    {
+        standardFont = guiText.font;
+        button = transform.parent.gameObject.GetComponent<GuiButton>();
+    }
+
+    public void Update()
+    {
+        // The font is only touched when the lock state flips, not every frame.
+        if (currenLockState != button.IsLocked)
+        {
+            currenLockState = button.IsLocked;
+            if (currenLockState == true)
+            {
+                guiText.font = LockFont;
+            }
+            else
+            {
+                guiText.font = standardFont;
+            }
+        }
+    }
+}

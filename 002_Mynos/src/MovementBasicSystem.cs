@@ -1,0 +1,738 @@
+using Zallelia.Mynos;
+using Zallelia.Mynos.Dialogues;
+using Zallelia.Mynos.EventData;
+using Zallelia.Mynos.Extensions;
+using Zallelia.Mynos.Math;
+using Zallelia.Mynos.Triggers;
+using Zallelia.Mynos.Util;
+using UnityEngine;
+
+using System.Collections.Generic;
+
+    public class MovementBasicSystem : MynosSystem, IMovementSystem
+    {
+        private List<int> movedEntities = new List<int>();
+        private Dictionary<int, IntFloatVector3FData> movingEntities = new Dictionary<int, IntFloatVector3FData>();
+        private Dictionary<int, Vector3F> movingEntitiesStartPositions = new Dictionary<int, Vector3F>();
+        private Dictionary<int, RotatingEntityData> rotatingEntities = new Dictionary<int, RotatingEntityData>();
+
+        private class RotatingEntityData
+        {
+            public RotatingEntityData() { }
+            public float CurrentRotation { get; set; }
+            public float FinalRotation { get; set; }
+            public float Difference { get; set; }
+            public float Speed { get; set; }
+            public float RemainingAngle { get; set; }
+        }
+
+        private float walkSpeed = 5f;
+
+        protected float WalkSpeed
+        {
+            get { return this.walkSpeed; }
+        }
+
+        private float runSpeed = 10f;
+
+        protected float RunSpeed
+        {
+            get { return this.runSpeed; }
+        }
+
+        private float minimumDistanceToRun = 100f;
+
+        protected float MinimumDistanceToRun
+        {
+            get { return this.minimumDistanceToRun; }
+        }
+
+        private bool runningEnabled = true;
+
+        protected bool RunningEnabled
+        {
+            get { return this.runningEnabled; }
+        }
+
+        private float rotateSpeed = 3f;
+
+        public List<int> MovedEntities()
+        {
+            return this.movedEntities;
+        }
+
+        public float RotateSpeed {
+            get { return this.rotateSpeed; }
+            set { this.rotateSpeed = value; }
+        }
+
+        public override void InitSystem(IGame game)
+        {
+            base.InitSystem(game);
+
+            Game.EventManager.RegisterListener(MynosActionType.MOVE_TO, OnMoveTo);
+            Game.EventManager.RegisterListener(MynosActionType.MOVE_TO_WITHOUT_NAV, OnMoveToWithoutNav);
+            Game.EventManager.RegisterListener(MynosActionType.MOVE_TOWARDS_ENTITY, OnMoveTowardsEntity);
+            Game.EventManager.RegisterListener(MynosActionType.MOVE_TOWARDS_ENTITY_WITHOUT_NAV, OnMoveTowardsEntityWithoutNav);
+            Game.EventManager.RegisterListener(MynosActionType.ROTATE_TO, OnRotateTo);
+            Game.EventManager.RegisterListener(MynosActionType.ROTATE_TO_ID, OnRotateToId);
+            Game.EventManager.RegisterListener(MynosActionType.ROTATE_THE_SAME_AS_ID, OnRotateTheSameAsId);
+            Game.EventManager.RegisterListener(MynosEventType.ROTATE_TO_FINISHED, OnRotateToFinished);
+            Game.EventManager.RegisterListener(MynosActionType.SET_POSITION, OnSetPosition);
+            Game.EventManager.RegisterListener(MynosActionType.SET_POSITION_BY_ENTITY, OnSetPositionByEntity);
+            Game.EventManager.RegisterListener(MynosActionType.STOP_ENTITY_MOVEMENT, OnStopEntityMovement);
+            Game.EventManager.RegisterListener(MynosEventType.SCENE_ENDED, OnSceneEnded);
+            Game.EventManager.RegisterListener(MynosActionType.SKIP_CUTSCENE, OnSkipCutscene);
+            Game.EventManager.RegisterListener(MynosActionType.ROOT_CHARACTER_IN_PLACE, OnRootCharacterInPlace);
+            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_WALK_SPEED, OnSetCharacterWalkSpeed);
+            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_RUN_SPEED, OnSetCharacterRunSpeed);
+            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_RUN_DISTANCE, OnSetCharacterRunDistance);
+            Game.EventManager.RegisterListener(MynosActionType.ENABLE_RUNNING_MOVEMENT, OnEnableRunningMovement);
+
+        }
+
+        public override void UpdateSystem(float dt)
+        {
+            base.UpdateSystem(dt);
+
+            if (Game.Pause)
+                return;
+
+            // Ids are collected and removed after both loops, because StopMovingEntity removes
+            // from movingEntities, which cannot change while it is being enumerated.
+            var stopMovementIds = new List<int>();
+            foreach (var movingData in movingEntities.Values)
+            {
+                int entityId = movingData.Int;
+                float destinationSpeed = movingData.Float;
+                Vector3F destination = movingData.Vector3F;
+
+                // Movement waits until the entity's rotation entry is removed, so a freshly
+                // started move first turns to face the destination and then walks.
+                if (!rotatingEntities.ContainsKey(entityId)) // Only moves if has stopped rotating
+                {
+                    var entityTransform = Game.EntitySystem.GetEntity(entityId).transform;
+                    Vector3 entityPosition = entityTransform.position;
+                    var destinationPosition = destination.ToUnityVector();
+                    var direction = destinationPosition - entityPosition;
+
+                    // Step length is direction * speed * dt, clamped to the remaining distance.
+                    // Example: speed 5, dt 0.02 gives a 0.1 step; with 0.04 left the step becomes
+                    // exactly the remaining vector, so the entity lands on the destination.
+                    var movementVector = (direction.normalized * dt * destinationSpeed);
+                    if (movementVector.magnitude > direction.magnitude)
+                    {
+                        movementVector = direction;
+                    }
+
+                    var finalPosition = entityPosition + movementVector;
+
+                    // Exact equality holds only when the clamp above replaced the step, so arrival
+                    // is detected on the frame the step would overshoot or exactly reach the
+                    // target.
+                    if (movementVector == direction)
+                    {
+                        stopMovementIds.Add(entityId);
+
+                        // Entity fully arrived at destination
+                        Game.EventManager.QueueEvent(MynosActionType.STOP_ANIMATION, entityId, "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, new IntVector3FData(entityId, destination), "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.UpdateSystem");
+                    }
+
+                    entityTransform.position = finalPosition;
+                }
+            }
+
+            var rotationsEnded = new List<int>();
+            foreach (KeyValuePair<int, RotatingEntityData> item in rotatingEntities)
+            {
+                var rotatingData = item.Value;
+                int entityId = item.Key;
+
+                var entity = Game.EntitySystem.GetEntity(entityId);
+                // An entity that no longer exists is dropped from rotation without a finished
+                // event.
+                if (entity == null)
+                {
+                    rotationsEnded.Add(entityId);
+                    continue;
+                }
+                var entityTransform = entity.transform;
+                Vector3F entityRotation = new Vector3F(entityTransform.rotation.eulerAngles.x,
+                    entityTransform.rotation.eulerAngles.y, entityTransform.rotation.eulerAngles.z);
+                float rotatingSpeed = rotatingData.Speed;
+
+                if (rotatingData.FinalRotation != rotatingData.CurrentRotation)
+                {
+                    // Difference is the signed shortest turn in degrees, so each frame turns
+                    // Difference * dt * Speed. Example: Difference 90, speed 3, dt 0.02 gives 5.4
+                    // degrees per frame, finishing in about 17 frames regardless of the sign.
+                    var rotationVector = rotatingData.Difference * dt * rotatingSpeed;
+                    entityRotation.Y += rotationVector;
+
+                    // RemainingAngle counts down the absolute turn so the end is detected even
+                    // when Y wraps past 0 or 360, where comparing CurrentRotation with
+                    // FinalRotation would fail.
+                    rotatingData.RemainingAngle -= Mathf.Abs(rotationVector);
+                    if (rotatingData.RemainingAngle <= 0)
+                    {
+                        // Snapping to FinalRotation removes the overshoot of the last step.
+                        entityRotation.Y = rotatingData.FinalRotation;
+
+                        entity.transform.rotation = Quaternion.Euler(entityRotation.ToUnityVector());
+
+                        rotationsEnded.Add(entityId);
+                        Game.EventManager.QueueEvent(MynosEventType.ROTATE_TO_FINISHED, entityId, "MovementBasicSystem.UpdateSystem");
+                    }
+
+                    rotatingData.CurrentRotation = entityRotation.Y;
+                }
+                else
+                {
+                    rotationsEnded.Add(entityId);
+                    Game.EventManager.QueueEvent(MynosEventType.ROTATE_TO_FINISHED, entityId, "MovementBasicSystem.UpdateSystem");
+                }
+
+                entity.transform.rotation = Quaternion.Euler(entityRotation.ToUnityVector());
+            }
+
+            //delete the ended rotations from the list
+            foreach (int stopRotationId in rotationsEnded)
+            {
+                rotatingEntities.Remove(stopRotationId);
+            }
+
+            // Movement stops run after rotation cleanup so queued arrival events are already in
+            // place when STOP_ANIMATION fires immediately inside StopMovingEntity.
+            foreach (int id in stopMovementIds)
+            {
+                StopMovingEntity(id);
+            }
+
+        }
+
+        public virtual bool IsMoving(int entityId)
+        {
+            return movingEntities.ContainsKey(entityId);
+        }
+
+        #region Events
+        protected virtual void OnMoveTo(MynosEvent e)
+        {
+            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            int entityId = eventData.Int;
+            Vector3F destination = eventData.Vector3F;
+
+            GameObject entityObject = Game.EntitySystem.GetEntity(entityId);
+            if (entityObject != null)
+            {
+                // Speed 0 means not forced; MoveEntity then picks walk or run speed from the
+                // distance.
+                MoveEntity(entityId, 0f, destination);
+            }
+        }
+
+        private void OnMoveToWithoutNav(MynosEvent e)
+        {
+            IntFloatVector3FData eventData = ((IntFloatVector3FData)e.EventData);
+            int entityId = eventData.Int;
+            float destinationSpeed = eventData.Float;
+            Vector3F destination = eventData.Vector3F;
+
+            MoveEntity(entityId, destinationSpeed, destination);
+        }
+
+        protected virtual void OnMoveTowardsEntity(MynosEvent e)
+        {
+            IntIntData eventData = ((IntIntData)e.EventData);
+            int originId = eventData.FirstInt;
+            int goalId = eventData.SecondInt;
+
+            GameObject goal = Game.EntitySystem.GetEntity(goalId);
+            if (goal != null)
+            {
+                var destination = new Vector3F(goal.transform.position.x, goal.transform.position.y, goal.transform.position.z);
+                MoveEntity(originId, 0f, destination);
+            }
+        }
+
+        private void OnMoveTowardsEntityWithoutNav(MynosEvent e)
+        {
+            IntIntFloatData eventData = ((IntIntFloatData)e.EventData);
+            int originId = eventData.FirstInt;
+            int goalId = eventData.SecondInt;
+            float goalDest = eventData.FloatValue;
+
+            GameObject goal = Game.EntitySystem.GetEntity(goalId);
+            if (goal != null)
+            {
+                var destination = new Vector3F(goal.transform.position.x, goal.transform.position.y, goal.transform.position.z);
+                // This float is passed as the forced speed; zero or negative still falls back to
+                // walk or run.
+                MoveEntity(originId, goalDest, destination);
+            }
+        }
+
+        private void OnRotateTo(MynosEvent e)
+        {
+            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            int entityId = eventData.Int;
+            float rotation = eventData.Vector3F.Y;
+            // The speed travels in X and the target yaw in Y of the vector, matching what
+            // MoveEntity queues in ROTATE_TO.
+            float speed = eventData.Vector3F.X;
+
+            RotateTo(entityId, rotation, speed);
+        }
+
+        private void OnRotateToId(MynosEvent e)
+        {
+            IntIntVector3FData eventData = ((IntIntVector3FData)e.EventData);
+            int entityId = eventData.FirstInt;
+
+            var rotation = PositionSystem.Looking(Game, eventData.FirstInt, eventData.SecondInt).Y;
+            float speed = eventData.Vector3F.X;
+
+            this.RotateTo(entityId, rotation, speed);
+        }
+
+        private void OnRotateTheSameAsId(MynosEvent e)
+        {
+            IntIntVector3FData eventData = ((IntIntVector3FData)e.EventData);
+            int entityId = eventData.FirstInt;
+
+            var rotation = Game.EntitySystem.GetEntity(eventData.SecondInt).transform.rotation.eulerAngles.y;
+            float speed = eventData.Vector3F.X;
+
+            RotateTo(entityId, rotation, speed);
+        }
+
+        private void OnRotateToFinished(MynosEvent e)
+        {
+            int id = (int)e.EventData;
+
+            // A start position exists only while a move is active, so the walk animation is kept
+            // when the turn was the first phase of a move and stopped only for a plain rotation.
+            if (!movingEntitiesStartPositions.ContainsKey(id))
+            {
+                try
+                {
+                    // A duplicated name changes nothing; the check only asks whether a playing
+                    // clip is outside this set.
+                    string[] checkedAnimations = new string[] { "idle", "run", "walk", "walk", "walk" };
+                    if (!CheckIfAnimationIsOtherThan(id, checkedAnimations))
+                    {
+                        Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.OnRotateToFinished");
+                    }
+                }
+                catch
+                {
+                    Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.OnRotateToFinished");
+                }
+            }
+        }
+
+        protected virtual void OnSetPosition(MynosEvent e)
+        {
+            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            int entityId = eventData.Int;
+
+            StopMovingEntity(entityId);
+        }
+
+        protected virtual void OnSetPositionByEntity(MynosEvent e)
+        {
+            IntIntData eventData = ((IntIntData)e.EventData);
+            int entityId = eventData.FirstInt;
+
+            StopMovingEntity(entityId);
+        }
+
+        protected virtual void OnStopEntityMovement(MynosEvent e)
+        {
+            int entityId = (int)e.EventData;
+            StopMovingEntity(entityId);
+        }
+
+        protected virtual void OnSceneEnded(MynosEvent e)
+        {
+            // Rotations are not cleared here, so turns already in progress continue into the next
+            // scene.
+            this.movedEntities.Clear();
+            this.movingEntities.Clear();
+            this.movingEntitiesStartPositions.Clear();
+        }
+
+        private void OnSetCharacterWalkSpeed(MynosEvent e)
+        {
+            float walkSpeed = (float)e.EventData;
+            this.walkSpeed = walkSpeed;
+            Game.EventManager.QueueEvent(MynosEventType.WALK_SPEED_CHANGED, walkSpeed, "MovementBasicSystem.OnSetCharacterWalkSpeed");
+
+        }
+
+        private void OnSetCharacterRunSpeed(MynosEvent e)
+        {
+            float speed = (float)e.EventData;
+            this.runSpeed = speed;
+            // The run speed is reported on the same WALK_SPEED_CHANGED event as walk speed.
+            Game.EventManager.QueueEvent(MynosEventType.WALK_SPEED_CHANGED, runSpeed, "MovementBasicSystem.OnSetCharacterRunSpeed");
+        }
+
+        private void OnSetCharacterRunDistance(MynosEvent e)
+        {
+            float distance = (float)e.EventData;
+            // A negative distance is stored as its absolute value so the run threshold stays
+            // non-negative.
+            if (distance < 0) distance *= -1f;
+            this.minimumDistanceToRun = distance;
+        }
+
+        private void OnEnableRunningMovement(MynosEvent e)
+        {
+            bool value = (bool)e.EventData;
+            this.runningEnabled = value;
+        }
+
+        protected virtual void OnSkipCutscene(MynosEvent e)
+        {
+            // Keys are taken one at a time and the loop restarts after each removal, since
+            // removing while enumerating Keys would throw.
+            while (this.movingEntities.Count > 0)
+            {
+                int entityId = 0;
+                foreach (int key in this.movingEntities.Keys)
+                {
+                    entityId = key;
+                    break;
+                }
+
+                StopMovingEntity(entityId);
+                movingEntities.Remove(entityId);
+            }
+        }
+
+        private void OnRootCharacterInPlace(MynosEvent e)
+        {
+            // Only the entity whose id is stored in the reserved player variable is stopped.
+            StopMovingEntity(this.Game.VariableSystem.GetIntValue(ReservedVariable.PlayerId.ToString()));
+        }
+
+        #endregion
+
+        #region Skip Events
+        protected virtual void OnSkipMoveTo(MynosEvent e)
+        {
+            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            int entityId = eventData.Int;
+
+            if (this.movingEntities.ContainsKey(entityId))
+            {
+                //move to destination
+                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, eventData, "MovementBasicSystem.OnSkipMoveTo");
+
+                //send events
+                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, eventData, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.OnSkipMoveTo");
+            }
+        }
+
+        private void OnSkipMoveToWithoutNav(MynosEvent e)
+        {
+            IntFloatVector3FData eventData = ((IntFloatVector3FData)e.EventData);
+            int entityId = eventData.Int;
+
+            if (this.movingEntities.ContainsKey(entityId))
+            {
+                //move to destination
+                IntVector3FData destinationData = new IntVector3FData();
+                destinationData.Int = entityId;
+                destinationData.Vector3F = this.movingEntities[entityId].Vector3F;
+                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveToWithoutNav");
+
+                //send events
+                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.OnSkipMoveTo");
+            }
+        }
+
+        protected virtual void OnSkipMoveTowardsEntity(MynosEvent e)
+        {
+            IntIntData eventData = ((IntIntData)e.EventData);
+            int originId = eventData.FirstInt;
+
+            if (this.movingEntities.ContainsKey(originId))
+            {
+
+                //move to destination
+                IntVector3FData destinationData = new IntVector3FData();
+                destinationData.Int = originId;
+                destinationData.Vector3F = this.movingEntities[originId].Vector3F;
+                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+
+                //send events
+                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, originId, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+            }
+        }
+        protected virtual void OnSkipMoveTowardsEntityWithoutNav(MynosEvent e)
+        {
+            IntIntFloatData eventData = ((IntIntFloatData)e.EventData);
+            int originId = eventData.FirstInt;
+
+            if (this.movingEntities.ContainsKey(originId))
+            {
+
+                //move to destination
+                IntVector3FData destinationData = new IntVector3FData();
+                destinationData.Int = originId;
+                destinationData.Vector3F = this.movingEntities[originId].Vector3F;
+                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+
+                //send events
+                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, originId, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+            }
+        }
+
+
+        #endregion
+
+        #region Private Methods
+        private void MoveEntity(int id, float speed, Vector3F destination)
+        {
+            var entity = Game.EntitySystem.GetEntity(id);
+
+            // If the entity is missing the origin stays at zero, which then feeds the run decision
+            // and sound check below.
+            var entityOriginPosition = new Vector3F();
+            if (entity != null)
+            {
+                entityOriginPosition.X = entity.transform.position.x;
+                entityOriginPosition.Y = entity.transform.position.y;
+                entityOriginPosition.Z = entity.transform.position.z;
+            }
+
+            // A new move request replaces the start position, and its presence marks the entity as
+            // moving for OnRotateToFinished.
+            if (movingEntitiesStartPositions.ContainsKey(id))
+            {
+                movingEntitiesStartPositions[id] = entityOriginPosition;
+            }
+            else
+            {
+                movingEntitiesStartPositions.Add(id, entityOriginPosition);
+            }
+
+            //if the destination speed was not forced...
+            if (speed <= 0f)
+            {
+                speed = this.walkSpeed;
+
+                Vector3 distance = entityOriginPosition.ToUnityVector() - destination.ToUnityVector();
+                float magnitude = distance.magnitude;
+
+                if (this.runningEnabled && magnitude >= this.minimumDistanceToRun)
+                {
+                    speed = this.runSpeed;
+                }
+            }
+
+            // A repeated request for an entity already moving only retargets it, keeping one entry
+            // per id.
+            if (movingEntities.ContainsKey(id))
+            {
+                var updatedDestination = movingEntities[id];
+                updatedDestination.Float = speed;
+                updatedDestination.Vector3F = destination;
+                movingEntities[id] = updatedDestination;
+            }
+            else
+            {
+                var finalData = new IntFloatVector3FData(id, speed, destination);
+                movingEntities.Add(id, finalData);
+            }
+
+            if (!movedEntities.Contains(id))
+            {
+                movedEntities.Add(id);
+            }
+
+            //animation
+            var animation = new AnimationData { 
+                EntityId = id, 
+                AnimationName = "walk", 
+                Loop = true 
+            };
+
+            // Only the horizontal XZ distance counts here, so a purely vertical move or one under
+            // 0.01 units plays no footstep sound.
+            float distanceToOrigin = (new Vector2(entityOriginPosition.X, entityOriginPosition.Z) - new Vector2(destination.X, destination.Z)).magnitude;
+
+            if (distanceToOrigin >= 0.01f)
+            {
+                Game.EventManager.QueueEvent(MynosEventType.MOVING_SOUND, id, "MovementBasicSystem.MoveEntity");
+            }
+            //The ARRIVED_ENTITY event is fired after the move has been done.
+
+            Quaternion rotation = Quaternion.LookRotation(destination.ToUnityVector() - entity.transform.position, entity.transform.up);
+
+            var rotateToEvent = new IntVector3FData();
+            rotateToEvent.Int = id;
+            // The move speed doubles as the turn speed, so faster moves also turn faster.
+            rotateToEvent.Vector3F = new Vector3F(
+                speed,
+                rotation.eulerAngles.y,
+                0
+            );
+            Game.EventManager.QueueEvent(MynosActionType.ROTATE_TO, rotateToEvent, "MovementBasicSystem.MoveEntity");
+        }
+
+        private void StopMovingEntity(int id)
+        {
+            // STOP_ANIMATION fires only when the entity was actually moving; stopping an idle
+            // entity is a no-op.
+            if (movingEntities.ContainsKey(id))
+            {
+                movingEntities.Remove(id);
+                Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.StopMovingEntity");
+            }
+
+            if (movingEntitiesStartPositions.ContainsKey(id))
+            {
+                movingEntitiesStartPositions.Remove(id);
+            }
+        }
+
+        private void RotateTo(int entityId, float rotation, float speed)
+        {
+            Transform entityTransform = Game.EntitySystem.GetEntity(entityId).transform;
+
+            // Get angle between entity and old looking direction
+            var difference = 0f;
+
+            // Target yaw is normalised into [0, 360]. Example: -90 becomes 270, 450 becomes 90;
+            // exactly 360 is left as is.
+            if (rotation > 360)
+            {
+                rotation %= 360;
+            }
+            else if (rotation < 0)
+            {
+                rotation *= -1;
+                rotation %= 360;
+                rotation = 360 - rotation;
+
+            }
+
+            float desiredYAngle = rotation;
+
+            difference = desiredYAngle - entityTransform.rotation.eulerAngles.y;
+
+            // Wrapping into [-180, 180] picks the shorter direction. Example: current 350, target
+            // 10 gives -340, then +20.
+            if (difference > 180)
+            {
+                difference -= 360;
+            }
+
+            else if (difference < -180)
+            {
+                difference += 360;
+            }
+
+            // Zero or negative speed falls back to the tunable RotateSpeed, default 3.
+            if (speed <= 0f)
+            {
+                speed = this.rotateSpeed;
+            }
+
+            var rotatingEntityData = new RotatingEntityData();
+            rotatingEntityData.CurrentRotation = entityTransform.rotation.eulerAngles.y;
+            rotatingEntityData.FinalRotation = rotation;
+            rotatingEntityData.Difference = difference;
+            rotatingEntityData.Speed = speed;
+            rotatingEntityData.RemainingAngle = Mathf.Abs(difference);
+
+            // A new request replaces any turn in progress and restarts from the current yaw.
+            if (rotatingEntities.ContainsKey(entityId))
+            {
+                rotatingEntities[entityId] = rotatingEntityData;
+            }
+            else
+            {
+                rotatingEntities.Add(entityId, rotatingEntityData);
+            }
+
+            string[] checkedAnimations = new string[] { 
+                "idle", "run", "walk"
+            };
+
+            // The walk animation starts only when no clip outside idle, run and walk is playing
+            // and the turn is larger than 0.01 degrees.
+            if (!CheckIfAnimationIsOtherThan(entityId, checkedAnimations) && Mathf.Abs(difference) > 0.01f)
+            {
+                //animation
+                string animation = "walk";
+                if (difference > 0)
+                {
+                    animation = "walk";
+                }
+
+                var data = new AnimationData
+                {
+                    EntityId = entityId,
+                    AnimationName = animation,
+                    Loop = true
+                };
+
+                Game.EventManager.QueueEvent(MynosActionType.PLAY_ENTITY_ANIMATION, data, "MovementBasicSystem.RotateTo");
+            }
+        }
+
+        /// <summary>
+        /// Returns true when any playing clip has a name outside the given list. A missing entity
+        /// or Animation component logs an error and returns false.
+        /// </summary>
+        private bool CheckIfAnimationIsOtherThan(int id, string[] animationNames)
+        {
+            Animation entityAnimation = null;
+            bool checkAnimation = false;
+            try
+            {
+                entityAnimation = Game.EntitySystem.GetEntity(id).GetComponentInChildren<Animation>();
+                if (entityAnimation == null)
+                {
+                    Debug.LogError("No animation component found in entity: " + id);
+                    return false;
+                }
+            }
+            catch
+            {
+                Debug.LogError("Entity not found: " + id);
+                return false;
+            }
+
+            foreach (AnimationState animation in entityAnimation)
+            {
+                if (animation != null)
+                {
+                    if (entityAnimation.IsPlaying(animation.name))
+                    {
+                        var check = true;
+                        foreach (var name in animationNames)
+                        {
+                            // check stays true only if the clip's name matches none of the listed
+                            // names.
+                            check &= !animation.name.Equals(name);
+                        }
+                        checkAnimation |= check;
+                    }
+                }
+            }
+
+            return checkAnimation;
+        }
+        #endregion
+    }
