@@ -347,6 +347,35 @@ namespace Zallelia.Mynos
 		/// Wait takes its duration as a float.
 		/// </summary>
 		[ValueType (typeof (float))]
-		Wait
+		Wait,
+		ActivateCamera,
+		AttachCamera,
+		FinishedMovingOnPath,
+		ItemShowPrimaryAction,
+		MarkCurrentDialogueOptionAsUsed,
+		PlayAnimationAndWait,
+		Reposition,
+		ResetCursor,
+		ResetIsInLoadingProcess,
+		StopAnimation,
+		SetBoolAnimation,
+		SetCursorText,
+		SetHotspot,
+		SetSpeakCharacter,
+		SetSpeechLock,
+		SetUserInteraction,
+		ShowItemOnCharacter,
+		SpeakTextAtTrigger,
+		SpeakTextEx,
+		SpeakTextExAtPosition,
+		SpeakTextRelative,
+		SpeakTextSilently,
+		UnpauseGame,
+		UnselectItem,
+		UntargetMask,
+		PauseGameStart,
+		WalkNonBlocking,
+		MenuInGameShow,
+		SetNextCursor
 	}
 }

@@ -100,6 +100,11 @@ namespace Zallelia.Mynos
 		StringVariableValueChanged,
 		TimerElapsed,
 		TriggerFinished,
-		VoiceLanguageChanged
+		VoiceLanguageChanged,
+		CreateEmptySceneHistory,
+		EntityCursorChange,
+		SceneLoaded,
+		TargetItemSelected,
+		TaskGotoScene
 	}
 }

@@ -27,7 +27,7 @@ class AnimationCheckingSystem: MynosSystem
 
         Game.EventManager.RegisterListener(MynosActionType.PlayAnimationAndWait, OnPlayAnimation);
         Game.EventManager.RegisterListener(MynosActionType.SpeakText, OnSpeakText);
-        Game.EventManager.RegisterListener(MynosActionType.SpeakTextAt, OnSpeakText);
+        Game.EventManager.RegisterListener(MynosActionType.SpeakTextAtPosition, OnSpeakText);
         Game.EventManager.RegisterListener(MynosActionType.SpeakTextAtTrigger, OnSpeakText);
         Game.EventManager.RegisterListener(MynosActionType.SpeakTextRelative, OnSpeakText);
     }

@@ -186,7 +186,7 @@ public class AssetBundleSystem : MynosSystem, IAssetSystem
             LoadSceneStuffWithDependencies(sceneName);
         }
         
-        Game.EventManager.QueueEvent(MynosEventType.LoadScene, sceneName, "AssetBundleSystem.OnChangeScene");
+        Game.EventManager.QueueEvent(MynosEventType.SceneAssetsLoaded, sceneName, "AssetBundleSystem.OnChangeScene");
     }
 
     private void LoadSceneStuffWithDependencies(string sceneName)

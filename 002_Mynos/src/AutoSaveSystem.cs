@@ -21,7 +21,7 @@ public class AutoSaveSystem: MynosSystem
     {
         base.InitSystem(game);
         Game.EventManager.RegisterListener(MynosEventType.GameStarted, OnStartTimer);
-        Game.EventManager.RegisterListener(MynosEventType.GameUnpaused, OnStartTimer);
+        Game.EventManager.RegisterListener(MynosEventType.GameResumed, OnStartTimer);
         Game.EventManager.RegisterListener(MynosActionType.PauseGame, OnPauseTimer);
         Game.EventManager.RegisterListener(MynosActionType.UnpauseGame, OnContinueTimer);
     }
@@ -69,12 +69,12 @@ public class AutoSaveSystem: MynosSystem
         // in the same second share a name.
         savegameName = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
-        Game.EventManager.QueueEvent(MynosActionType.SavegameGame, savegameName, "AutoSaveSystem.SaveGame");
+        Game.EventManager.QueueEvent(MynosActionType.SaveGame, savegameName, "AutoSaveSystem.SaveGame");
 
         // The screenshot is named after the savegame so the two can be matched.
         string path = SavegameSystem.PathToSavegames + savegameName + ".png";
 
-        Game.EventManager.QueueEvent(MynosActionType.TakeScreenShot, path, "AutoSaveSystem.SaveGame");
+        Game.EventManager.QueueEvent(MynosActionType.TakeScreenshot, path, "AutoSaveSystem.SaveGame");
 
         // The previous autosave's name is kept in PlayerPrefs so it can be deleted across
         // sessions; an empty value means there is nothing to delete.
@@ -92,6 +92,6 @@ public class AutoSaveSystem: MynosSystem
 
     private void DeleteGame(string savegameName)
     {
-        Game.EventManager.QueueEvent(MynosActionType.DeleteGame, savegameName, "AutoSaveSystem.DeleteGame");
+        Game.EventManager.QueueEvent(MynosActionType.DeleteSavegame, savegameName, "AutoSaveSystem.DeleteGame");
     }
 }

@@ -89,11 +89,11 @@ public class FadeSystem : MynosSystem {
 			if (fadeIn) {
 				// FadedAway follows a fade in and FadedIn follows a fade out. Only the fade in
 				// stops painting, so after a fade out the overlay stays on screen at full alpha.
-				Game.EventManager.QueueEvent(MynosEventType.FadedAway, null, "FadeSystem.UpdateSystem");
+				Game.EventManager.QueueEvent(MynosEventType.FadeInEnd, null, "FadeSystem.UpdateSystem");
 				paintToScreen = false;
 			}
 			else if (fadeOut) {
-				Game.EventManager.QueueEvent(MynosEventType.FadedIn, null, "FadeSystem.UpdateSystem");
+				Game.EventManager.QueueEvent(MynosEventType.FadeOutEnd, null, "FadeSystem.UpdateSystem");
 			}
 			fadeIn = false;
 			fadeOut = false;

@@ -29,7 +29,7 @@ public class FlickerSoundObserver : MonoBehaviour, MonoObserver
             bool isOn = (bool) data;
             
             SoundActionData soundData = new SoundActionData();
-            soundData.SoundType = MynosSoundType.GlobalEffect;
+            soundData.SoundType = MynosSoundType.Effect;
             soundData.Volume = volume;
             //Unity sets a new AudioSource object when a new sound is played. Since this is a party sound that always stops automatically at the end, we have to tell the AudioSystem that this is the case
             soundData.Loop = false;
@@ -53,7 +53,7 @@ public class FlickerSoundObserver : MonoBehaviour, MonoObserver
                 }
             }
 
-            game.EventManager.QueueEvent(MynosActionType.PlaySound, soundData, "FlickerSoundObserver.ObserverUpdate");
+            game.EventManager.QueueEvent(MynosActionType.Play2DSound, soundData, "FlickerSoundObserver.ObserverUpdate");
         }
     }
 

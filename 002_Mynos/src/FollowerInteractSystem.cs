@@ -18,7 +18,7 @@ public class FollowerInteractSystem : MynosSystem {
         base.InitSystem(game);
 
         Game.EventManager.RegisterListener(MynosActionType.Follow, OnFollow);
-        Game.EventManager.RegisterListener(MynosEventType.EntityPressed, OnPickUp);
+        Game.EventManager.RegisterListener(MynosEventType.FollowerHit, OnPickUp);
         Game.EventManager.RegisterListener(MynosEventType.HotspotHovered, OnHotspotHovered);
     }
 

@@ -145,19 +145,19 @@ public class GraphicsSystem : MynosSystem
         ShadowDistance = QualitySettings.shadowDistance;
         ShadowProjection = QualitySettings.shadowProjection;
 
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetFullScreenMode, OnSetFullScreenMode);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetResolution, OnSetResolution);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetPixelLightCount, OnSetPixelLightCount);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetAnisotropicFiltering, OnSetAnisotropicFiltering);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetAntiAliasing, OnSetAntiAliasing);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetShadowProjection, OnSetShadowProjection);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetShadowCascades, OnSetShadowCascades);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetShadowDistance, OnSetShadowDistance);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetBlendWeights, OnSetBlendWeights);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetVsyncCount, OnSetVsyncCount);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetLodBias, OnSetLodBias);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetMaximumLodLevel, OnSetMaximumLodLevel);
-        Game.EventManager.RegisterListener(MynosActionType.GraphicsSetQualityLevel, OnSetQualityLevel);
+        Game.EventManager.RegisterListener(MynosActionType.SetFullScreenMode, OnSetFullScreenMode);
+        Game.EventManager.RegisterListener(MynosActionType.SetResolution, OnSetResolution);
+        Game.EventManager.RegisterListener(MynosActionType.SetPixelLightCount, OnSetPixelLightCount);
+        Game.EventManager.RegisterListener(MynosActionType.SetAnisotropicFiltering, OnSetAnisotropicFiltering);
+        Game.EventManager.RegisterListener(MynosActionType.SetAntiAliasing, OnSetAntiAliasing);
+        Game.EventManager.RegisterListener(MynosActionType.SetShadowProjection, OnSetShadowProjection);
+        Game.EventManager.RegisterListener(MynosActionType.SetShadowCascades, OnSetShadowCascades);
+        Game.EventManager.RegisterListener(MynosActionType.SetShadowDistance, OnSetShadowDistance);
+        Game.EventManager.RegisterListener(MynosActionType.SetBlendWeights, OnSetBlendWeights);
+        Game.EventManager.RegisterListener(MynosActionType.SetVsyncCount, OnSetVsyncCount);
+        Game.EventManager.RegisterListener(MynosActionType.SetLodBias, OnSetLodBias);
+        Game.EventManager.RegisterListener(MynosActionType.SetMaximumLodLevel, OnSetMaximumLodLevel);
+        Game.EventManager.RegisterListener(MynosActionType.SetQualityLevel, OnSetQualityLevel);
 
         // Must follow the listener registration, because it queues events that only these handlers
         // consume; queued before registering, they would find no listener.
@@ -289,18 +289,18 @@ public class GraphicsSystem : MynosSystem
     private void InitializeGraphicsSettings()
     {
         var resolution = new ResolutionData { Width = ResolutionWidth, Height = ResolutionHeight, RefreshRate = ResolutionRefreshRate };
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetFullScreenMode, FullScreenMode);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetResolution, resolution);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetPixelLightCount, PixelLightCount);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetAnisotropicFiltering, AnisotropicFiltering);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetAntiAliasing, AntiAliasing);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetShadowProjection, ShadowProjection);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetShadowCascades, ShadowCascades);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetShadowDistance, ShadowDistance);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetBlendWeights, BlendWeights);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetVsyncCount, VsyncCount);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetLodBias, LodBias);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetMaximumLodLevel, MaximumLodLevel);
-        Game.EventManager.QueueEvent(MynosActionType.GraphicsSetQualityLevel, QualityLevel);
+        Game.EventManager.QueueEvent(MynosActionType.SetFullScreenMode, FullScreenMode);
+        Game.EventManager.QueueEvent(MynosActionType.SetResolution, resolution);
+        Game.EventManager.QueueEvent(MynosActionType.SetPixelLightCount, PixelLightCount);
+        Game.EventManager.QueueEvent(MynosActionType.SetAnisotropicFiltering, AnisotropicFiltering);
+        Game.EventManager.QueueEvent(MynosActionType.SetAntiAliasing, AntiAliasing);
+        Game.EventManager.QueueEvent(MynosActionType.SetShadowProjection, ShadowProjection);
+        Game.EventManager.QueueEvent(MynosActionType.SetShadowCascades, ShadowCascades);
+        Game.EventManager.QueueEvent(MynosActionType.SetShadowDistance, ShadowDistance);
+        Game.EventManager.QueueEvent(MynosActionType.SetBlendWeights, BlendWeights);
+        Game.EventManager.QueueEvent(MynosActionType.SetVsyncCount, VsyncCount);
+        Game.EventManager.QueueEvent(MynosActionType.SetLodBias, LodBias);
+        Game.EventManager.QueueEvent(MynosActionType.SetMaximumLodLevel, MaximumLodLevel);
+        Game.EventManager.QueueEvent(MynosActionType.SetQualityLevel, QualityLevel);
     }
 }

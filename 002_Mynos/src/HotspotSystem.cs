@@ -13,8 +13,8 @@ public class HotspotSystem : MynosSystem
     {
         base.InitSystem(game);
 
-        Game.EventManager.RegisterListener(MynosActionType.HotspotSetWalkToPoint, OnSetWalkToPoint);
-        Game.EventManager.RegisterListener(MynosActionType.HotspotSetReachable, OnSetHotspotReachable);
+        Game.EventManager.RegisterListener(MynosActionType.SetWalkToPoint, OnSetWalkToPoint);
+        Game.EventManager.RegisterListener(MynosActionType.SetHotspotReachable, OnSetHotspotReachable);
     }
 
     /// <summary>

@@ -37,10 +37,10 @@ internal class IncomingItemVisualizationSystemC : MynosSystem
         CreateVisualization();
         itemQueue = new List<string>();
         Game.EventManager.RegisterListener(MynosActionType.AddItem, OnAddItem);
-        Game.EventManager.RegisterListener(MynosActionType.OpenInventory, OnShowInventory);
+        Game.EventManager.RegisterListener(MynosActionType.ShowInventory, OnShowInventory);
         // The panel is rebuilt on every scene change, because the previous GUI object does not
         // outlive the load.
-        Game.EventManager.RegisterListener(MynosEventType.SceneGraphChanged, OnSceneChanged);
+        Game.EventManager.RegisterListener(MynosEventType.SceneChanged, OnSceneChanged);
     }
 
     private void CreateVisualization()
@@ -114,9 +114,9 @@ internal class IncomingItemVisualizationSystemC : MynosSystem
         SoundActionData soundData = new SoundActionData();
         soundData.ClipName = "INV_put_in";
         soundData.Loop = false;
-        soundData.SoundType = MynosSoundType.SoundOnly;
+        soundData.SoundType = MynosSoundType.Effect;
         soundData.Volume = 1;
-        Game.EventManager.QueueEvent(MynosActionType.PlaySound, soundData, "IncomingItemVisualizationSystemC.VisualizeItemRoutine");
+        Game.EventManager.QueueEvent(MynosActionType.Play2DSound, soundData, "IncomingItemVisualizationSystemC.VisualizeItemRoutine");
         // Removes an item left over from a routine that was stopped before it could clean up.
         if (itemObject != null)
         {

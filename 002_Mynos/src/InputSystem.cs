@@ -80,17 +80,17 @@ public class InputSystem : MynosSystem
 			}
 		}
 		variableSystem = Game.GetComponent<VariableSystem>();
-		Game.EventManager.RegisterListener(MynosActionType.scene_change, OnChangeScene);
-		Game.EventManager.RegisterListener(MynosEventType.scene_changed, OnSceneChanged);
-		Game.EventManager.RegisterListener(MynosActionType.reverse_mouse_buttons, OnReverseMouseButtons);
-		Game.EventManager.RegisterListener(MynosActionType.set_hotspot_active, SetHotspotActive);
-		Game.EventManager.RegisterListener(MynosActionType.set_hotspot_reachable, SetHotspotReachable);
-		Game.EventManager.RegisterListener(MynosActionType.disable_user_interaction, OnDisableUserInteraction);
-		Game.EventManager.RegisterListener(MynosActionType.enable_user_interaction, OnEnableUserInteraction);
-		Game.EventManager.RegisterListener(MynosActionType.ignore_all_input, OnIgnoreAllInput);
-		Game.EventManager.RegisterListener(MynosActionType.menu_show, OnShowMenu);
-		Game.EventManager.RegisterListener(MynosActionType.menu_in_game_show, OnShowMenu);
-		Game.EventManager.RegisterListener(MynosActionType.enable_key_passed, OnKeyPressedEvent);
+		Game.EventManager.RegisterListener(MynosActionType.ChangeScene, OnChangeScene);
+		Game.EventManager.RegisterListener(MynosEventType.SceneChanged, OnSceneChanged);
+		Game.EventManager.RegisterListener(MynosActionType.ReverseMouseButtons, OnReverseMouseButtons);
+		Game.EventManager.RegisterListener(MynosActionType.SetHotspotActive, SetHotspotActive);
+		Game.EventManager.RegisterListener(MynosActionType.SetHotspotReachable, SetHotspotReachable);
+		Game.EventManager.RegisterListener(MynosActionType.DisableUserInteraction, OnDisableUserInteraction);
+		Game.EventManager.RegisterListener(MynosActionType.EnableUserInteraction, OnEnableUserInteraction);
+		Game.EventManager.RegisterListener(MynosActionType.IgnoreAllInput, OnIgnoreAllInput);
+		Game.EventManager.RegisterListener(MynosActionType.ShowMenu, OnShowMenu);
+		Game.EventManager.RegisterListener(MynosActionType.MenuInGameShow, OnShowMenu);
+		Game.EventManager.RegisterListener(MynosActionType.EnableKeyPressedEvent, OnKeyPressedEvent);
 		var settingsSystem = Game.SystemManager.GetSystemDerivedFrom<ISettingsSystem>();
 		if (settingsSystem != null)
 		{
@@ -188,18 +188,18 @@ public class InputSystem : MynosSystem
 									{
 										// This needs a TextComponent on the hotspot's object.
 										// Without one, the Text read fails.
-										Game.EventManager.QueueEvent(MynosActionType.mouse_over_hotspot, textComponent.Text);
+										Game.EventManager.QueueEvent(MynosActionType.ShowCursorText, textComponent.Text);
 									}
 									else {
-										Game.EventManager.QueueEvent(MynosActionType.mouse_over_hotspot, Game.LanguageMessage(textComponent.Id));
+										Game.EventManager.QueueEvent(MynosActionType.ShowCursorText, Game.LanguageMessage(textComponent.Id));
 									}
-									Game.EventManager.QueueEvent(MynosEventType.mouse_over_hotspot, hotspotComponent.EntityId);
+									Game.EventManager.QueueEvent(MynosEventType.HotspotHovered, hotspotComponent.EntityId);
 								}
 							} else if(variableSystem.GetIntValue(ReservedVariable.cursor_use_on.ToString()) != (int)CursorState.NoCursor) {
 								hoveredHotspot = null;
-								Game.EventManager.QueueEvent(MynosActionType.mouse_over_no_hotspot);
+								Game.EventManager.QueueEvent(MynosActionType.RemoveCursorText);
 								// An entity id of -1 tells listeners that no hotspot is hovered.
-								Game.EventManager.QueueEvent(MynosEventType.mouse_over_hotspot, -1);
+								Game.EventManager.QueueEvent(MynosEventType.HotspotHovered, -1);
 							}
 						}
 					}
@@ -212,16 +212,16 @@ public class InputSystem : MynosSystem
 									hoveredLocalItem = localItemComponent;
 									if (Game.EqualLanguage())
 									{
-										Game.EventManager.QueueEvent(MynosActionType.mouse_over_hotspot, textComponent.Text);
+										Game.EventManager.QueueEvent(MynosActionType.ShowCursorText, textComponent.Text);
 									}
 									else {
-										Game.EventManager.QueueEvent(MynosActionType.mouse_over_hotspot, Game.LanguageMessage(textComponent.Id));
+										Game.EventManager.QueueEvent(MynosActionType.ShowCursorText, Game.LanguageMessage(textComponent.Id));
 									}
-									Game.EventManager.QueueEvent(MynosEventType.mouse_over_local_item_received, localItemComponent.EntityId);
+									Game.EventManager.QueueEvent(MynosEventType.LocalItemHovered, localItemComponent.EntityId);
 								}
 							} else {
 								hoveredLocalItem = null;
-								Game.EventManager.QueueEvent(MynosActionType.mouse_over_no_hotspot);
+								Game.EventManager.QueueEvent(MynosActionType.RemoveCursorText);
 							}
 						}
 					}
@@ -230,18 +230,18 @@ public class InputSystem : MynosSystem
 					// When nothing is hit, only one of the two hovers is cleared on this frame. If
 					// both are set, the local item is cleared on the next frame.
 					if (hoveredHotspot != null) {
-						Game.EventManager.QueueEvent(MynosActionType.mouse_over_no_hotspot);
+						Game.EventManager.QueueEvent(MynosActionType.RemoveCursorText);
 						hoveredHotspot = null;
 					} else if (hoveredLocalItem != null) {
-						Game.EventManager.QueueEvent(MynosActionType.mouse_over_no_hotspot);
+						Game.EventManager.QueueEvent(MynosActionType.RemoveCursorText);
 						hoveredLocalItem = null;
 					}
 					// With no hit, the world position falls back to raw screen coordinates.
 					data.WorldPosition = Input.mousePosition.ToMynosVector();
 				}
 
-				string itemOverId = variableSystem.GetStringValue (ReservedVariable.item_over_id.ToString());
-				int localItemOperatedUponId = variableSystem.GetIntValue (ReservedVariable.local_item_operated_upon_id.ToString());
+				string itemOverId = variableSystem.GetStringValue (ReservedVariable.ItemSelected.ToString());
+				int localItemOperatedUponId = variableSystem.GetIntValue (ReservedVariable.LocalItemEntityId.ToString());
 
 				// Primary click: the left button, or the right when swapped. With the two-click
 				// cursor off, the other button also counts as primary, so both buttons run this
@@ -260,7 +260,7 @@ public class InputSystem : MynosSystem
 						// The data object is captured in the lambda, so the skip flag is written
 						// into the event that is queued next.
 						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data1.DoubleClicked = system.CanSkipEffect());
-						Game.EventManager.QueueEvent(MynosEventType.double_click, data);
+						Game.EventManager.QueueEvent(MynosEventType.DoubleLeftMouseClick, data);
 						//Reset for tripple clicks :)
 						positionLastLeftClick = new Vector3();
 					}
@@ -269,35 +269,35 @@ public class InputSystem : MynosSystem
 						if (itemOverId.Equals("None") && localItemOperatedUponId.Equals(-1))
 						{
 							if (hoveredHotspot != null) {
-								Game.EventManager.QueueEvent(MynosEventType.left_click_on_hotspot, hoveredHotspot.EntityId);
+								Game.EventManager.QueueEvent(MynosEventType.HotspotClicked, hoveredHotspot.EntityId);
 							} else if (hoveredLocalItem != null) {
-								variableSystem.SetIntValue (ReservedVariable.local_item_context_script.ToString(), -1);
-								variableSystem.SetIntValue (ReservedVariable.local_item_operated_upon_id.ToString(), hoveredLocalItem.EntityId);
-								Game.EventManager.QueueEvent(MynosEventType.left_click_on_local_item, hoveredLocalItem.EntityId);
+								variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+								variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), hoveredLocalItem.EntityId);
+								Game.EventManager.QueueEvent(MynosEventType.LocalItemClicked, hoveredLocalItem.EntityId);
 							} else {
-								Game.EventManager.QueueEvent(MynosEventType.left_click_global_position, data);
+								Game.EventManager.QueueEvent(MynosEventType.LeftMouseClick, data);
 							}
 						}
 						else if (hoveredHotspot != null && !itemOverId.Equals("None"))
 						{
-							Game.EventManager.QueueEvent(MynosEventType.mouse_over_hotspot_and_item, hoveredHotspot.EntityId);
+							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedWithItem, hoveredHotspot.EntityId);
 						}
 						else if (hoveredHotspot != null && !localItemOperatedUponId.Equals(-1))
 						{
-							var inventoryId = variableSystem.GetIntValue(ReservedVariable.local_item_operated_upon_id.ToString());
-							Game.EventManager.QueueEvent(MynosEventType.mouse_over_hotspot_and_local_item, inventoryId);
+							var inventoryId = variableSystem.GetIntValue(ReservedVariable.LocalItemEntityId.ToString());
+							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedWithLocalItem, inventoryId);
 						}
 						else if (hoveredLocalItem != null)
 						{
-							variableSystem.SetIntValue (ReservedVariable.local_item_context_script.ToString(), -1);
-							variableSystem.SetIntValue (ReservedVariable.local_item_operated_upon_id.ToString(), hoveredLocalItem.EntityId);
-							Game.EventManager.QueueEvent(MynosEventType.left_click_on_local_item, hoveredLocalItem.EntityId);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), hoveredLocalItem.EntityId);
+							Game.EventManager.QueueEvent(MynosEventType.LocalItemClicked, hoveredLocalItem.EntityId);
 						}
 						else if (hoveredLocalItem == null && !localItemOperatedUponId.Equals(-1))
 						{
-							variableSystem.SetIntValue (ReservedVariable.local_item_operated_upon_id.ToString(), -1);
-							variableSystem.SetIntValue (ReservedVariable.local_item_context_script.ToString(), -1);
-							Game.EventManager.QueueEvent(MynosEventType.left_click_global_position, data);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), -1);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+							Game.EventManager.QueueEvent(MynosEventType.LeftMouseClick, data);
 						}
 						positionLastLeftClick = Input.mousePosition;
 					}
@@ -311,20 +311,20 @@ public class InputSystem : MynosSystem
 					if (itemOverId.Equals("None"))
 					{
 						if (hoveredHotspot != null && Game.UseTwoClickCursor) {
-							Game.EventManager.QueueEvent(MynosEventType.right_click_on_hotspot, hoveredHotspot.EntityId);
+							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedSecondary, hoveredHotspot.EntityId);
 						} else {
-							Game.EventManager.QueueEvent(MynosEventType.right_click_global_position, data);
+							Game.EventManager.QueueEvent(MynosEventType.RightMouseClick, data);
 						}
 					}
 					else
 					{
-						Game.EventManager.QueueEvent(MynosActionType.set_next_cursor, null);
-						Game.EventManager.QueueEvent(MynosEventType.right_click_global_position, data);
+						Game.EventManager.QueueEvent(MynosActionType.SetNextCursor, null);
+						Game.EventManager.QueueEvent(MynosEventType.RightMouseClick, data);
 					}
 				}
 			
 				if (Input.GetMouseButtonDown (2)) {
-					Game.EventManager.QueueEvent (MynosEventType.middle_mouse_button_down, data);
+					Game.EventManager.QueueEvent (MynosEventType.MiddleMouseClick, data);
 				}
 			} else {
 				var data = new MouseClickData ();
@@ -341,12 +341,12 @@ public class InputSystem : MynosSystem
 						//Check for previously performed double click
 						var data1 = data;
 						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data1.DoubleClicked = system.CanSkipEffect());
-						Game.EventManager.QueueEvent(MynosEventType.double_click_screen_position, data);
+						Game.EventManager.QueueEvent(MynosEventType.DoubleLeftMouseClick, data);
 						//Reset for tripple clicks :)
 						positionLastLeftClick = new Vector3();
 					}
 					else {
-						Game.EventManager.QueueEvent(MynosEventType.left_click_global_position, data);
+						Game.EventManager.QueueEvent(MynosEventType.LeftMouseClick, data);
 						positionLastLeftClick = Input.mousePosition;
 						// On this path the timer is reset only for a single click, unlike the
 						// interactive path above.
@@ -356,10 +356,10 @@ public class InputSystem : MynosSystem
 				if ((Input.GetMouseButtonDown(1) && !ReverseMouseButtons) ||
 				    (Input.GetMouseButtonDown(0) && ReverseMouseButtons))
 				{
-					Game.EventManager.QueueEvent(MynosEventType.right_click_global_position, data);
+					Game.EventManager.QueueEvent(MynosEventType.RightMouseClick, data);
 				}
 				if (Input.GetMouseButtonDown (2)) {
-					Game.EventManager.QueueEvent (MynosEventType.middle_mouse_button_down, data);
+					Game.EventManager.QueueEvent (MynosEventType.MiddleMouseClick, data);
 				}
 			}
 			// Only keys enabled in the input settings are polled. A key that is held down sends a
@@ -369,15 +369,15 @@ public class InputSystem : MynosSystem
 			{
 				if (Input.GetKeyDown(key))
 				{
-					Game.EventManager.QueueEvent(MynosEventType.key_pressed, key);
+					Game.EventManager.QueueEvent(MynosEventType.KeyDown, key);
 				}
 				else if (Input.GetKey (key) && this.keyPressedEventEnabled)
 				{
-					Game.EventManager.QueueEvent(MynosEventType.key_passed, key);
+					Game.EventManager.QueueEvent(MynosEventType.KeyPressed, key);
 				}
 				else if (Input.GetKeyUp(key))
 				{
-					Game.EventManager.QueueEvent(MynosEventType.key_up, key);
+					Game.EventManager.QueueEvent(MynosEventType.KeyUp, key);
 				}
 			}
 			// The wheel axis is scaled by 10 and then truncated. For example, an axis value of 0.1
@@ -386,11 +386,11 @@ public class InputSystem : MynosSystem
 			float scrollVal = Input.GetAxis("Mouse ScrollWheel") * 10;
 			if (scrollVal < 0)
 			{
-				Game.EventManager.QueueEvent(MynosEventType.mouse_wheel_down, (int)Mathf.Abs(scrollVal));
+				Game.EventManager.QueueEvent(MynosEventType.MouseWheelDown, (int)Mathf.Abs(scrollVal));
 			}
 			else if (scrollVal > 0)
 			{
-				Game.EventManager.QueueEvent(MynosEventType.mouse_wheel_up, (int)scrollVal);
+				Game.EventManager.QueueEvent(MynosEventType.MouseWheelUp, (int)scrollVal);
 			}
 		}
 	}
@@ -420,7 +420,7 @@ public class InputSystem : MynosSystem
 	{
 		this.hotspotActive = (bool) e.EventData;
 		if (!this.hotspotActive) {
-			Game.EventManager.QueueEvent (MynosActionType.mouse_over_no_hotspot);
+			Game.EventManager.QueueEvent (MynosActionType.RemoveCursorText);
 			this.hoveredHotspot = null;
 		}
 	}

@@ -216,7 +216,7 @@ public class InventoryMediator : InventoryComponent
         // character who is already active does nothing.
         if (game.GetComponent<CharacterSystem>().MainCharacterId != joeId && !game.Pause)
         {
-            game.EventManager.QueueEvent(MynosActionType.MC_Switch);
+            game.EventManager.QueueEvent(MynosActionType.SwitchCharacter);
         }
     }
 
@@ -224,7 +224,7 @@ public class InventoryMediator : InventoryComponent
     {
         if (game.GetComponent<CharacterSystem>().MainCharacterId != christineId && !game.Pause)
         {
-            game.EventManager.QueueEvent(MynosActionType.MC_Switch);
+            game.EventManager.QueueEvent(MynosActionType.SwitchCharacter);
         }
     }
 
@@ -257,28 +257,28 @@ public class InventoryMediator : InventoryComponent
     {
         if (!game.Pause)
         {
-            game.EventManager.QueueEvent(new MynosEvent(MynosActionType.SetHelpVisible, true));
+            game.EventManager.QueueEvent(new MynosEvent(MynosActionType.ShowObjectives, true));
         }
     }
 
     private void OnClickOpenMenu()
     {
-        game.EventManager.QueueEvent(MynosActionType.ActivateInventory, false, "InventoryMediator.OnClickOpenMenu");
+        game.EventManager.QueueEvent(MynosActionType.ShowInventory, false, "InventoryMediator.OnClickOpenMenu");
         // Runs on the game object because this inventory is destroyed after it closes. A coroutine
         // on this object would stop with it.
-        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowMainMenu));
+        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowMenu));
     }
 
     private void OnClickOpenMenuOptions()
     {
-        game.EventManager.QueueEvent(MynosActionType.ActivateInventory, false, "InventoryMediator.OnClickOpenMenu");        
-        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowOptionsMenu));
+        game.EventManager.QueueEvent(MynosActionType.ShowInventory, false, "InventoryMediator.OnClickOpenMenu");        
+        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowMenuOptions));
     }
 
     private void OnClickOpenMenuLoadSave()
     {
-        game.EventManager.QueueEvent(MynosActionType.ActivateInventory, false, "InventoryMediator.OnClickOpenMenu");
-        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowLoadSaveMenu));                
+        game.EventManager.QueueEvent(MynosActionType.ShowInventory, false, "InventoryMediator.OnClickOpenMenu");
+        game.StartCoroutine(OpenMenuDelayed(MynosActionType.ShowMenuLoadSave));                
     }
 
     /// <summary>
@@ -287,14 +287,14 @@ public class InventoryMediator : InventoryComponent
     /// </summary>
     IEnumerator OpenMenuDelayed(MynosActionType menuAction)
     {
-        game.EventManager.FireImmediately(MynosActionType.SetPause, true, "InventoryMediator.OpenMenuDelayed");
+        game.EventManager.FireImmediately(MynosActionType.PauseGame, true, "InventoryMediator.OpenMenuDelayed");
         float delay = 1.0f;
         while (delay > 0.0f)
         {
             delay -= Time.deltaTime;
             yield return null;
         }
-        game.EventManager.FireImmediately(MynosActionType.SetPause, false, "InventoryMediator.OpenMenuDelayed");
+        game.EventManager.FireImmediately(MynosActionType.PauseGame, false, "InventoryMediator.OpenMenuDelayed");
         game.EventManager.QueueEvent(menuAction, true, "InventoryMediator.OnClickOpenMenu");
     }
 
@@ -316,7 +316,7 @@ public class InventoryMediator : InventoryComponent
             // while it is still sliding.
             if (!folderTexture.IsHovered() && hoveredOnce && !folderFader.IsMoving())
             {
-                game.EventManager.QueueEvent(MynosActionType.ActivateInventory, false, "InventoryMediator.OnUpdate");
+                game.EventManager.QueueEvent(MynosActionType.ShowInventory, false, "InventoryMediator.OnUpdate");
             }
 
             if (!hoveredOnce && folderTexture.IsHovered())
@@ -568,7 +568,7 @@ public class InventoryMediator : InventoryComponent
 
                             if (!hoveredText.Equals(string.Empty))
                             {
-                                game.EventManager.QueueEvent(MynosActionType.SetCursorViewText, hoveredText, "InventoryMediator.ReArrangeItems");
+                                game.EventManager.QueueEvent(MynosActionType.ShowCursorText, hoveredText, "InventoryMediator.ReArrangeItems");
                             }
                             else
                             {
@@ -642,7 +642,7 @@ public class InventoryMediator : InventoryComponent
             soundData.ClipName = clip.name;
             soundData.Volume = inventoryVolume;
             soundData.Loop = false;
-            game.EventManager.QueueEvent(MynosActionType.Sound, soundData, "InventoryMediator.PlaySound");
+            game.EventManager.QueueEvent(MynosActionType.Play2DSound, soundData, "InventoryMediator.PlaySound");
         }
     }
 
@@ -702,7 +702,7 @@ public class InventoryMediator : InventoryComponent
             statementBlock.ActionBlock.AddAction(new MynosEvent(MynosActionType.SetSpeechLock, true));
             foreach (var a in actionDatas)
             {
-                MynosEvent evt = new MynosEvent(MynosActionType.Speak, a);
+                MynosEvent evt = new MynosEvent(MynosActionType.SpeakText, a);
                 statementBlock.ActionBlock.AddAction(evt);
             }
             statementBlock.ActionBlock.AddAction(new MynosEvent(MynosActionType.SetSpeechLock, false));

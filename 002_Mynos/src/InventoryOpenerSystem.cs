@@ -72,7 +72,7 @@ public class InventoryOpenerSystem : MynosSystem
         HideButton();
         // Records that user interaction was on, for whoever restores it when the inventory closes.
         Game.EventManager.QueueEvent(MynosActionType.SetString, new SetStringActionData("Inventory_lastUserinteractionState", "UserInteractionEnabled"), "InventoryOpenerSystem");
-        Game.EventManager.QueueEvent(MynosActionType.OpenInventory, true, "InventoryOpenerSystem");
+        Game.EventManager.QueueEvent(MynosActionType.ShowInventory, true, "InventoryOpenerSystem");
     }
 
     public override void UpdateSystem(float dt)
@@ -106,7 +106,7 @@ public class InventoryOpenerSystem : MynosSystem
             wasOriginallyRooted = Game.SystemManager.GetSystem<CharacterSystem>().CharacterRootedInPlace;
             if (!wasOriginallyRooted)
             {
-                Game.EventManager.QueueEvent(MynosActionType.RaiseCharacterRooting, null, "InventoryOpenerSystem");
+                Game.EventManager.QueueEvent(MynosActionType.RootCharacterInPlace, null, "InventoryOpenerSystem");
             }
             // Player input is turned off while the button is out, so clicks in the scene do not
             // move the character.
@@ -124,7 +124,7 @@ public class InventoryOpenerSystem : MynosSystem
             {
                 // Fired at once rather than queued, so rooting and interaction are restored before
                 // anything else this frame.
-                Game.EventManager.FireImmediately(MynosActionType.LowerCharacterRooting, null, "InventoryOpenerSystem");
+                Game.EventManager.FireImmediately(MynosActionType.UnrootCharacter, null, "InventoryOpenerSystem");
             }
             Game.EventManager.FireImmediately(MynosActionType.SetUserInteraction, true, "InventoryOpenerSystem");
         }

@@ -70,24 +70,24 @@ using System.Collections.Generic;
         {
             base.InitSystem(game);
 
-            Game.EventManager.RegisterListener(MynosActionType.MOVE_TO, OnMoveTo);
-            Game.EventManager.RegisterListener(MynosActionType.MOVE_TO_WITHOUT_NAV, OnMoveToWithoutNav);
-            Game.EventManager.RegisterListener(MynosActionType.MOVE_TOWARDS_ENTITY, OnMoveTowardsEntity);
-            Game.EventManager.RegisterListener(MynosActionType.MOVE_TOWARDS_ENTITY_WITHOUT_NAV, OnMoveTowardsEntityWithoutNav);
-            Game.EventManager.RegisterListener(MynosActionType.ROTATE_TO, OnRotateTo);
-            Game.EventManager.RegisterListener(MynosActionType.ROTATE_TO_ID, OnRotateToId);
-            Game.EventManager.RegisterListener(MynosActionType.ROTATE_THE_SAME_AS_ID, OnRotateTheSameAsId);
-            Game.EventManager.RegisterListener(MynosEventType.ROTATE_TO_FINISHED, OnRotateToFinished);
-            Game.EventManager.RegisterListener(MynosActionType.SET_POSITION, OnSetPosition);
-            Game.EventManager.RegisterListener(MynosActionType.SET_POSITION_BY_ENTITY, OnSetPositionByEntity);
-            Game.EventManager.RegisterListener(MynosActionType.STOP_ENTITY_MOVEMENT, OnStopEntityMovement);
-            Game.EventManager.RegisterListener(MynosEventType.SCENE_ENDED, OnSceneEnded);
-            Game.EventManager.RegisterListener(MynosActionType.SKIP_CUTSCENE, OnSkipCutscene);
-            Game.EventManager.RegisterListener(MynosActionType.ROOT_CHARACTER_IN_PLACE, OnRootCharacterInPlace);
-            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_WALK_SPEED, OnSetCharacterWalkSpeed);
-            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_RUN_SPEED, OnSetCharacterRunSpeed);
-            Game.EventManager.RegisterListener(MynosActionType.SET_CHARACTER_RUN_DISTANCE, OnSetCharacterRunDistance);
-            Game.EventManager.RegisterListener(MynosActionType.ENABLE_RUNNING_MOVEMENT, OnEnableRunningMovement);
+            Game.EventManager.RegisterListener(MynosActionType.MoveTo, OnMoveTo);
+            Game.EventManager.RegisterListener(MynosActionType.MoveToWithoutNav, OnMoveToWithoutNav);
+            Game.EventManager.RegisterListener(MynosActionType.MoveTowardsEntity, OnMoveTowardsEntity);
+            Game.EventManager.RegisterListener(MynosActionType.MoveTowardsEntityWithoutNav, OnMoveTowardsEntityWithoutNav);
+            Game.EventManager.RegisterListener(MynosActionType.RotateTo, OnRotateTo);
+            Game.EventManager.RegisterListener(MynosActionType.RotateToId, OnRotateToId);
+            Game.EventManager.RegisterListener(MynosActionType.RotateTheSameAsId, OnRotateTheSameAsId);
+            Game.EventManager.RegisterListener(MynosEventType.RotateToFinished, OnRotateToFinished);
+            Game.EventManager.RegisterListener(MynosActionType.SetPosition, OnSetPosition);
+            Game.EventManager.RegisterListener(MynosActionType.SetPositionByEntity, OnSetPositionByEntity);
+            Game.EventManager.RegisterListener(MynosActionType.StopEntityMovement, OnStopEntityMovement);
+            Game.EventManager.RegisterListener(MynosEventType.SceneEnded, OnSceneEnded);
+            Game.EventManager.RegisterListener(MynosActionType.SkipCutscene, OnSkipCutscene);
+            Game.EventManager.RegisterListener(MynosActionType.RootCharacterInPlace, OnRootCharacterInPlace);
+            Game.EventManager.RegisterListener(MynosActionType.SetCharacterWalkSpeed, OnSetCharacterWalkSpeed);
+            Game.EventManager.RegisterListener(MynosActionType.SetCharacterRunSpeed, OnSetCharacterRunSpeed);
+            Game.EventManager.RegisterListener(MynosActionType.SetCharacterRunDistance, OnSetCharacterRunDistance);
+            Game.EventManager.RegisterListener(MynosActionType.EnableRunningMovement, OnEnableRunningMovement);
 
         }
 
@@ -135,9 +135,9 @@ using System.Collections.Generic;
                         stopMovementIds.Add(entityId);
 
                         // Entity fully arrived at destination
-                        Game.EventManager.QueueEvent(MynosActionType.STOP_ANIMATION, entityId, "MovementBasicSystem.UpdateSystem");
-                        Game.EventManager.QueueEvent(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, new IntVector3FData(entityId, destination), "MovementBasicSystem.UpdateSystem");
-                        Game.EventManager.QueueEvent(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosActionType.StopAnimation, entityId, "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosEventType.DestinationReached, new IntVector3FData(entityId, destination), "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosEventType.HasStopped, entityId, "MovementBasicSystem.UpdateSystem");
                     }
 
                     entityTransform.position = finalPosition;
@@ -183,7 +183,7 @@ using System.Collections.Generic;
                         entity.transform.rotation = Quaternion.Euler(entityRotation.ToUnityVector());
 
                         rotationsEnded.Add(entityId);
-                        Game.EventManager.QueueEvent(MynosEventType.ROTATE_TO_FINISHED, entityId, "MovementBasicSystem.UpdateSystem");
+                        Game.EventManager.QueueEvent(MynosEventType.RotateToFinished, entityId, "MovementBasicSystem.UpdateSystem");
                     }
 
                     rotatingData.CurrentRotation = entityRotation.Y;
@@ -191,7 +191,7 @@ using System.Collections.Generic;
                 else
                 {
                     rotationsEnded.Add(entityId);
-                    Game.EventManager.QueueEvent(MynosEventType.ROTATE_TO_FINISHED, entityId, "MovementBasicSystem.UpdateSystem");
+                    Game.EventManager.QueueEvent(MynosEventType.RotateToFinished, entityId, "MovementBasicSystem.UpdateSystem");
                 }
 
                 entity.transform.rotation = Quaternion.Euler(entityRotation.ToUnityVector());
@@ -323,12 +323,12 @@ using System.Collections.Generic;
                     string[] checkedAnimations = new string[] { "idle", "run", "walk", "walk", "walk" };
                     if (!CheckIfAnimationIsOtherThan(id, checkedAnimations))
                     {
-                        Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.OnRotateToFinished");
+                        Game.EventManager.FireImmediately(MynosActionType.StopAnimation, id, "MovementBasicSystem.OnRotateToFinished");
                     }
                 }
                 catch
                 {
-                    Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.OnRotateToFinished");
+                    Game.EventManager.FireImmediately(MynosActionType.StopAnimation, id, "MovementBasicSystem.OnRotateToFinished");
                 }
             }
         }
@@ -368,7 +368,7 @@ using System.Collections.Generic;
         {
             float walkSpeed = (float)e.EventData;
             this.walkSpeed = walkSpeed;
-            Game.EventManager.QueueEvent(MynosEventType.WALK_SPEED_CHANGED, walkSpeed, "MovementBasicSystem.OnSetCharacterWalkSpeed");
+            Game.EventManager.QueueEvent(MynosEventType.CharacterMovementSpeedChanged, walkSpeed, "MovementBasicSystem.OnSetCharacterWalkSpeed");
 
         }
 
@@ -377,7 +377,7 @@ using System.Collections.Generic;
             float speed = (float)e.EventData;
             this.runSpeed = speed;
             // The run speed is reported on the same WALK_SPEED_CHANGED event as walk speed.
-            Game.EventManager.QueueEvent(MynosEventType.WALK_SPEED_CHANGED, runSpeed, "MovementBasicSystem.OnSetCharacterRunSpeed");
+            Game.EventManager.QueueEvent(MynosEventType.CharacterMovementSpeedChanged, runSpeed, "MovementBasicSystem.OnSetCharacterRunSpeed");
         }
 
         private void OnSetCharacterRunDistance(MynosEvent e)
@@ -430,11 +430,11 @@ using System.Collections.Generic;
             if (this.movingEntities.ContainsKey(entityId))
             {
                 //move to destination
-                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, eventData, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosActionType.SetPosition, eventData, "MovementBasicSystem.OnSkipMoveTo");
 
                 //send events
-                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, eventData, "MovementBasicSystem.OnSkipMoveTo");
-                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.DestinationReached, eventData, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.HasStopped, entityId, "MovementBasicSystem.OnSkipMoveTo");
             }
         }
 
@@ -449,11 +449,11 @@ using System.Collections.Generic;
                 IntVector3FData destinationData = new IntVector3FData();
                 destinationData.Int = entityId;
                 destinationData.Vector3F = this.movingEntities[entityId].Vector3F;
-                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveToWithoutNav");
+                this.Game.EventManager.FireImmediately(MynosActionType.SetPosition, destinationData, "MovementBasicSystem.OnSkipMoveToWithoutNav");
 
                 //send events
-                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTo");
-                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, entityId, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.DestinationReached, destinationData, "MovementBasicSystem.OnSkipMoveTo");
+                this.Game.EventManager.FireImmediately(MynosEventType.HasStopped, entityId, "MovementBasicSystem.OnSkipMoveTo");
             }
         }
 
@@ -469,11 +469,11 @@ using System.Collections.Generic;
                 IntVector3FData destinationData = new IntVector3FData();
                 destinationData.Int = originId;
                 destinationData.Vector3F = this.movingEntities[originId].Vector3F;
-                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+                this.Game.EventManager.FireImmediately(MynosActionType.SetPosition, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
 
                 //send events
-                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
-                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, originId, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+                this.Game.EventManager.FireImmediately(MynosEventType.DestinationReached, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntity");
+                this.Game.EventManager.FireImmediately(MynosEventType.HasStopped, originId, "MovementBasicSystem.OnSkipMoveTowardsEntity");
             }
         }
         protected virtual void OnSkipMoveTowardsEntityWithoutNav(MynosEvent e)
@@ -488,11 +488,11 @@ using System.Collections.Generic;
                 IntVector3FData destinationData = new IntVector3FData();
                 destinationData.Int = originId;
                 destinationData.Vector3F = this.movingEntities[originId].Vector3F;
-                this.Game.EventManager.FireImmediately(MynosActionType.SET_POSITION, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+                this.Game.EventManager.FireImmediately(MynosActionType.SetPosition, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
 
                 //send events
-                this.Game.EventManager.FireImmediately(MynosEventType.ARRIVED_ENTITY_WITHOUT_NAV, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
-                this.Game.EventManager.FireImmediately(MynosEventType.STOP_MOVING_SOUND, originId, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+                this.Game.EventManager.FireImmediately(MynosEventType.DestinationReached, destinationData, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
+                this.Game.EventManager.FireImmediately(MynosEventType.HasStopped, originId, "MovementBasicSystem.OnSkipMoveTowardsEntityWithoutNav");
             }
         }
 
@@ -572,7 +572,7 @@ using System.Collections.Generic;
 
             if (distanceToOrigin >= 0.01f)
             {
-                Game.EventManager.QueueEvent(MynosEventType.MOVING_SOUND, id, "MovementBasicSystem.MoveEntity");
+                Game.EventManager.QueueEvent(MynosEventType.IsMoving, id, "MovementBasicSystem.MoveEntity");
             }
             //The ARRIVED_ENTITY event is fired after the move has been done.
 
@@ -586,7 +586,7 @@ using System.Collections.Generic;
                 rotation.eulerAngles.y,
                 0
             );
-            Game.EventManager.QueueEvent(MynosActionType.ROTATE_TO, rotateToEvent, "MovementBasicSystem.MoveEntity");
+            Game.EventManager.QueueEvent(MynosActionType.RotateTo, rotateToEvent, "MovementBasicSystem.MoveEntity");
         }
 
         private void StopMovingEntity(int id)
@@ -596,7 +596,7 @@ using System.Collections.Generic;
             if (movingEntities.ContainsKey(id))
             {
                 movingEntities.Remove(id);
-                Game.EventManager.FireImmediately(MynosActionType.STOP_ANIMATION, id, "MovementBasicSystem.StopMovingEntity");
+                Game.EventManager.FireImmediately(MynosActionType.StopAnimation, id, "MovementBasicSystem.StopMovingEntity");
             }
 
             if (movingEntitiesStartPositions.ContainsKey(id))
@@ -687,7 +687,7 @@ using System.Collections.Generic;
                     Loop = true
                 };
 
-                Game.EventManager.QueueEvent(MynosActionType.PLAY_ENTITY_ANIMATION, data, "MovementBasicSystem.RotateTo");
+                Game.EventManager.QueueEvent(MynosActionType.PlayAnimation, data, "MovementBasicSystem.RotateTo");
             }
         }
 

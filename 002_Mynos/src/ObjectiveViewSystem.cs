@@ -44,10 +44,10 @@ public class ObjectiveViewSystem : MynosSystem
         base.InitSystem(game);
 
         Game.EventManager.RegisterListener(MynosActionType.ShowObjectives, OnShowObjectives);
-        Game.EventManager.RegisterListener(MynosEventType.Activate, OnEntityActivated);
+        Game.EventManager.RegisterListener(MynosEventType.EntityActivated, OnEntityActivated);
         Game.EventManager.RegisterListener(MynosEventType.GameStarted, OnGameStarted);
         Game.EventManager.RegisterListener(MynosActionType.ChangeScene, OnChangeScene);
-        Game.EventManager.RegisterListener(MynosEventType.SceneGraphChanged, OnSceneChanged);
+        Game.EventManager.RegisterListener(MynosEventType.SceneChanged, OnSceneChanged);
     }
 
     public override void UpdateSystem(float dt)
@@ -327,7 +327,7 @@ public class ObjectiveViewSystem : MynosSystem
                     speeach.Volume = 1f;
                     speeach.IdleAfterSpeech = true;
 
-                    Game.EventManager.QueueEvent(MynosActionType.Talk, speeach);
+                    Game.EventManager.QueueEvent(MynosActionType.SpeakText, speeach);
                 });
                 
                 ChangeTextColorOnHover hoverMouseBehaviour = titleText.GetComponentInChildren<GUIText>().gameObject.AddComponent<ChangeTextColorOnHover>();

@@ -44,9 +44,9 @@ public class QuickSaveSystem : MynosSystem
         // Timestamp to the second with invariant culture, so the name is the same whatever the
         // locale. Two saves in the same second share a name.
         string saveName = DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo);
-        Game.EventManager.QueueEvent(MynosActionType.SaveState, saveName, "QuickSaveSystem.OnQuickSave");
+        Game.EventManager.QueueEvent(MynosActionType.SaveGame, saveName, "QuickSaveSystem.OnQuickSave");
         string savegamePicture = SavegameSystem.PathToSavegames + saveName + ".png";
-        Game.EventManager.QueueEvent(MynosActionType.CreateScreenshot, savegamePicture, "QuickSaveSystem.OnQuickSave");
+        Game.EventManager.QueueEvent(MynosActionType.TakeScreenshot, savegamePicture, "QuickSaveSystem.OnQuickSave");
         // Only the latest quick save is remembered for quick load.
         SetQuickLoadStateName(saveName);
     }
@@ -56,7 +56,7 @@ public class QuickSaveSystem : MynosSystem
         // Does nothing until a name has been set by a save or by SetQuickLoadStateName.
         if (quickLoadStateName != null && !quickLoadStateName.Equals(String.Empty))
         {
-            Game.EventManager.QueueEvent(MynosActionType.LoadState, quickLoadStateName, "QuickSaveSystem.OnQuickLoad");
+            Game.EventManager.QueueEvent(MynosActionType.LoadGame, quickLoadStateName, "QuickSaveSystem.OnQuickLoad");
         }
     }
 }

@@ -86,7 +86,7 @@ public class SceneSystem: MynosSystem
 		{
 			counterToApplySceneChange--;
 			if (counterToApplySceneChange == 0)
-				Game.EventManager.QueueEvent((object) MynosEventType.ApplyScene, currentScene, "SceneSystem.UpdateSystem");
+				Game.EventManager.QueueEvent((object) MynosEventType.SceneChanged, currentScene, "SceneSystem.UpdateSystem");
 		}
 	}
 	
@@ -108,10 +108,10 @@ public class SceneSystem: MynosSystem
 			// state.
 			if (obj != null && obj.GetComponent<MenuMediator>() == null && obj.GetComponent<InventoryMediator>() == null)
 			{
-				MynosActionType action =  MynosActionType.Show;
+				MynosActionType action =  MynosActionType.ActivateEntity;
 				if (!obj.activeSelf)
 				{
-					action = MynosActionType.Hide;
+					action = MynosActionType.DeactivateEntity;
 				}
 				MynosEvent e = new MynosEvent(action, id);
 				e.EventSource = "SceneSystem.SaveMovedCharacterPositions";
@@ -143,14 +143,14 @@ public class SceneSystem: MynosSystem
 			var posData = new IntVector3FData();
 			posData.Int = id;
 			posData.Vector3F = new Vector3F(pos.x, pos.y, pos.z);
-			var e1 = new MynosEvent(MynosActionType.MoveToPos, posData);
+			var e1 = new MynosEvent(MynosActionType.SetPosition, posData);
 			e1.EventSource = "SceneSystem.SaveMovedCharacterPositions";
 			ActionHistory.AddAction(CurrentScene, e1);
 			Debug.Log(e1.ToString());
 			var rotData = new IntVector3FData();
 			rotData.Int = id;
 			rotData.Vector3F = new Vector3F(rot.x, rot.y, rot.z);
-			var e2 = new MynosEvent(MynosActionType.TurnTo, rotData);
+			var e2 = new MynosEvent(MynosActionType.SetRotation, rotData);
 			e2.EventSource = "SceneSystem.SaveMovedCharacterPositions";
 			ActionHistory.AddAction(CurrentScene, e2);
 			Debug.Log(e2.ToString());
@@ -293,7 +293,7 @@ public class SceneSystem: MynosSystem
 		else
 			isResettingScene = false;
 		
-		Game.EventManager.FireImmediately((object) MynosEventType.SceneChangeStarted, null, "SceneSystem.ChangeScene");
+		Game.EventManager.FireImmediately((object) MynosEventType.SceneEnded, null, "SceneSystem.ChangeScene");
 	}
 	
 	private void OnSceneAssetsLoaded(MynosEvent e)

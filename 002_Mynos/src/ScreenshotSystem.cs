@@ -27,9 +27,9 @@ internal class ScreenshotSystem : MynosSystem {
 		}
 
 		Game.EventManager.RegisterListener((object) MynosActionType.TakeScreenshot, OnTakeScreenshot);
-		Game.EventManager.RegisterListener((object) MynosActionType.TakeScreenshotWithDateName, OnTakeScreenshotByDate);
+		Game.EventManager.RegisterListener((object) MynosActionType.TakeScreenshotByDate, OnTakeScreenshotByDate);
 		Game.EventManager.RegisterListener((object) MynosActionType.DeleteScreenshot, OnDeleteScreenshot);
-		Game.EventManager.RegisterListener((object) MynosEventType.SavegameSaved, OnGameSaved);
+		Game.EventManager.RegisterListener((object) MynosEventType.GameSaved, OnGameSaved);
 		Game.EventManager.RegisterListener((object) MynosEventType.SavegameDeleted, OnSavegameDeleted);
 	}
 

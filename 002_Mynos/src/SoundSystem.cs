@@ -49,11 +49,11 @@ public class SoundSystem : MynosSystem {
 		Game.EventManager.RegisterListener(MynosActionType.FadePlaySoundAtEntity, OnFadePlaySoundAtEntity);
 		Game.EventManager.RegisterListener(MynosActionType.FadePlaySoundAtPosition, OnFadePlaySoundAtPosition);
 		Game.EventManager.RegisterListener(MynosActionType.FadePlay2DSound, OnFadePlay2DSound);
-		Game.EventManager.RegisterListener(MynosActionType.FadeoutSound, OnFadeOutSound);
+		Game.EventManager.RegisterListener(MynosActionType.FadeOutSound, OnFadeOutSound);
 		Game.EventManager.RegisterListener(MynosActionType.StopSound, OnStopSound);
 		Game.EventManager.RegisterListener(MynosActionType.UnloadSoundAssets, OnUnloadSoundAssets);
 
-		Game.EventManager.RegisterListener(MynosActionType.Shake, OnShake);
+		Game.EventManager.RegisterListener(MynosActionType.StartShaking, OnShake);
 
 		Game.EventManager.RegisterListener(MynosActionType.SpeakText, OnSpeakText);
 		Game.EventManager.RegisterListener(MynosActionType.SpeakTextSilently, OnSpeakText);
@@ -61,16 +61,16 @@ public class SoundSystem : MynosSystem {
 		Game.EventManager.RegisterListener(MynosActionType.SpeakTextAtPosition, OnSpeakTextAtPosition);
 		Game.EventManager.RegisterListener(MynosActionType.SpeakTextExAtPosition, OnSpeakTextAtPosition);
 
-		Game.EventManager.RegisterListener(MynosActionType.SetVolumeOverall, OnSetVolume);
-		Game.EventManager.RegisterListener(MynosActionType.SetVolumeMusic, OnSetVolume);
-		Game.EventManager.RegisterListener(MynosActionType.SetVolumeEffect, OnSetVolume);
-		Game.EventManager.RegisterListener(MynosActionType.SetVolumeVoice, OnSetVolume);
-		Game.EventManager.RegisterListener(MynosActionType.SetVolumeVideo, OnSetVolume);
+		Game.EventManager.RegisterListener(MynosActionType.SetOverallVolume, OnSetVolume);
+		Game.EventManager.RegisterListener(MynosActionType.SetMusicVolume, OnSetVolume);
+		Game.EventManager.RegisterListener(MynosActionType.SetEffectVolume, OnSetVolume);
+		Game.EventManager.RegisterListener(MynosActionType.SetSpeechVolume, OnSetVolume);
+		Game.EventManager.RegisterListener(MynosActionType.SetVideoVolume, OnSetVolume);
 
 		Game.EventManager.RegisterListener(MynosActionType.SkipCutscene, OnSkipCutscene);
 
-		Game.EventManager.RegisterListener(MynosActionType.BeginMapChange, OnChangeScene);
-		Game.EventManager.RegisterListener(MynosEventType.MapLoaded, OnSceneChanged);
+		Game.EventManager.RegisterListener(MynosActionType.ChangeScene, OnChangeScene);
+		Game.EventManager.RegisterListener(MynosEventType.SceneChanged, OnSceneChanged);
 		Game.EventManager.RegisterListener(MynosActionType.PauseGame, OnPauseGame);
 
 		Game.EventManager.RegisterSkippable(MynosActionType.SpeakText, OnSkipSpeakText);
@@ -89,11 +89,11 @@ public class SoundSystem : MynosSystem {
 
 			// The volume properties start at 0 and take their user or default values when these
 			// queued events are handled.
-			Game.EventManager.QueueEvent(MynosActionType.SetVolumeOverall, userSettings.VolumeOverall);
-			Game.EventManager.QueueEvent(MynosActionType.SetVolumeEffect, userSettings.VolumeEffect);
-			Game.EventManager.QueueEvent(MynosActionType.SetVolumeVoice, userSettings.VolumeVoice);
-			Game.EventManager.QueueEvent(MynosActionType.SetVolumeMusic, userSettings.VolumeMusic);
-			Game.EventManager.QueueEvent(MynosActionType.SetVolumeVideo, userSettings.VolumeVideo);
+			Game.EventManager.QueueEvent(MynosActionType.SetOverallVolume, userSettings.VolumeOverall);
+			Game.EventManager.QueueEvent(MynosActionType.SetEffectVolume, userSettings.VolumeEffect);
+			Game.EventManager.QueueEvent(MynosActionType.SetSpeechVolume, userSettings.VolumeVoice);
+			Game.EventManager.QueueEvent(MynosActionType.SetMusicVolume, userSettings.VolumeMusic);
+			Game.EventManager.QueueEvent(MynosActionType.SetVideoVolume, userSettings.VolumeVideo);
 		}
 	}
 
@@ -118,13 +118,13 @@ public class SoundSystem : MynosSystem {
 			SoundSourceData dataOfSound = playingSoundsData[id];
 			// Ending a voice line clears the speaking character and reports SpeakingFinished with
 			// the line's IdleAfterSpeech flag, keyed by the speaking entity's ID.
-			if (dataOfSound.SoundType == MynosSoundType.VO) {
+			if (dataOfSound.SoundType == MynosSoundType.Speech) {
 				IntBoolData finishedSpeakingData = new IntBoolData();
 				finishedSpeakingData.Int = id;
 				finishedSpeakingData.Bool = dataOfSound.IdleAfterSpeech;
 
 				Game.EventManager.QueueEvent(MynosActionType.SetSpeakCharacter, new SetIntActionData(ReservedVariable.DeactivatedVariable.ToString(), id), "SoundSystem.UpdateSystem");
-				Game.EventManager.QueueEvent(MynosEventType.SpeakingFinished, finishedSpeakingData, "SoundSystem.UpdateSystem");
+				Game.EventManager.QueueEvent(MynosEventType.SpeakTextStopped, finishedSpeakingData, "SoundSystem.UpdateSystem");
 				speakTextActive = string.Empty;
 			}
 			DestroySound(id);
@@ -136,7 +136,7 @@ public class SoundSystem : MynosSystem {
 			holder.TimeRemaining -= dt;
 			if (holder.TimeRemaining <= 0) {
 				Game.EventManager.QueueEvent(MynosActionType.SetSpeakCharacter, new SetIntActionData(ReservedVariable.DeactivatedVariable.ToString(), holder.CharacterID), "SoundSystem.UpdateSystem");
-				Game.EventManager.QueueEvent(MynosEventType.SpeakingFinished, new IntBoolData(holder.CharacterID, holder.IdleAfterSpeech), "SoundSystem.UpdateSystem");
+				Game.EventManager.QueueEvent(MynosEventType.SpeakTextStopped, new IntBoolData(holder.CharacterID, holder.IdleAfterSpeech), "SoundSystem.UpdateSystem");
 
 				workDeadSpeakTexts.Add(holder);
 			}
@@ -234,7 +234,7 @@ public class SoundSystem : MynosSystem {
 	private void OnShake(MynosEvent e) {
 		ShakeData data = (ShakeData)e.EventData;
 		if (!string.IsNullOrEmpty(data.SoundFileName)) {
-			PlaySound(data.SoundFileName, MynosSoundType.SoundEffect, data.SoundVolume, false, data.EntityId, false, 0, false);
+			PlaySound(data.SoundFileName, MynosSoundType.Effect, data.SoundVolume, false, data.EntityId, false, 0, false);
 		}
 	}
 	private void OnSpeakText(MynosEvent e) {
@@ -245,9 +245,9 @@ public class SoundSystem : MynosSystem {
 		// The speaker is set and SpeakingStarted is fired immediately rather than queued, so
 		// listeners see the start before the sound is created.
 		Game.EventManager.FireImmediately(MynosActionType.SetSpeakCharacter, new SetIntActionData(ReservedVariable.DeactivatedVariable.ToString(), data.EntityId), "SoundSystem.OnSpeakText");
-		Game.EventManager.FireImmediately(MynosEventType.SpeakingStarted, null, "SoundSystem.OnSpeakText");
+		Game.EventManager.FireImmediately(MynosEventType.SpeakTextStarted, null, "SoundSystem.OnSpeakText");
 
-		PlaySound(data.SoundName, MynosSoundType.VO, data.Volume, false, data.EntityId, false, 0, false);
+		PlaySound(data.SoundName, MynosSoundType.Speech, data.Volume, false, data.EntityId, false, 0, false);
 		// The entry is missing when PlaySound could not find the clip and destroyed it. The holder
 		// then stands in for the sound, so listeners still get SpeakingFinished after the line's
 		// Duration.
@@ -266,7 +266,7 @@ public class SoundSystem : MynosSystem {
 	}
 	private void OnSpeakTextAtPosition(MynosEvent e) {
 		SpeechActionData data = (SpeechActionData)e.EventData;
-		PlaySound(data.SoundName, MynosSoundType.VO, 1, false, false, 0);
+		PlaySound(data.SoundName, MynosSoundType.Speech, 1, false, false, 0);
 		if (playingSoundsData.ContainsKey(data.EntityId)) {
 			playingSoundsData[data.EntityId].IdleAfterSpeech = true;
 		}
@@ -332,7 +332,7 @@ public class SoundSystem : MynosSystem {
 		PlaySound(clipName, soundType, volume, loop, gameObject.GetComponent<EntityComponent>().Id, alive, fadeTime, true);
 	}
 	private void PlaySound(string clipName, MynosSoundType soundType, float volume, bool loop, int entityId, bool alive, float fadeTime, bool destroyWhenFinished) {
-		if (soundType == MynosSoundType.VO) {
+		if (soundType == MynosSoundType.Speech) {
 			clipName = Game.VoiceLanguage + "/" + clipName;
 		}
 		if (clipName == null) {
@@ -516,22 +516,22 @@ public class SoundSystem : MynosSystem {
 	private float calculateVolume(MynosSoundType soundType, float volume) {
 		float result = 1;
 		switch (soundType) {
-			case MynosSoundType.SoundEffect:
+			case MynosSoundType.Effect:
 				result = volume * OverallVolume * EffectVolume;
 				break;
 			case MynosSoundType.Music:
 				result = volume * OverallVolume * MusicVolume;
 				break;
-			case MynosSoundType.Ambience:
+			case MynosSoundType.Overall:
 				result = volume * OverallVolume;
 				break;
-			case MynosSoundType.VO:
+			case MynosSoundType.Speech:
 				// Voice is further scaled by the default settings' level for the lower-cased voice
 				// language.
 				float VoiceLanguageVolume = Game.SystemManager.GetSystemDerivedFrom<ISettingsSystem>().GetDefaultSettings().MasterVoiceAudioLevel.GetValue(Game.VoiceLanguage.ToLower());
 				result = volume * OverallVolume * SpeechVolume * VoiceLanguageVolume;
 				break;
-			case MynosSoundType.VideoSound:
+			case MynosSoundType.Video:
 				result = volume * OverallVolume * VideoVolume;
 				break;
 			default:
@@ -549,16 +549,16 @@ public class SoundSystem : MynosSystem {
 			volume = 1;
 		}
 		switch ((MynosActionType)e.EventType) {
-			case MynosActionType.SetVolumeEffect:
+			case MynosActionType.SetEffectVolume:
 				EffectVolume = volume;
 				foreach (SoundSourceData data in playingSoundsData.Values) {
-					if (data.SoundType == MynosSoundType.SoundEffect) {
-						SetVolumeHelper(data, MynosSoundType.SoundEffect);
+					if (data.SoundType == MynosSoundType.Effect) {
+						SetVolumeHelper(data, MynosSoundType.Effect);
 					}
 				}
 				break;
 
-			case MynosActionType.SetVolumeMusic:
+			case MynosActionType.SetMusicVolume:
 				MusicVolume = volume;
 				foreach (SoundSourceData data in playingSoundsData.Values) {
 					if (data.SoundType == MynosSoundType.Music) {
@@ -567,27 +567,27 @@ public class SoundSystem : MynosSystem {
 				}
 				break;
 
-			case MynosActionType.SetVolumeOverall:
+			case MynosActionType.SetOverallVolume:
 				OverallVolume = volume;
 				foreach (SoundSourceData data in playingSoundsData.Values) {
 					SetVolumeHelper(data, data.SoundType);
 				}
 				break;
 
-			case MynosActionType.SetVolumeVoice:
+			case MynosActionType.SetSpeechVolume:
 				SpeechVolume = volume;
 				foreach (SoundSourceData data in playingSoundsData.Values) {
-					if (data.SoundType == MynosSoundType.VO) {
-						SetVolumeHelper(data, MynosSoundType.VO);
+					if (data.SoundType == MynosSoundType.Speech) {
+						SetVolumeHelper(data, MynosSoundType.Speech);
 					}
 				}
 				break;
 
-			case MynosActionType.SetVolumeVideo:
+			case MynosActionType.SetVideoVolume:
 				VideoVolume = volume;
 				foreach (SoundSourceData data in playingSoundsData.Values) {
-					if (data.SoundType == MynosSoundType.VideoSound) {
-						SetVolumeHelper(data, MynosSoundType.VideoSound);
+					if (data.SoundType == MynosSoundType.Video) {
+						SetVolumeHelper(data, MynosSoundType.Video);
 					}
 				}
 				break;
@@ -641,7 +641,7 @@ public class SoundSystem : MynosSystem {
 					"SoundSystem.OnSkipSpeakText"
 					);
 				Game.EventManager.FireImmediately(
-					MynosEventType.SpeakingFinished,
+					MynosEventType.SpeakTextStopped,
 					new IntBoolData(holder.CharacterID, holder.IdleAfterSpeech),
 					"SoundSystem.OnSkipSpeakText"
 					);

@@ -53,7 +53,7 @@ namespace Zallelia.Mynos.Systems {
 				// The type check comes first because the event type can be other than
 				// MynosEventType, such as an action type.
 				if (e.EventType is MynosEventType) {
-					if ((MynosEventType)e.EventType == MynosEventType.eventInitGame) {
+					if ((MynosEventType)e.EventType == MynosEventType.GameInitializing) {
 						gameStarted = true;
 						Debug (e.ToString ());
 					}

@@ -92,7 +92,7 @@ namespace Zallelia.Mynos.Tests
 		{
 			Game.EventManager.FireImmediately(new MynosEvent(MynosActionType.StartDialogue, dialogue.Name));
 			// Layer 1 is the second layer added in SetUp, the highest valid index with two layers.
-			Game.EventManager.FireImmediately(new MynosEvent(MynosActionType.ChangeCurrentDialogueLayer, 1));
+			Game.EventManager.FireImmediately(new MynosEvent(MynosActionType.ChangeDialogueLayer, 1));
 			Assert.Equal(1, dialogueSystem.CurrentDialogue.CurrentLayer);
 		}
 		

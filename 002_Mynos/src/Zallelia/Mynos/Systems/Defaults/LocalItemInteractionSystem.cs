@@ -21,10 +21,10 @@ namespace Zallelia.Mynos.Systems.Defaults {
 
 			variableSystem = Game.GetComponent<VariableSystem> ();
 
-			Game.EventManager.RegisterListener (MynosActionType.actionWalkNonBlocking, new EventManager.EventDelegate (OnSetWalkToPoint));
-			Game.EventManager.RegisterListener (MynosActionType.actionSetLocalItemReachAble, new EventManager.EventDelegate (OnSetLocalItemReachable));
-			Game.EventManager.RegisterListener (MynosActionType.actionPickupLocalItem, new EventManager.EventDelegate(OnPickUpLocalItem));
-			Game.EventManager.RegisterListener (MynosActionType.actionSetLocalItemHotspotInteraction, new EventManager.EventDelegate (OnSetLocalItemHotspotInteraction));
+			Game.EventManager.RegisterListener (MynosActionType.WalkNonBlocking, new EventManager.EventDelegate (OnSetWalkToPoint));
+			Game.EventManager.RegisterListener (MynosActionType.SetLocalItemReachable, new EventManager.EventDelegate (OnSetLocalItemReachable));
+			Game.EventManager.RegisterListener (MynosActionType.PickUpLocalItem, new EventManager.EventDelegate(OnPickUpLocalItem));
+			Game.EventManager.RegisterListener (MynosActionType.SetLocalItemHotSpotInteraction, new EventManager.EventDelegate (OnSetLocalItemHotspotInteraction));
 
 			// All reserved local item variables start at -1 so that readers never see a stale id
 			// or verb before the first pickup.
@@ -79,7 +79,7 @@ namespace Zallelia.Mynos.Systems.Defaults {
 
 			// Both variables are set before the event is queued, so listeners handling it read
 			// this item's values.
-			Game.EventManager.QueueEvent (MynosEventType.eventPickupLocalItem);
+			Game.EventManager.QueueEvent (MynosEventType.LocalItemPickedUp);
 
 			// reset
 			variableSystem.SetIntValue(ReservedVariable.LocalItemActionCurrent.ToString(), variableEmptyValue);

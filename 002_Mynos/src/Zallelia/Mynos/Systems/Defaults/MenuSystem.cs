@@ -21,9 +21,9 @@ namespace Zallelia.Mynos.Systems.Defaults {
     public override void InitSystem(IGame game) {
       base.InitSystem(game);
 
-			Game.EventManager.RegisterListener(MynosActionType.actionSetMenuOpen, OnShowMenu);
-			Game.EventManager.RegisterListener(MynosActionType.actionShowMenuLoadSave, OnShowMenuLoadSave);
-			Game.EventManager.RegisterListener(MynosActionType.actionShowMenuOptions, OnShowMenuOptions);
+			Game.EventManager.RegisterListener(MynosActionType.ShowMenu, OnShowMenu);
+			Game.EventManager.RegisterListener(MynosActionType.ShowMenuLoadSave, OnShowMenuLoadSave);
+			Game.EventManager.RegisterListener(MynosActionType.ShowMenuOptions, OnShowMenuOptions);
 
 			Game.VariableSystem.SetBoolValue (ReservedVariable.MenuOpen.ToString (), false);
     }
@@ -68,9 +68,9 @@ namespace Zallelia.Mynos.Systems.Defaults {
 					SetBoolActionData actionData = new SetBoolActionData ();
 					actionData.VariableName = ReservedVariable.MenuOpen.ToString ();
 					actionData.VariableValue = menuOpenAfterCall;
-					Game.EventManager.FireImmediately (MynosActionType.actionSetBool, actionData, "MenuSystem.ChangeMenuState");
+					Game.EventManager.FireImmediately (MynosActionType.SetBool, actionData, "MenuSystem.ChangeMenuState");
 
-					Game.EventManager.QueueEvent (MynosEventType.eventMenu, menuOpenAfterCall, "MenuSystem.ChangeMenuState");
+					Game.EventManager.QueueEvent (MynosEventType.MenuShowing, menuOpenAfterCall, "MenuSystem.ChangeMenuState");
         }
         else {
           Debug.LogError("Not able to show menu, entity has no MenuComponent: " + guiId);
@@ -84,7 +84,7 @@ namespace Zallelia.Mynos.Systems.Defaults {
       this.menuVisualization.gameObject.SetActive(true);
       this.menuVisualization.Open();
 
-			Game.EventManager.QueueEvent(MynosActionType.actionPauseGameStart, null, "MenuSystem.ShowMenu");
+			Game.EventManager.QueueEvent(MynosActionType.PauseGameStart, null, "MenuSystem.ShowMenu");
     }
 
     /// <summary>
@@ -98,14 +98,14 @@ namespace Zallelia.Mynos.Systems.Defaults {
   		this.menuVisualization.gameObject.SetActive(true);
       this.menuVisualization.OpenLoadSave();
 
-			Game.EventManager.QueueEvent(MynosActionType.actionPauseGameStart, null, "MenuSystem.ShowLoadSave");
+			Game.EventManager.QueueEvent(MynosActionType.PauseGameStart, null, "MenuSystem.ShowLoadSave");
     }
 
     private void ShowOptions() {
   		this.menuVisualization.gameObject.SetActive(true);
       this.menuVisualization.OpenOptions();
 
-			Game.EventManager.QueueEvent(MynosActionType.actionPauseGameStart, null, "MenuSystem.ShowOptions");
+			Game.EventManager.QueueEvent(MynosActionType.PauseGameStart, null, "MenuSystem.ShowOptions");
     }
   }
 }

@@ -110,8 +110,8 @@ namespace Zallelia.Mynos.Systems.Scene
 			{
 				switch((MynosActionType)e.EventType)
 				{
-					case MynosActionType.Show:
-					case MynosActionType.Hide:
+					case MynosActionType.ActivateEntity:
+					case MynosActionType.DeactivateEntity:
 					{
 						// EventData is assumed to be a boxed int entity id; any other payload
 						// throws an InvalidCastException.
@@ -124,7 +124,7 @@ namespace Zallelia.Mynos.Systems.Scene
 						break;
 					}
 					
-					case MynosActionType.Destroy:
+					case MynosActionType.DestroyEntity:
 					{
 						var id = (int)e.EventData;
 						// The id is recorded before storing so every later action for this entity
@@ -135,7 +135,7 @@ namespace Zallelia.Mynos.Systems.Scene
 						break;
 					}
 					
-					case MynosActionType.MoveToPos:
+					case MynosActionType.SetPosition:
 					{
 						var id = ((IEntityData)e.EventData).EntityId;
 						if(!destroyedEntities.Contains(id))
@@ -155,7 +155,7 @@ namespace Zallelia.Mynos.Systems.Scene
 						break;
 					}
 					
-					case MynosActionType.TurnTo:
+					case MynosActionType.SetRotation:
 					{
 						var id = ((IEntityData)e.EventData).EntityId;
 						if(!destroyedEntities.Contains(id))
@@ -173,7 +173,7 @@ namespace Zallelia.Mynos.Systems.Scene
 						break;
 					}
 					
-					case MynosActionType.SetEntityColor:
+					case MynosActionType.SetLight:
 					{
 						var id = ((LightData)e.EventData).EntityId;
 						if(!destroyedEntities.Contains(id))
@@ -225,7 +225,7 @@ namespace Zallelia.Mynos.Systems.Scene
 					}
 					
 					case MynosActionType.Reposition:
-					case MynosActionType.AttachItem:
+					case MynosActionType.AttachItemToEntity:
 					{
 						// Removing before adding moves a repeated event to the end of the list, so
 						// replay keeps the latest ordering; equality depends on MynosEvent's
