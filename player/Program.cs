@@ -44,6 +44,7 @@ public static class Program
 		camera.tag = "MainCamera";
 		GameObject gamePrefab = new GameObject("GamePrefab");
 		gamePrefab.SetActive(false);
+		// The game's systems; MynosGame adds its defaults beside them.
 		gamePrefab.AddComponent<MynosGame>();
 		gamePrefab.SetActive(true);
 	}
