@@ -23,6 +23,11 @@ public static class Program
 		Application.dataPath = Path.Combine(checkout, "Assets");
 		Host.ScenesInBuild.Add("UnitTestScene2");
 		Host.ScenesInBuild.Add("NavigationTestScene");
+		if (args.Length > 0 && args[0] == "test")
+		{
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "MynosTest-" + Guid.NewGuid().ToString("N"));
+			return RunTests();
+		}
 		Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Mynos");
 		int frames = args.Length > 1 && args[0] == "frames" ? int.Parse(args[1]) : int.MaxValue;
 		StartGame();
@@ -45,7 +50,41 @@ public static class Program
 		GameObject gamePrefab = new GameObject("GamePrefab");
 		gamePrefab.SetActive(false);
 		// The game's systems; MynosGame adds its defaults beside them.
-		gamePrefab.AddComponent<MynosGame>();
+		gamePrefab.AddComponent<LanguageSystem>();
+		gamePrefab.AddComponent<GraphicsSystem>();
+		gamePrefab.AddComponent<SoundSystem>();
+		gamePrefab.AddComponent<MovementAlcatrazSystem>();
+		gamePrefab.AddComponent<AnimationCheckingSystem>();
+		gamePrefab.AddComponent<FollowerInteractSystem>();
+		gamePrefab.AddComponent<InputSystem>();
+		gamePrefab.AddComponent<AutoSaveSystem>();
+		gamePrefab.AddComponent<QuickSaveSystem>();
+		gamePrefab.AddComponent<InventoryOpenerSystem>();
+		gamePrefab.AddComponent<IncomingItemVisualizationSystemC>();
+		gamePrefab.AddComponent<ObjectiveSystem>();
+		gamePrefab.AddComponent<ObjectiveViewSystem>();
+		gamePrefab.AddComponent<MynosGame>().LoadingScreenTexture = Resources.Load("LoadingScreen") as Texture;
 		gamePrefab.SetActive(true);
+	}
+
+	/// <summary>
+	/// Runs MynosTestRunner: Start, RunAllTests, then frames until the level loads it asks for
+	/// are over; prints each failure and the counts.
+	/// </summary>
+	private static int RunTests()
+	{
+		MynosTestRunner runner = new GameObject("MynosTestRunner").AddComponent<MynosTestRunner>();
+		Host.RunFrame(FrameTime);
+		runner.RunAllTests();
+		for (int frame = 0; frame < 10 && Application.isLoadingLevel; frame++)
+		{
+			Host.RunFrame(FrameTime);
+		}
+		foreach (var failure in runner.LastResult.Failures)
+		{
+			Console.WriteLine("FAILED " + failure.Key + ": " + failure.Value);
+		}
+		Console.WriteLine(runner.LastResult.PassCount + " passed, " + runner.LastResult.FailCount + " failed");
+		return runner.LastResult.FailCount == 0 ? 0 : 1;
 	}
 }

@@ -69,6 +69,27 @@ public class MynosTestRunner : MonoBehaviour
 		testSuite.AddAll(new TimerSystemTest());
 		testSuite.AddAll(new XMLSerializationTest());
 		testSuite.AddAll(new DecisionSystemTest());
+		testSuite.AddAll(new SettingsSystemTest());
+		testSuite.AddAll(new LanguageSystemTest());
+		testSuite.AddAll(new GraphicsSystemTest());
+		testSuite.AddAll(new SoundSystemTest());
+		testSuite.AddAll(new FlickerSoundObserverTest());
+		testSuite.AddAll(new SceneHistoryTest());
+		testSuite.AddAll(new AssetBundleSystemTest());
+		testSuite.AddAll(new MovementTest());
+		testSuite.AddAll(new AlcatrazMovementTest());
+		testSuite.AddAll(new FollowerTest());
+		testSuite.AddAll(new InputSystemTest());
+		testSuite.AddAll(new HotspotEntityTest());
+		testSuite.AddAll(new LocalItemInteractionSystemTest());
+		testSuite.AddAll(new GuiButtonTest());
+		testSuite.AddAll(new FlickerTest());
+		testSuite.AddAll(new SavegameSystemTest());
+		testSuite.AddAll(new AutoSaveSystemTest());
+		testSuite.AddAll(new QuickSaveSystemTest());
+		testSuite.AddAll(new ScreenshotSystemTest());
+		testSuite.AddAll(new FadeSystemTest());
+		testSuite.AddAll(new MenuSystemTest());
 	}
 	
 	/// <summary>

@@ -76,5 +76,13 @@ namespace UnityEngine
 		{
 			isQuitting = true;
 		}
+
+		/// <summary>
+		/// Saves the screen as a PNG file; with nothing rendered, a black image of the screen's size.
+		/// </summary>
+		public static void CaptureScreenshot(string filename)
+		{
+			System.IO.File.WriteAllBytes(filename, BlankPng.Encode(Screen.width, Screen.height));
+		}
 	}
 }

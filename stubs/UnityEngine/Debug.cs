@@ -27,5 +27,12 @@ namespace UnityEngine
 		{
 			Console.WriteLine("[Exception] " + exception);
 		}
+
+		/// <summary>
+		/// Draws a line in the editor's scene view; nothing is drawn here.
+		/// </summary>
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+		{
+		}
 	}
 }

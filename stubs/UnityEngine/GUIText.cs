@@ -6,5 +6,10 @@ namespace UnityEngine
 	/// </summary>
 	public class GUIText : Behaviour
 	{
+		public string text = "";
+
+		public Font font;
+
+		public int fontSize;
 	}
 }

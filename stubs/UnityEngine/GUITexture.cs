@@ -6,5 +6,8 @@ namespace UnityEngine
 	/// </summary>
 	public class GUITexture : Behaviour
 	{
+		public Texture texture;
+
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 	}
 }

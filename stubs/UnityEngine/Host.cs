@@ -62,6 +62,10 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.frameCount++;
 			Application.CompletePendingLoad();
+			foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
+			{
+				source.Advance(deltaTime);
+			}
 			List<MonoBehaviour> behaviours = RunningBehaviours();
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
 			{

@@ -7,5 +7,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+
+		public Material sharedMaterial;
 	}
 }

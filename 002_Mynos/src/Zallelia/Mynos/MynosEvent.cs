@@ -1,3 +1,6 @@
+using System.Xml.Serialization;
+using Zallelia.Mynos.EventData;
+
 namespace Zallelia.Mynos
 {
 	/// <summary>
@@ -5,9 +8,22 @@ namespace Zallelia.Mynos
 	/// object), its data, where it came from and how long it has been running. Two events are
 	/// equal when their types and data are.
 	/// </summary>
+	[XmlInclude(typeof(MynosActionType))]
+	[XmlInclude(typeof(MynosEventType))]
+	[XmlInclude(typeof(IntVector3FData))]
+	[XmlInclude(typeof(IntIntData))]
+	[XmlInclude(typeof(LightData))]
+	[XmlInclude(typeof(SetIntActionData))]
 	public class MynosEvent
 	{
 		private bool skipped;
+
+		/// <summary>
+		/// An event without type or data, for the XmlSerializer (savegames).
+		/// </summary>
+		public MynosEvent()
+		{
+		}
 
 		/// <summary>
 		/// An event of the type, without data.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zallelia.Mynos.Systems;
+using Zallelia.Mynos.Systems.Defaults;
 
 namespace Zallelia.Mynos
 {
@@ -156,7 +157,8 @@ namespace Zallelia.Mynos
 		/// </summary>
 		public bool EqualLanguage()
 		{
-			return true;
+			// The texts are written in the default settings' language.
+			return SelectedLanguage == systemManager.GetSystemDerivedFrom<ISettingsSystem>().GetDefaultSettings().Language;
 		}
 
 		/// <summary>
@@ -164,7 +166,16 @@ namespace Zallelia.Mynos
 		/// </summary>
 		public string LanguageMessage(int id)
 		{
-			return id.ToString();
+			// A language's messages are the "id=message" lines of Languages/<language>.txt.
+			string prefix = id + "=";
+			foreach (string line in System.IO.File.ReadAllLines(Application.dataPath + "/Languages/" + SelectedLanguage + ".txt"))
+			{
+				if (line.StartsWith(prefix))
+				{
+					return line.Substring(prefix.Length);
+				}
+			}
+			return string.Empty;
 		}
 
 		/// <summary>
@@ -176,6 +187,24 @@ namespace Zallelia.Mynos
 			systems.Add(DefaultSystem<EntitySystem, EntitySystem>());
 			systems.Add(DefaultSystem<VariableSystem, VariableSystem>());
 			systems.Add(DefaultSystem<LogSystem, LogSystem>());
+			systems.Add(DefaultSystem<ISettingsSystem, SettingsSystem>());
+			systems.Add(DefaultSystem<TimerSystem, TimerSystem>());
+			systems.Add(DefaultSystem<PositionSystem, PositionSystem>());
+			systems.Add(DefaultSystem<LightSystem, LightSystem>());
+			systems.Add(DefaultSystem<InventorySystem, InventorySystem>());
+			systems.Add(DefaultSystem<DialogueSystem, DialogueSystem>());
+			systems.Add(DefaultSystem<CharacterSystem, CharacterSystem>());
+			systems.Add(DefaultSystem<AnimationSystem, AnimationSystem>());
+			systems.Add(DefaultSystem<SceneSystem, SceneSystem>());
+			systems.Add(DefaultSystem<IAssetSystem, AssetBundleSystem>());
+			systems.Add(DefaultSystem<IMovementSystem, MovementBasicSystem>());
+			systems.Add(DefaultSystem<HotspotSystem, HotspotSystem>());
+			systems.Add(DefaultSystem<LocalItemInteractionSystem, LocalItemInteractionSystem>());
+			systems.Add(DefaultSystem<EffectSkipSystem, EffectSkipSystem>());
+			systems.Add(DefaultSystem<SavegameSystem, SavegameSystem>());
+			systems.Add(DefaultSystem<ScreenshotSystem, ScreenshotSystem>());
+			systems.Add(DefaultSystem<FadeSystem, FadeSystem>());
+			systems.Add(DefaultSystem<MenuSystem, MenuSystem>());
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 namespace Zallelia.Mynos.Systems.Defaults {
   using UnityEngine;
   using Zallelia.Mynos;
+  using Zallelia.Mynos.EventData;
 	using Zallelia.Mynos.Triggers;
 
   /// <summary>

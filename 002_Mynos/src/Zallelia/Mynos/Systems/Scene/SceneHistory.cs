@@ -148,7 +148,7 @@ namespace Zallelia.Mynos.Systems.Scene
 					// wins for an entity.
 					case MynosActionType.MoveTo:
 					{
-						var id = ((IntIntData)e.EventData).FirstInt;
+						var id = ((IntVector3FData)e.EventData).Int;
 						if(!destroyedEntities.Contains(id))
 							positionActions.Dictionary.AddOrUpdate(id, e);
 						
