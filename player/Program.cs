@@ -49,7 +49,9 @@ public static class Program
 		camera.tag = "MainCamera";
 		GameObject gamePrefab = new GameObject("GamePrefab");
 		gamePrefab.SetActive(false);
-		// The game's systems; MynosGame adds its defaults beside them.
+		// GamePrefab lives through level loads; the game's systems, MynosGame adds its defaults
+		// beside them.
+		gamePrefab.AddComponent<DontDestroyComponent>();
 		gamePrefab.AddComponent<LanguageSystem>();
 		gamePrefab.AddComponent<GraphicsSystem>();
 		gamePrefab.AddComponent<SoundSystem>();
@@ -64,7 +66,14 @@ public static class Program
 		gamePrefab.AddComponent<ObjectiveSystem>();
 		gamePrefab.AddComponent<ObjectiveViewSystem>();
 		gamePrefab.AddComponent<MynosGame>().LoadingScreenTexture = Resources.Load("LoadingScreen") as Texture;
+		// The prefab's voice language: the asset system names assets with it before LanguageSystem's
+		// choice arrives.
+		gamePrefab.GetComponent<MynosGame>().VoiceLanguage = "EN";
 		gamePrefab.SetActive(true);
+		// The game's menu: an entity, closed until MenuSystem opens it, that lives through level loads.
+		GameObject menu = new GameObject("Menu", typeof(DontDestroyComponent), typeof(MenuMediator));
+		gamePrefab.GetComponent<MynosGame>().EntitySystem.AddEntity(menu);
+		gamePrefab.GetComponent<Zallelia.Mynos.Systems.Defaults.MenuSystem>().GuiId = menu.GetComponent<EntityComponent>().Id;
 	}
 
 	/// <summary>

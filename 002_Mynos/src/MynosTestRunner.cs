@@ -84,6 +84,9 @@ public class MynosTestRunner : MonoBehaviour
 		testSuite.AddAll(new LocalItemInteractionSystemTest());
 		testSuite.AddAll(new GuiButtonTest());
 		testSuite.AddAll(new FlickerTest());
+		testSuite.AddAll(new ObjectiveViewSystemTest());
+		testSuite.AddAll(new InventoryTest());
+		testSuite.AddAll(new InventoryOpenerTest());
 		testSuite.AddAll(new SavegameSystemTest());
 		testSuite.AddAll(new AutoSaveSystemTest());
 		testSuite.AddAll(new QuickSaveSystemTest());

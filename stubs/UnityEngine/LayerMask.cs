@@ -8,7 +8,7 @@ namespace UnityEngine
 	/// </summary>
 	public struct LayerMask
 	{
-		private static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		private static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 
 		/// <summary>
 		/// The index of the layer with the name, or -1 when there is none.

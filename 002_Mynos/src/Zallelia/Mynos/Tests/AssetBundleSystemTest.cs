@@ -23,13 +23,14 @@ namespace Zallelia.Mynos.Tests
 			Assert.NotNull(assets.LoadAssetByName("EN/Default") as AudioClip);
 			Assert.NotNull(assets.LoadAssetByName("Inventory/INV_outer_folder_ItemArea") as Texture2D);
 			
-			// A scene's bundles load on ChangeScene and are unloaded once the next scene has changed.
+			// A scene's bundles load on ChangeScene and are unloaded once the next scene has changed
+			// (the next one is not in the build, so no level load is left pending for later tests).
 			Game.EventManager.QueueEvent(MynosActionType.ChangeScene, "UnitTestScene2");
 			Game.EventManager.QueueEvent(MynosEventType.SceneChanged, "UnitTestScene2");
 			Game.EventManager.ProcessEvents();
 			Assert.NotNull(assets.LoadAssetByName("UnitTestScene2_sfx") as AudioClip);
-			Game.EventManager.QueueEvent(MynosActionType.ChangeScene, "NavigationTestScene");
-			Game.EventManager.QueueEvent(MynosEventType.SceneChanged, "NavigationTestScene");
+			Game.EventManager.QueueEvent(MynosActionType.ChangeScene, "NavigationTestScene2");
+			Game.EventManager.QueueEvent(MynosEventType.SceneChanged, "NavigationTestScene2");
 			Game.EventManager.ProcessEvents();
 			Assert.Null(assets.LoadAssetByName("UnitTestScene2_sfx"));
 			Assert.NotNull(assets.LoadAssetByName("Inventory/INV_outer_folder_ItemArea"));

@@ -1,18 +1,18 @@
-using System.Collections.Generic;
+using System.Linq;
 using SharpUnit;
 using UnityEngine;
 using Zallelia.Mynos.EventData;
+using Zallelia.Mynos.Systems.Defaults;
 
 namespace Zallelia.Mynos.Tests
 {
 	/// <summary>
 	/// TestCase for the inventory: the folder, its items, tabs and buttons, lock and invert.
 	/// </summary>
-	public class InventoryTest : MynosTestCase
+	public class InventoryTest : PlayerGameTestCase
 	{
 		private GameObject inventory;
 		private GameObject itemArea;
-		private List<MynosEvent> events;
 
 		/// <summary>
 		/// Builds the scene's inventory (Joe 1 is the main character, with a key and a rope;
@@ -20,59 +20,64 @@ namespace Zallelia.Mynos.Tests
 		/// </summary>
 		public override void SetUp()
 		{
+			// The objectives view that the help button opens, as its prefab has it.
+			GameObject helpSet = new GameObject("HelpSet");
+			helpSet.SetActive(false);
+			Button(helpSet, "BackButton", 0f, 0f, 0f);
+			Button(helpSet, "CharacterChangeButton", 0f, 0f, 0f);
+			Child(helpSet, "Joe");
+			Child(helpSet, "Christine");
+			Resources.Put("Prefabs/HelpSet", helpSet);
 			base.SetUp();
-			GameObject.name = "GamePrefab";
 			Screen.width = 1024;
 			Screen.height = 768;
-			events = new List<MynosEvent>();
-			Game.EventManager.RegisterListener(e => events.Add(e));
-			foreach (string item in new string[] { "PlayerId", "ITM_AL_Key", "ITM_AL_Rope", "ITM_SF_Card" })
+			foreach (string item in new string[] { "PlayerId", "ITM_AL_Key", "ITM_AL_Rope", "ITM_AL_Map", "ITM_SF_Card" })
 			{
-				Game.VariableSystem.SetIntValue(item, 1);
+				Game.VariableSystem.SetIntValue(item, item.EndsWith("Map") ? 0 : 1);
 			}
-			Game.VariableSystem.SetIntValue("ITM_AL_Map", 0);
-
 			inventory = new GameObject("Inventory");
 			inventory.AddComponent<EntityComponent>().Id = 50;
-			InventoryMediator mediator = inventory.AddComponent<InventoryMediator>();
-			mediator.joeId = 1;
-			mediator.christineId = 2;
-			mediator.itemsPerColumn = 2;
-			mediator.columnWidth = 0.01f;
-			mediator.itemStartX = 10f;
-			mediator.itemStartY = 10f;
-			mediator.itemSlotWidth = 10f;
-			mediator.itemSlotHeight = 15f;
-			mediator.itemHeight = 10f;
+			InventoryMediator m = inventory.AddComponent<InventoryMediator>();
+			m.joeId = 1;
+			m.christineId = 2;
+			m.itemsPerColumn = 2;
+			m.columnWidth = 0.01f;
+			m.itemStartY = m.itemSlotWidth = m.itemHeight = 10f;
+			m.itemStartX = 62f;
+			m.itemSlotHeight = 15f;
 			GameObject folder = Child(inventory, "Folder");
 			MoveInOutHelper mover = folder.AddComponent<MoveInOutHelper>();
 			mover.fadePosition = new Vector3(-1f, 0f, 0f);
 			mover.startsAtFadePosition = true;
 			mover.secondsToMove = 0.1f;
 			itemArea = Child(folder, "ItemArea");
-			GameObject back = AlcatrazGuiCreator.CreateTexture(0f, 0f, 0f, false, false, false, 0.8f, 1f, 100f, null);
+			GameObject back = AlcatrazGuiCreator.CreateTexture(40f, 0f, 0f, false, false, false, 0.8f, 1f, 100f, null);
 			back.name = "FolderBack";
 			back.transform.parent = itemArea.transform;
-			Button(back, "JoeInvButton", 36f, 80f, 1f);
-			Button(back, "ChristineInvButton", 46f, 80f, 2f);
-			Button(folder, "JoeCharacterButton", 40f, 60f, 0f).AddComponent<GUITexture>();
-			Button(folder, "ChristineCharacterButton", 50f, 60f, 0f).AddComponent<GUITexture>();
-			Button(folder, "HelpButton", 40f, 40f, 0f);
-			Button(folder, "OpenMenuButton", 50f, 40f, 0f);
-			Button(folder, "OpenMenuOptions", 40f, 20f, 0f);
-			Button(folder, "OpenMenuLoadSave", 50f, 20f, 0f);
+			// Right of the hidden opener button. The tabs move with the item area, 4 % to the right
+			// once three columns are laid out.
+			Button(back, "JoeInvButton", 76f, 80f, 1f);
+			Button(back, "ChristineInvButton", 86f, 80f, 2f);
+			Button(folder, "JoeCharacterButton", 80f, 60f, 0f).AddComponent<GUITexture>();
+			Button(folder, "ChristineCharacterButton", 90f, 60f, 0f).AddComponent<GUITexture>();
+			Button(folder, "HelpButton", 80f, 40f, 0f);
+			Button(folder, "OpenMenuButton", 90f, 40f, 0f);
+			Button(folder, "OpenMenuOptions", 80f, 20f, 0f);
+			Button(folder, "OpenMenuLoadSave", 90f, 20f, 0f);
 			Child(Child(inventory, "HoverTexts"), "itm_al_key").AddComponent<TextComponent>().Text = "A key";
 			GameObject speakTexts = Child(inventory, "SpeakTexts");
 			Child(speakTexts, "ITM_AL_Key").AddComponent<EntityComponent>().Id = 51;
 			Child(speakTexts, "ITM_AL_Key_1").AddComponent<EntityComponent>().Id = 52;
 			inventory.AddComponent<InventoryStarter>();
 			Game.EntitySystem.FindComponents();
+			Input.mousePosition = new Vector3(700f, 300f, 0f);
 			Frames(1);
 		}
 
 		public override void TearDown()
 		{
 			GameObject.DestroyImmediate(inventory);
+			Resources.Put("Prefabs/HelpSet", null);
 			base.TearDown();
 		}
 
@@ -118,20 +123,19 @@ namespace Zallelia.Mynos.Tests
 			Frames(2);
 		}
 
+		private bool Has(object type)
+		{
+			return Events.Exists(x => x.EventType.Equals(type));
+		}
+
 		private object Last(object type)
 		{
-			MynosEvent e = events.FindLast(x => x.EventType.Equals(type));
-			return e == null ? null : e.EventData;
+			return Events.FindLast(x => x.EventType.Equals(type)).EventData;
 		}
 
 		private string Items()
 		{
-			string names = "";
-			foreach (GuiButton button in itemArea.GetComponentsInChildren<GuiButton>())
-			{
-				names += button.name.StartsWith("Item_") ? button.name.Substring(5) + " " : "";
-			}
-			return names;
+			return string.Concat(itemArea.GetComponentsInChildren<GuiButton>().Where(b => b.name.StartsWith("Item_")).Select(b => b.name.Substring(5) + " "));
 		}
 
 		private string Variable(string name)
@@ -146,7 +150,6 @@ namespace Zallelia.Mynos.Tests
 		[UnitTest()]
 		public void TestOpenAndClose()
 		{
-			Input.mousePosition = new Vector3(300f, 300f, 0f);
 			Send(MynosActionType.ShowInventory, true);
 			Assert.True(Game.VariableSystem.GetBoolValue("Inventory"));
 			Assert.Equal("ITM_AL_Key ITM_AL_Rope ", Items());
@@ -165,19 +168,19 @@ namespace Zallelia.Mynos.Tests
 		public void TestItems()
 		{
 			Send(MynosActionType.ShowInventory, true);
-			Click(13f, 29f, 0);
+			Click(65f, 29f, 0);
 			Assert.Equal("A key", Last(MynosActionType.ShowCursorText));
 			Assert.Equal("ITM_AL_Key", Variable("ItemSelected"));
-			events.Clear();
-			Click(13f, 29f, 0);
+			Events.Clear();
+			Click(65f, 29f, 0);
 			Assert.Equal("None", Variable("ItemSelected"));
 			Assert.Equal("View", ((SetStringActionData)Last(MynosActionType.SetCursorText)).VariableValue);
-			Click(13f, 29f, 0);
-			Click(13f, 14f, 0);
+			Click(65f, 29f, 0);
+			Click(65f, 14f, 0);
 			Assert.Equal("ITM_AL_Rope", Variable("TargetItemSelected"));
-			Assert.True(events.Exists(x => x.EventType.Equals(MynosEventType.TargetItemSelected)));
+			Assert.True(Has(MynosEventType.TargetItemSelected));
 			Game.VariableSystem.SetStringValue("ItemSelected", "None");
-			Click(13f, 29f, 1);
+			Click(65f, 29f, 1);
 			Assert.Equal("ITM_AL_Key_1", ((SpeechActionData)Last(MynosActionType.SpeakText)).SoundName);
 		}
 
@@ -189,18 +192,20 @@ namespace Zallelia.Mynos.Tests
 		public void TestTabsAndButtons()
 		{
 			Send(MynosActionType.ShowInventory, true);
-			Click(53f, 84f, 0);
+			Click(93f, 84f, 0);
 			Assert.Equal("ITM_SF_Card ", Items());
-			Click(43f, 64f, 0);
+			Click(83f, 64f, 0);
 			Game.EventManager.FireImmediately(MynosActionType.PauseGame, true);
-			Click(53f, 64f, 0);
-			Assert.Null(Last(MynosActionType.SwitchCharacter));
+			Click(93f, 64f, 0);
+			Assert.False(Has(MynosActionType.SwitchCharacter));
 			Game.EventManager.FireImmediately(MynosActionType.PauseGame, false);
-			Click(53f, 64f, 0);
-			Assert.True(events.Exists(x => x.EventType.Equals(MynosActionType.SwitchCharacter)));
-			Click(43f, 44f, 0);
-			Assert.Equal(true, Last(MynosActionType.ShowObjectives));
-			Click(53f, 44f, 0);
+			Click(93f, 64f, 0);
+			Assert.True(Has(MynosActionType.SwitchCharacter));
+			Click(83f, 44f, 0);
+			Assert.True(GamePrefab.GetComponent<ObjectiveViewSystem>().Visualization.activeSelf);
+			// No menu in this scene: the menu system leaves ShowMenu alone.
+			GamePrefab.GetComponent<MenuSystem>().GuiId = -1;
+			Click(93f, 44f, 0);
 			Assert.True(Game.Pause);
 			Frames(60);
 			Assert.False(Game.Pause);

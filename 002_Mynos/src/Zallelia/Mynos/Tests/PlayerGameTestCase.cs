@@ -5,13 +5,15 @@ using UnityEngine;
 namespace Zallelia.Mynos.Tests
 {
 	/// <summary>
-	/// A test case with GamePrefab built as the player builds it, with the language, graphics,
-	/// sound, movement, idle animation, follower, auto save, quick save and objective systems, started and
+	/// A test case with the main camera and GamePrefab built as the player builds it, with the language, graphics,
+	/// sound, movement, idle animation, follower, input, auto save, quick save and objective systems, started and
 	/// its start-up events handled.
 	/// </summary>
 	public class PlayerGameTestCase : TestCase
 	{
 		protected GameObject GamePrefab { get; private set; }
+
+		private GameObject mainCamera;
 
 		protected MynosGame Game { get; private set; }
 
@@ -26,6 +28,8 @@ namespace Zallelia.Mynos.Tests
 			// A level load that an earlier test asked for (SceneSystemTest) ends with the next
 			// frame, destroying the scene's objects, so it ends before GamePrefab is built.
 			Host.RunFrame(0f);
+			mainCamera = new GameObject("Main Camera", typeof(Camera));
+			mainCamera.tag = "MainCamera";
 			GamePrefab = new GameObject("GamePrefab");
 			GamePrefab.SetActive(false);
 			GamePrefab.AddComponent<LanguageSystem>();
@@ -34,11 +38,17 @@ namespace Zallelia.Mynos.Tests
 			GamePrefab.AddComponent<MovementAlcatrazSystem>();
 			GamePrefab.AddComponent<AnimationCheckingSystem>();
 			GamePrefab.AddComponent<FollowerInteractSystem>();
+			GamePrefab.AddComponent<InputSystem>();
 			GamePrefab.AddComponent<AutoSaveSystem>();
 			GamePrefab.AddComponent<QuickSaveSystem>();
+			GamePrefab.AddComponent<InventoryOpenerSystem>();
+			GamePrefab.AddComponent<IncomingItemVisualizationSystemC>();
 			GamePrefab.AddComponent<ObjectiveSystem>();
 			GamePrefab.AddComponent<ObjectiveViewSystem>();
 			Game = GamePrefab.AddComponent<MynosGame>();
+			// The prefab's voice language: the asset system names assets with it before LanguageSystem's
+			// choice arrives.
+			Game.VoiceLanguage = "EN";
 			GamePrefab.SetActive(true);
 			Host.RunFrame(0.01f);
 			Events.Clear();
@@ -49,6 +59,7 @@ namespace Zallelia.Mynos.Tests
 		{
 			base.TearDown();
 			GameObject.DestroyImmediate(GamePrefab);
+			GameObject.DestroyImmediate(mainCamera);
 		}
 
 		/// <summary>
