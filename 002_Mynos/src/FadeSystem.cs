@@ -52,7 +52,9 @@ public class FadeSystem : MynosSystem {
 		Game.EventManager.RegisterListener(MynosActionType.SetFadeTime, OnSetFadeTime);
 		Game.EventManager.RegisterListener(MynosActionType.ChangeScene, OnChangeScene);
 		Game.EventManager.RegisterListener(MynosEventType.SceneChanged, OnSceneChanged);
-		Game.EventManager.RegisterListener(MynosEventType.SceneHistoryApplied, OnSceneHistoryApplied);
+		Game.EventManager.RegisterListener(MynosEventType.SavegameLoaded, OnSceneHistoryApplied);
+		Game.EventManager.RegisterSkippable(MynosActionType.FadeOut, FinishTheFade);
+		Game.EventManager.RegisterSkippable(MynosActionType.FadeIn, FinishTheFade);
 
 		IAssetSystem assetSystem = Game.SystemManager.GetSystemDerivedFrom<IAssetSystem>();
 		loadingScreenIcon.Add(assetSystem.LoadAssetByName("LoadingIcon/loading_animation_1") as Texture);
@@ -74,12 +76,12 @@ public class FadeSystem : MynosSystem {
 			timeLeft -= dt;
 			// Each tick removes the share of the remaining alpha that this frame takes of the
 			// remaining time, so alpha reaches about zero as timeLeft runs out. With timeLeft 0.5
-			// and a frame of 0.1, alpha drops by 0.2.
-			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime / timeLeft);
+			// and a frame of 0.1, alpha drops by a fifth of its value.
+			alphaFadeValue -= alphaFadeValue * Mathf.Clamp01(dt / timeLeft);
 		}
 		else if (fadeOut) {
 			timeLeft -= dt;
-			alphaFadeValue += Mathf.Clamp01(Time.deltaTime / timeLeft);
+			alphaFadeValue += (1f - alphaFadeValue) * Mathf.Clamp01(dt / timeLeft);
 		}
 
 		// Completion is only detected once timeLeft goes below zero, one tick after the fade ends.
@@ -174,6 +176,7 @@ public class FadeSystem : MynosSystem {
 		}
 		else {
 			alphaFadeValue = 1f;
+			paintToScreen = true;
 		}
 
 		timeLeft = -1f;

@@ -87,6 +87,7 @@ public class InputSystem : MynosSystem
 		Game.EventManager.RegisterListener(MynosActionType.SetHotspotReachable, SetHotspotReachable);
 		Game.EventManager.RegisterListener(MynosActionType.DisableUserInteraction, OnDisableUserInteraction);
 		Game.EventManager.RegisterListener(MynosActionType.EnableUserInteraction, OnEnableUserInteraction);
+		Game.EventManager.RegisterListener(MynosActionType.SetUserInteraction, OnSetUserInteraction);
 		Game.EventManager.RegisterListener(MynosActionType.IgnoreAllInput, OnIgnoreAllInput);
 		Game.EventManager.RegisterListener(MynosActionType.ShowMenu, OnShowMenu);
 		Game.EventManager.RegisterListener(MynosActionType.MenuInGameShow, OnShowMenu);
@@ -440,6 +441,18 @@ public class InputSystem : MynosSystem
 	private void OnEnableUserInteraction(MynosEvent e)
 	{
 		this.userInteractionEnabled = true;
+	}
+
+	private void OnSetUserInteraction(MynosEvent e)
+	{
+		if ((bool)e.EventData)
+		{
+			OnEnableUserInteraction(e);
+		}
+		else
+		{
+			OnDisableUserInteraction(e);
+		}
 	}
 
 	private void OnIgnoreAllInput(MynosEvent e)

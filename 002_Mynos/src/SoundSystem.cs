@@ -376,13 +376,6 @@ public class SoundSystem : MynosSystem {
 			return;
 		}
 
-		if (fadeTime > 0) {
-			StartCoroutine(FadeSound(soundSourceData, fadeTime, false));
-			if (!loop) {
-				StartCoroutine(FadeSoundDelayed(soundSourceData, clip.length, fadeTime));
-			}
-		}
-
 		soundSourceData.AudioSource.clip = clip;
 		soundSourceData.AudioSource.loop = loop;
 		soundSourceData.AudioSource.volume = calculateVolume(soundSourceData.SoundType, soundSourceData.ScriptedVolume);
@@ -390,6 +383,13 @@ public class SoundSystem : MynosSystem {
 		soundSourceData.DontStopOnSceneChange = alive;
 		if (alive) {
 			soundSourceData.AudioSource.gameObject.AddComponent<DontDestroyComponent>();
+		}
+
+		if (fadeTime > 0) {
+			StartCoroutine(FadeSound(soundSourceData, fadeTime, false));
+			if (!loop) {
+				StartCoroutine(FadeSoundDelayed(soundSourceData, clip.length, fadeTime));
+			}
 		}
 
 		soundSourceData.AudioSource.Play();
@@ -429,14 +429,15 @@ public class SoundSystem : MynosSystem {
 		}
 	}
 	private IEnumerator FadeSoundDelayed(SoundSourceData sourceData, float sourceLength, float fadeTime) {
-		while (fadeTime > 0) {
+		float waitTime = sourceLength - fadeTime;
+		while (waitTime > 0) {
 			if (!Game.Pause) {
-				fadeTime -= Time.deltaTime;
+				waitTime -= Time.deltaTime;
 			}
 			yield return 0;
 		}
 
-		FadeSound(sourceData, fadeTime, true);
+		StartCoroutine(FadeSound(sourceData, fadeTime, true));
 	}
 	/// <summary>
 	/// Fades between silence and the source's current volume at a constant rate: fadeSteps =
@@ -615,8 +616,9 @@ public class SoundSystem : MynosSystem {
 	private void OnSkipSpeakText(MynosEvent e) {
 		SpeechActionData data = (SpeechActionData)e.EventData;
 		// Just some extra caution: If we don't know of the clip, its duration obviously will be zero.
-		if (data.Duration <= 0 && audioClips.ContainsKey(data.SoundName)) {
-			AudioClip clip = audioClips[data.SoundName];
+		string speechClipName = Game.VoiceLanguage + "/" + data.SoundName;
+		if (data.Duration <= 0 && audioClips.ContainsKey(speechClipName)) {
+			AudioClip clip = audioClips[speechClipName];
 			data.Duration = clip.length;
 		}
 		// Time left of the line, for example Duration 4 s and EventAge 1.5 s gives 2.5 s by which

@@ -96,7 +96,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A level load: destroys every root not kept by DontDestroyOnLoad and tells the survivors.
+		/// A level load: destroys every root not kept by DontDestroyOnLoad, puts in the loaded scene's
+		/// main camera (every scene holds its own) and tells the objects.
 		/// </summary>
 		internal static void LoadLevel(int index)
 		{
@@ -104,6 +105,7 @@ namespace UnityEngine
 			{
 				Object.DestroyImmediate(go);
 			}
+			new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 			foreach (GameObject go in AllObjects())
 			{
 				foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())

@@ -47,9 +47,14 @@ namespace Zallelia.Mynos
 
 		/// <summary>
 		/// Takes in the object as an entity; an object that is not one yet becomes one with a new id.
+		/// A null object is nothing to add.
 		/// </summary>
 		public void AddEntity(GameObject entityObject)
 		{
+			if (entityObject == null)
+			{
+				return;
+			}
 			EntityComponent entity = entityObject.GetComponent<EntityComponent>();
 			if (entity == null)
 			{

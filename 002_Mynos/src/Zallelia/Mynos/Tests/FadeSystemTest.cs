@@ -34,10 +34,36 @@ namespace Zallelia.Mynos.Tests
 			Game.EventManager.QueueEvent(MynosActionType.SetFadeTime, 1f);
 			Game.EventManager.QueueEvent(MynosActionType.FadeIn, new FloatBoolData());
 			Game.EventManager.ProcessEvents();
+			fade.UpdateSystem(0.25f);
+			fade.UpdateSystem(0.25f);
+			fade.OnGUI();
+			// Halfway through, each tick has taken its share of what was left: a third remains.
+			Assert.True(UnityEngine.GUI.color.a > 0.3f && UnityEngine.GUI.color.a < 0.4f);
 			fade.UpdateSystem(1.5f);
 			Game.EventManager.ProcessEvents();
 			Assert.Equal(2, ends.Count);
 			Assert.Equal(MynosEventType.FadeInEnd, ends[1]);
+		}
+
+		/// <summary>
+		/// Tests that a fade out skipped halfway ends at once, fully faded out, also after a fade in
+		/// that ended earlier (the skip hands both to the skip handler).
+		/// </summary>
+		[UnitTest()]
+		public void TestSkipFade()
+		{
+			FadeSystem fade = GameObject.GetComponent<FadeSystem>();
+			Game.EventManager.QueueEvent(MynosActionType.FadeIn, new FloatBoolData { Float = 1f });
+			Game.EventManager.ProcessEvents();
+			fade.UpdateSystem(1.5f);
+			Game.EventManager.QueueEvent(MynosActionType.FadeOut, new FloatBoolData { Float = 2f });
+			Game.EventManager.ProcessEvents();
+			fade.UpdateSystem(0.5f);
+			Game.EventManager.QueueEvent(MynosActionType.SkipCurrentActions);
+			Game.EventManager.ProcessEvents();
+			UnityEngine.GUI.color = new UnityEngine.Color(0f, 0f, 0f, 0f);
+			fade.OnGUI();
+			Assert.Equal(1f, UnityEngine.GUI.color.a);
 		}
 	}
 }

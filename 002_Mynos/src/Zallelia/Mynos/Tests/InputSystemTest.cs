@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using SharpUnit;
 using Zallelia.Mynos.EventData;
-using Zallelia.Mynos.Math;
 
 namespace Zallelia.Mynos.Tests
 {
@@ -15,16 +14,21 @@ namespace Zallelia.Mynos.Tests
 
 		private GameObject hotspotObject;
 
+		private GameObject floorObject;
+
 		private InputSystem input;
 
 		private List<MynosEvent> events = new List<MynosEvent>();
 
 		/// <summary>
-		/// A camera at the origin looking at a hotspot box 10 units ahead.
+		/// A camera at the origin looking at a hotspot box 10 units ahead, with a floor box behind it.
 		/// </summary>
 		public override void SetUp()
 		{
 			cameraObject = new GameObject("TestCamera", typeof(Camera));
+			floorObject = new GameObject("Floor", typeof(BoxCollider));
+			floorObject.transform.position = new Vector3(0f, 0f, 20f);
+			floorObject.transform.localScale = new Vector3(100f, 100f, 1f);
 			hotspotObject = new GameObject("Door", typeof(BoxCollider));
 			hotspotObject.transform.position = new Vector3(0f, 0f, 10f);
 			hotspotObject.AddComponent<HotspotComponent>().Id = 701;
@@ -46,6 +50,7 @@ namespace Zallelia.Mynos.Tests
 			base.TearDown();
 			GameObject.DestroyImmediate(cameraObject);
 			GameObject.DestroyImmediate(hotspotObject);
+			GameObject.DestroyImmediate(floorObject);
 		}
 
 		/// <summary>
@@ -69,7 +74,8 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Hover and click on the hotspot, a click on nothing, the other buttons, the wheel and a key.
+		/// Hover and click on the hotspot, a click on the floor after leaving it, the other buttons, the
+		/// wheel and a key.
 		/// </summary>
 		[UnitTest()]
 		public void TestMouseAndKeys()
@@ -85,7 +91,7 @@ namespace Zallelia.Mynos.Tests
 			Input.mousePosition = new Vector3(5f, 5f, 0f);
 			Input.SetMouseButton(0, true);
 			Step();
-			Assert.Equal(new Vector3F(5f, 5f, 0f), ((MouseClickData)DataOf(MynosEventType.LeftMouseClick)).WorldPosition);
+			Assert.Equal(floorObject, ((MouseClickData)DataOf(MynosEventType.LeftMouseClick)).ClickedObject);
 			Input.SetMouseButton(0, false);
 			Input.SetMouseButton(1, true);
 			Step();

@@ -36,18 +36,35 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
+		/// The object that the last left click hit in the scene.
+		/// </summary>
+		private GameObject ClickedObject()
+		{
+			return ((MouseClickData)Events.FindLast(e => e.EventType.Equals(MynosEventType.LeftMouseClick)).EventData).ClickedObject;
+		}
+
+		/// <summary>
 		/// Job 5: the mouse at the left edge slides the button in (rooting the character and taking
-		/// interaction away), away from it slides it out; a click opens the inventory; without user
-		/// interaction it is locked and stays out.
+		/// interaction away, so a click beside it reaches nothing in the scene), away from it slides
+		/// it out; a click opens the inventory; without user interaction it is locked and stays out.
 		/// </summary>
 		[UnitTest()]
 		public void TestOpener()
 		{
 			MoveInOutHelper button = Mover("Inventory Opener Button");
 			CharacterSystem characters = Game.GetComponent<CharacterSystem>();
+			GameObject floor = new GameObject("Floor", typeof(BoxCollider));
+			floor.transform.position = new Vector3(0f, 0f, 20f);
+			floor.transform.localScale = new Vector3(100f, 100f, 1f);
 			Frames(20, 5f);
 			Assert.Equal(0f, button.transform.position.x);
 			Assert.True(characters.CharacterRootedInPlace && Handled(MynosActionType.SetUserInteraction, false));
+			Frames(1, 100f);
+			Input.SetMouseButton(0, true);
+			Frames(2, 100f);
+			Input.SetMouseButton(0, false);
+			Assert.Null(ClickedObject());
+			Frames(1, 5f);
 			Input.SetMouseButton(0, true);
 			Frames(2, 5f);
 			Input.SetMouseButton(0, false);
@@ -55,6 +72,11 @@ namespace Zallelia.Mynos.Tests
 			Frames(20, 500f);
 			Assert.True(Mathf.Abs(button.transform.position.x + 0.1f) < 0.0001f);
 			Assert.False(characters.CharacterRootedInPlace);
+			Input.SetMouseButton(0, true);
+			Frames(2, 500f);
+			Input.SetMouseButton(0, false);
+			Assert.Equal(floor, ClickedObject());
+			GameObject.DestroyImmediate(floor);
 			Game.EventManager.QueueEvent(MynosActionType.DisableUserInteraction, null);
 			Frames(20, 5f);
 			Assert.True(Mathf.Abs(button.transform.position.x + 0.1f) < 0.0001f);

@@ -87,7 +87,8 @@ namespace Zallelia.Mynos.Tests
 
 		/// <summary>
 		/// The notebook opens on the main character's objectives (nested ones indented), switches
-		/// character, and closes by the back button and on a scene change.
+		/// character, and closes by the back button and on a scene change (the loaded scene holds its
+		/// main camera).
 		/// </summary>
 		[UnitTest()]
 		public void TestShowSwitchAndClose()
@@ -107,6 +108,8 @@ namespace Zallelia.Mynos.Tests
 			Game.EventManager.QueueEvent(MynosActionType.ChangeScene, "UnitTestScene2");
 			Host.RunFrame(0.01f);
 			Assert.Null(GameObject.Find("Help Set"));
+			Host.RunFrame(0.01f);
+			Assert.NotNull(Camera.main);
 		}
 
 		/// <summary>

@@ -86,5 +86,29 @@ namespace Zallelia.Mynos.Tests
 			Object.DestroyImmediate(speaker);
 			Object.DestroyImmediate(mute);
 		}
+
+		/// <summary>
+		/// A skipped voice line of no set duration stops; a faded sound starts quiet and rises to its
+		/// volume.
+		/// </summary>
+		[UnitTest()]
+		public void TestSkipAndFadeIn()
+		{
+			GameObject speaker = Entity("Speaker");
+			Queue(MynosActionType.SpeakText, new SpeechActionData { SoundName = "Default", EntityId = speaker.GetComponent<EntityComponent>().Id, Volume = 1f });
+			Queue(MynosActionType.SkipCurrentActions, null);
+			Assert.False(speaker.audio.isPlaying);
+			Host.RunFrame(0.02f);
+			Host.RunFrame(0.02f);
+			Assert.True(Stopped(speaker));
+			Queue(MynosActionType.FadePlay2DSound, new SoundActionData { ClipName = "Default", SoundType = MynosSoundType.Music, Volume = 1f, Loop = true, FadeTime = 1f });
+			AudioSource faded = Source("Audioclip: Default", Vector3.zero);
+			Assert.True(faded.volume < 0.1f);
+			Host.RunFrame(0.5f);
+			Host.RunFrame(0.5f);
+			Assert.True(faded.volume >= 0.7f);
+			Object.DestroyImmediate(speaker);
+			Object.DestroyImmediate(faded.gameObject);
+		}
 	}
 }

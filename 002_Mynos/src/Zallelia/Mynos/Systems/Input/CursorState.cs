@@ -5,6 +5,6 @@ namespace Zallelia.Mynos.Systems.Input
 	/// </summary>
 	public enum CursorState
 	{
-		NoCursor
+		NoCursor = -1
 	}
 }
