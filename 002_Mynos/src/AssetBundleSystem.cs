@@ -74,8 +74,12 @@ public class AssetBundleSystem : MynosSystem, IAssetSystem
             return;
         }
 
-        // The WWW request is read synchronously here, with no yield.
+        // The WWW request is waited for here, with no yield, so its error and bundle are read
+        // once it is done.
         var www = new WWW("file://./" + path);
+        while (!www.isDone)
+        {
+        }
 
         if (www.error != null)
         {

@@ -128,14 +128,16 @@ public class GraphicsSystem : MynosSystem
             // level rather than the startup level. The true argument also applies changes that
             // cost a reload, such as anti-aliasing.
             QualitySettings.SetQualityLevel(userSettings.QualitySetting, true);
+            // restore the saved anti-aliasing, which the quality level has overwritten
+            QualitySettings.antiAliasing = AntiAliasing;
         }
 
         // Runs whether or not a settings system exists; without one, these cached values mirror
         // the current Unity quality settings and resolution and full screen stay at zero and
         // false.
         AnisotropicFiltering = QualitySettings.anisotropicFiltering;
-        // Overwrites the saved anti-aliasing value read above with whatever the quality level just
-        // applied, so only the quality-level value survives into the queued events.
+        // Keeps the saved anti-aliasing value restored above; without settings it is the quality
+        // level's.
         AntiAliasing = QualitySettings.antiAliasing;
         BlendWeights = QualitySettings.blendWeights;
         LodBias = QualitySettings.lodBias;

@@ -110,7 +110,7 @@ internal class IncomingItemVisualizationSystemB : MynosSystem
             yield return null;
         }
         UnityEngine.Object.Destroy(texture.gameObject);
-        // Empties the whole queue, so items added while this one was showing are dropped.
-        itemTexturesQueue.Clear();
+        // Only this item leaves the queue; items added while it was showing wait for their turn.
+        itemTexturesQueue.Remove(texture);
     }
 }

@@ -159,15 +159,16 @@ public class InputSystem : MynosSystem
 							firstHit = hit;
 						}
 					}
-					// The nearest reachable hotspot can only win against a hit that is already
-					// nearer, so this loop changes the target only when two hits are at the same
-					// distance. Any nearer hit has already been chosen by the loop above.
+					// The nearest reachable hotspot wins over any nearer hit that is not one, so a
+					// hotspot behind an object is still the target.
 					if (Game.CheckHotspotsBehindObjects) {
+						bool hotspotHit = false;
 						foreach (var hit in hits) {
 							var hotspotComponent = hit.collider.gameObject.GetComponentAtParents<HotspotComponent>();
 							if (hotspotComponent != null) {
-								if (hotspotComponent.ReachAbleHotspot && hit.distance < firstHit.distance) {
+								if (hotspotComponent.ReachAbleHotspot && (!hotspotHit || hit.distance < firstHit.distance)) {
 									firstHit = hit;
+									hotspotHit = true;
 								}
 							}
 						}

@@ -83,13 +83,13 @@ public class InventoryMediator : InventoryComponent
         // and fade in again.
         if (!game.VariableSystem.GetBoolValue(ReservedVariable.Inventory.ToString()))
         {
+            currentActiveInvID = game.GetComponent<CharacterSystem>().MainCharacterId;
             BuildInventory();
             // Stops a running ExitInventory, otherwise it would still destroy the entity after
             // this fade-in.
             this.StopAllCoroutines();
             folderFader.FadeIn();
             hoveredOnce = false;
-            currentActiveInvID = game.GetComponent<CharacterSystem>().MainCharacterId;
             PlaySound(FadeInSound);
         }
     }

@@ -35,8 +35,8 @@ public class MoveInOutHelper : MonoBehaviour {
         usualPosition = transform.localPosition;
         // Exactly one of the two finished flags is set at start, depending on where the object
         // begins.
-        isFadedOut = !startsAtFadePosition;
-        isFadedIn = startsAtFadePosition;
+        isFadedOut = startsAtFadePosition;
+        isFadedIn = !startsAtFadePosition;
         if (startsAtFadePosition) {
             transform.localPosition = fadePosition;
         }

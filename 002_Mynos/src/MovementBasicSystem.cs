@@ -111,7 +111,14 @@ using System.Collections.Generic;
                 // started move first turns to face the destination and then walks.
                 if (!rotatingEntities.ContainsKey(entityId)) // Only moves if has stopped rotating
                 {
-                    var entityTransform = Game.EntitySystem.GetEntity(entityId).transform;
+                    var entity = Game.EntitySystem.GetEntity(entityId);
+                    // An entity that no longer exists stops moving, as it is dropped from rotation.
+                    if (entity == null)
+                    {
+                        stopMovementIds.Add(entityId);
+                        continue;
+                    }
+                    var entityTransform = entity.transform;
                     Vector3 entityPosition = entityTransform.position;
                     var destinationPosition = destination.ToUnityVector();
                     var direction = destinationPosition - entityPosition;
@@ -503,9 +510,13 @@ using System.Collections.Generic;
         private void MoveEntity(int id, float speed, Vector3F destination)
         {
             var entity = Game.EntitySystem.GetEntity(id);
+            // An entity that does not exist is not moved.
+            if (entity == null)
+            {
+                return;
+            }
 
-            // If the entity is missing the origin stays at zero, which then feeds the run decision
-            // and sound check below.
+            // The origin feeds the run decision and sound check below.
             var entityOriginPosition = new Vector3F();
             if (entity != null)
             {
@@ -565,6 +576,7 @@ using System.Collections.Generic;
                 AnimationName = "walk", 
                 Loop = true 
             };
+            Game.EventManager.QueueEvent(MynosActionType.PlayAnimation, animation, "MovementBasicSystem.MoveEntity");
 
             // Only the horizontal XZ distance counts here, so a purely vertical move or one under
             // 0.01 units plays no footstep sound.
@@ -576,7 +588,9 @@ using System.Collections.Generic;
             }
             //The ARRIVED_ENTITY event is fired after the move has been done.
 
-            Quaternion rotation = Quaternion.LookRotation(destination.ToUnityVector() - entity.transform.position, entity.transform.up);
+            // A move to where the entity stands keeps its facing.
+            Vector3 lookDirection = destination.ToUnityVector() - entity.transform.position;
+            Quaternion rotation = lookDirection == Vector3.zero ? entity.transform.rotation : Quaternion.LookRotation(lookDirection, entity.transform.up);
 
             var rotateToEvent = new IntVector3FData();
             rotateToEvent.Int = id;

@@ -320,7 +320,7 @@ public class ObjectiveViewSystem : MynosSystem
                     }
                     else
                     {
-                        speeach.TextEntityId = globalChristineID;
+                        speeach.EntityId = localChristineID;
                     }
                     speeach.LoopAnimation = true;
                     speeach.SoundName = objectiveCopy.GetComponent<ObjectiveComponent>().DescriptiveSound.name;

@@ -53,8 +53,9 @@ internal class ScreenshotSystem : MynosSystem {
 	{
 		// Zero padding keeps names sortable by time, such as
 		// Screenshot--2020-03-07--09-05-02-041.png.
-		var fileName = String.Format("Screenshot--{0}-{1:D2}-{2:D2}--{3:D2}-{4:D2}-{5:D2}-{6:D3}.png", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 
-		                       DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second, DateTime.Now.Millisecond);
+		DateTime now = DateTime.Now;
+		var fileName = String.Format("Screenshot--{0}-{1:D2}-{2:D2}--{3:D2}-{4:D2}-{5:D2}-{6:D3}.png", now.Year, now.Month, now.Day, 
+		                       now.Hour, now.Minute, now.Second, now.Millisecond);
 		TakeScreenshot(ScreenshotPath + fileName);
 	}
 

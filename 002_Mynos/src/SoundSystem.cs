@@ -266,7 +266,7 @@ public class SoundSystem : MynosSystem {
 	}
 	private void OnSpeakTextAtPosition(MynosEvent e) {
 		SpeechActionData data = (SpeechActionData)e.EventData;
-		PlaySound(data.SoundName, MynosSoundType.Speech, 1, false, false, 0);
+		PlaySound(data.SoundName, MynosSoundType.Speech, 1, false, data.EntityId, false, 0, false);
 		if (playingSoundsData.ContainsKey(data.EntityId)) {
 			playingSoundsData[data.EntityId].IdleAfterSpeech = true;
 		}
@@ -417,6 +417,7 @@ public class SoundSystem : MynosSystem {
 					StartCoroutine(FadeSound(data, fadeTime, true));
 				} else {
 					data.AudioSource.Stop();
+					data.CurrentVolume = 0f;
 				}
 				soundWasStopped = true;
 			}

@@ -109,5 +109,20 @@ namespace Zallelia.Mynos.Tests
 			Step();
 			Assert.Equal(KeyCode.Escape, DataOf(MynosEventType.KeyDown));
 		}
+
+		/// <summary>
+		/// With CheckHotspotsBehindObjects, a hotspot behind a nearer object is the one hovered.
+		/// </summary>
+		[UnitTest()]
+		public void TestHotspotBehindObject()
+		{
+			GameObject pillar = new GameObject("Pillar", typeof(BoxCollider));
+			pillar.transform.position = new Vector3(0f, 0f, 5f);
+			Game.CheckHotspotsBehindObjects = true;
+			Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0f);
+			Step();
+			Assert.Equal(701, DataOf(MynosEventType.HotspotHovered));
+			GameObject.DestroyImmediate(pillar);
+		}
 	}
 }

@@ -85,12 +85,15 @@ namespace Zallelia.Mynos.Tests
 
 		/// <summary>
 		/// Job 6, C: an added item slides in on the panel with the put-in sound and out again;
-		/// opening the inventory takes it away at once.
+		/// opening the inventory takes it away at once, and leaves the panel out when it shows nothing.
 		/// </summary>
 		[UnitTest()]
 		public void TestIncomingItemC()
 		{
 			MoveInOutHelper panel = Mover("IncomingItemVisualization");
+			Game.EventManager.QueueEvent(MynosActionType.ShowInventory, true);
+			Frames(5, 500f);
+			Assert.True(Mathf.Abs(panel.transform.position.x + 0.1f) < 0.0001f);
 			Game.EventManager.QueueEvent(MynosActionType.AddItem, "Default");
 			Frames(20, 500f);
 			Assert.Equal(0f, panel.transform.position.x);
@@ -108,7 +111,8 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 6, B (on a game that has it instead of C): the blink texture fades in and out.
+		/// Job 6, B (on a game that has it instead of C): the blink texture fades in and out; an item
+		/// added meanwhile shows after it.
 		/// </summary>
 		[UnitTest()]
 		public void TestIncomingItemB()
@@ -121,8 +125,11 @@ namespace Zallelia.Mynos.Tests
 			GUITexture blink = GameObject.Find("Visualization of Default").guiTexture;
 			Assert.Equal("InventoryBlink", blink.texture.name);
 			Assert.True(blink.color.a > 0.4f && blink.color.a < 1f);
+			Game.EventManager.QueueEvent(MynosActionType.AddItem, "Default");
 			Frames(40, 500f);
 			Assert.Null(GameObject.Find("Visualization of Default"));
+			Frames(60, 500f);
+			Assert.NotNull(GameObject.Find("Visualization of Default"));
 			GameObject.DestroyImmediate(camera);
 		}
 	}

@@ -89,6 +89,35 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
+		/// A walk that already faces its goal plays the walk animation.
+		/// </summary>
+		[UnitTest()]
+		public void TestWalkAhead()
+		{
+			Game.EventManager.QueueEvent(MynosActionType.MoveToWithoutNav, new IntFloatVector3FData(41, 1f, new Vector3F(0f, 0f, 2f)));
+			Frames(2);
+			Assert.True(events.Contains(MynosActionType.PlayAnimation));
+		}
+
+		/// <summary>
+		/// A walk of an entity that does not exist, or is destroyed on its way, stops no other turn.
+		/// </summary>
+		[UnitTest()]
+		public void TestMissingWalker()
+		{
+			Game.EventManager.QueueEvent(MynosActionType.MoveToWithoutNav, new IntFloatVector3FData(99, 1f, new Vector3F(8f, 0f, 0f)));
+			Game.EventManager.QueueEvent(MynosActionType.RotateTo, new IntVector3FData(41, new Vector3F(0f, -90f, 0f)));
+			Frames(1);
+			Assert.True(walker.transform.eulerAngles.y > 300f);
+			Game.EventManager.QueueEvent(MynosActionType.MoveToWithoutNav, new IntFloatVector3FData(42, 1f, new Vector3F(8f, 0f, 0f)));
+			Frames(1);
+			Game.EventManager.QueueEvent(MynosActionType.DestroyEntity, 42);
+			Game.EventManager.QueueEvent(MynosActionType.RotateTo, new IntVector3FData(41, new Vector3F(0f, 0f, 0f)));
+			Frames(6);
+			Assert.Equal(Yaw(), 0);
+		}
+
+		/// <summary>
 		/// After a walk, ChangeScene records the walker's position and rotation in the history of
 		/// the scene left.
 		/// </summary>

@@ -113,13 +113,16 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Clicking an objective's title speaks its descriptive sound.
+		/// Clicking an objective's title speaks its descriptive sound, by the notebook's character.
 		/// </summary>
 		[UnitTest()]
 		public void TestTitleSpeaks()
 		{
 			Click(15f, 66f);
 			Assert.True(Events.Exists(e => e.EventType.Equals(MynosActionType.SpeakText) && ((SpeechActionData)e.EventData).SoundName == "B"));
+			Click(84f, 10f);
+			Click(55f, 76f);
+			Assert.True(Events.Exists(e => e.EventType.Equals(MynosActionType.SpeakText) && ((SpeechActionData)e.EventData).SoundName == "C" && ((SpeechActionData)e.EventData).EntityId == 999999995));
 		}
 	}
 }

@@ -47,6 +47,7 @@ namespace Zallelia.Mynos.Tests
 			Assert.Equal(defaults.GetFullscreen(), Screen.fullScreen);
 			Assert.Equal(defaults.GetVSyncEnabled() ? 1 : 0, QualitySettings.vSyncCount);
 			Assert.Equal(defaults.QualitySetting, GamePrefab.GetComponent<GraphicsSystem>().QualityLevel);
+			Assert.Equal(defaults.AntiAliasing, QualitySettings.antiAliasing);
 			Assert.Equal(defaults.GetInvertMouseButtons(), Game.AddMynosSystem<InputSystem>().ReverseMouseButtons);
 		}
 	}

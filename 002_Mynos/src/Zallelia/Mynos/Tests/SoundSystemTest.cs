@@ -42,12 +42,12 @@ namespace Zallelia.Mynos.Tests
 
 		/// <summary>
 		/// Sounds play at overall x category x scripted volume; volume, pause, stop, fade out and
-		/// speech with and without its clip.
+		/// speech with and without its clip, and at the speaker's position.
 		/// </summary>
 		[UnitTest()]
 		public void TestPlaySounds()
 		{
-			GameObject radio = Entity("Radio"), speaker = Entity("Speaker"), mute = Entity("Mute");
+			GameObject radio = Entity("Radio"), speaker = Entity("Speaker"), mute = Entity("Mute"), narrator = Entity("Narrator");
 			Queue(MynosActionType.SetOverallVolume, 0.5f);
 			Queue(MynosActionType.SetEffectVolume, 2f);
 			Queue(MynosActionType.Play2DSound, new SoundActionData { ClipName = "INV_put_in", SoundType = MynosSoundType.Effect, Volume = 0.5f });
@@ -73,6 +73,7 @@ namespace Zallelia.Mynos.Tests
 
 			Queue(MynosActionType.SpeakText, new SpeechActionData { SoundName = "Default", EntityId = speaker.GetComponent<EntityComponent>().Id, Volume = 1f });
 			Queue(MynosActionType.SpeakText, new SpeechActionData { SoundName = "Missing", EntityId = mute.GetComponent<EntityComponent>().Id, Duration = 0.6f });
+			Queue(MynosActionType.SpeakTextAtPosition, new SpeechActionData { SoundName = "Default", EntityId = narrator.GetComponent<EntityComponent>().Id });
 			Assert.Equal("Default", speaker.audio.clip.name);
 			Assert.Equal(0.5f, speaker.audio.volume);
 			Host.RunFrame(0.2f);
@@ -81,15 +82,16 @@ namespace Zallelia.Mynos.Tests
 			Assert.True(speaker.audio.isPlaying && !Stopped(speaker) && !Stopped(mute));
 			for (int i = 0; i < 4; i++)
 				Host.RunFrame(0.2f);
-			Assert.True(Stopped(speaker) && Stopped(mute));
+			Assert.True(Stopped(speaker) && Stopped(mute) && Stopped(narrator));
 			Object.DestroyImmediate(radio);
+			Object.DestroyImmediate(narrator);
 			Object.DestroyImmediate(speaker);
 			Object.DestroyImmediate(mute);
 		}
 
 		/// <summary>
 		/// A skipped voice line of no set duration stops; a faded sound starts quiet and rises to its
-		/// volume.
+		/// volume, and stopped it stays stopped after a pause.
 		/// </summary>
 		[UnitTest()]
 		public void TestSkipAndFadeIn()
@@ -107,6 +109,11 @@ namespace Zallelia.Mynos.Tests
 			Host.RunFrame(0.5f);
 			Host.RunFrame(0.5f);
 			Assert.True(faded.volume >= 0.7f);
+			Queue(MynosActionType.StopSound, "Default");
+			Host.RunFrame(0.02f);
+			Queue(MynosActionType.PauseGame, true);
+			Queue(MynosActionType.PauseGame, false);
+			Assert.False(faded.isPlaying);
 			Object.DestroyImmediate(speaker);
 			Object.DestroyImmediate(faded.gameObject);
 		}
