@@ -518,12 +518,9 @@ using System.Collections.Generic;
 
             // The origin feeds the run decision and sound check below.
             var entityOriginPosition = new Vector3F();
-            if (entity != null)
-            {
-                entityOriginPosition.X = entity.transform.position.x;
-                entityOriginPosition.Y = entity.transform.position.y;
-                entityOriginPosition.Z = entity.transform.position.z;
-            }
+            entityOriginPosition.X = entity.transform.position.x;
+            entityOriginPosition.Y = entity.transform.position.y;
+            entityOriginPosition.Z = entity.transform.position.z;
 
             // A new move request replaces the start position, and its presence marks the entity as
             // moving for OnRotateToFinished.
