@@ -128,7 +128,7 @@ public class GraphicsSystem : MynosSystem
             // level rather than the startup level. The true argument also applies changes that
             // cost a reload, such as anti-aliasing.
             QualitySettings.SetQualityLevel(userSettings.QualitySetting, true);
-            // restore the saved anti-aliasing, which the quality level has overwritten
+            // Restores the saved anti-aliasing, which the quality level has overwritten.
             QualitySettings.antiAliasing = AntiAliasing;
         }
 

@@ -91,7 +91,8 @@ namespace Zallelia.Mynos.Tests
 
 		/// <summary>
 		/// A skipped voice line of no set duration stops; a faded sound starts quiet and rises to its
-		/// volume, and stopped it stays stopped after a pause.
+		/// volume, and stopped it stays stopped after a pause; one that does not loop fades out before
+		/// its end.
 		/// </summary>
 		[UnitTest()]
 		public void TestSkipAndFadeIn()
@@ -116,6 +117,11 @@ namespace Zallelia.Mynos.Tests
 			Assert.False(faded.isPlaying);
 			Object.DestroyImmediate(speaker);
 			Object.DestroyImmediate(faded.gameObject);
+			Queue(MynosActionType.FadePlay2DSound, new SoundActionData { ClipName = "Default", SoundType = MynosSoundType.Music, Volume = 1f, FadeTime = 0.5f });
+			AudioSource ending = Source("Audioclip: Default", Vector3.zero);
+			for (int i = 0; i < 3; i++)
+				Host.RunFrame(0.25f);
+			Assert.True(ending.isPlaying && ending.volume < 0.5f);
 		}
 	}
 }
