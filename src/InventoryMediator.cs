@@ -130,7 +130,7 @@ public class InventoryMediator : InventoryComponent
         }
     }
 
-    public override void InvertMouseInput(bool reverted)
+    public override void InvertMouseInput(bool inverted)
     {
         IList<GuiButton> guiButtonComponents;
         guiButtonComponents = GetComponentsInChildren<GuiButton>();
@@ -140,7 +140,7 @@ public class InventoryMediator : InventoryComponent
             // menu buttons follow the inverted setting.
             if (guiButton != joeCharacterButton && (guiButton != joeInvButton && (guiButton != christineCharacterButton)) && (guiButton != christineInvButton))
             {
-                guiButton.mouseInverted = reverted;
+                guiButton.mouseInverted = inverted;
             }
         }
     }

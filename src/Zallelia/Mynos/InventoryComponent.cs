@@ -25,6 +25,6 @@ namespace Zallelia.Mynos
 		/// <summary>
 		/// Swaps the mouse buttons of the inventory's buttons, or swaps them back.
 		/// </summary>
-		public abstract void InvertMouseInput(bool reverted);
+		public abstract void InvertMouseInput(bool inverted);
 	}
 }

@@ -42,7 +42,7 @@ namespace Zallelia.Mynos.Systems {
     }
 
 		/// <summary>
-		/// Events are dropped until eventInitGame arrives; that event and every later event are
+		/// Events are dropped until GameInitializing arrives; that event and every later event are
 		/// logged at debug level.
 		/// </summary>
 		private void OnEvent(MynosEvent e)

@@ -126,13 +126,11 @@ namespace Zallelia.Mynos.Tests
 		}
 		
 		/// <summary>
-		/// Tests enabling a dialogue option.
+		/// Tests disabling a dialogue option.
 		/// </summary>
 		[UnitTest()]
-		public void TestEnableDialogueOption()
+		public void TestDisableDialogueOption()
 		{
-			// This test disables the option even though its name says enable, and the disable test
-			// below re-enables it.
 			DialogueEventData data = new DialogueEventData() { DialogueName = dialogue.Name, DialogueLayer = 0, DialogueOption = 0 };
 			Assert.True(dialogueSystem.OptionIsEnabled(dialogue.Name, 0, 0));
 			Game.EventManager.FireImmediately(MynosActionType.DisableDialogueOption, data);
@@ -140,10 +138,10 @@ namespace Zallelia.Mynos.Tests
 		}
 		
 		/// <summary>
-		/// Tests disabling a dialogue option.
+		/// Tests enabling a dialogue option.
 		/// </summary>
 		[UnitTest()]
-		public void TestDisableDialogueOption()
+		public void TestEnableDialogueOption()
 		{
 			DialogueEventData data = new DialogueEventData() { DialogueName = dialogue.Name, DialogueLayer = 0, DialogueOption = 0 };
 			Game.EventManager.FireImmediately(MynosActionType.DisableDialogueOption, data);

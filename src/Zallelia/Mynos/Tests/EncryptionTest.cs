@@ -19,10 +19,10 @@ namespace Zallelia.Mynos.Tests
 		[UnitTest()]
 		public void TestEncryption()
 		{
-			string mess = "This is a test message.";
+			string message = "This is a test message.";
 			// The round trip holds only if Decrypt reverses Encrypt exactly for this string.
-			byte[] encrypted = Encryption.Encrypt(mess);
-			Assert.Equal(mess, Encryption.Decrypt(encrypted));
+			byte[] encrypted = Encryption.Encrypt(message);
+			Assert.Equal(message, Encryption.Decrypt(encrypted));
 		}
 	}
 }

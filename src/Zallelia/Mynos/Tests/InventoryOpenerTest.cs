@@ -44,7 +44,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 5: the mouse at the left edge slides the button in (rooting the character and taking
+		/// The mouse at the left edge slides the button in (rooting the character and taking
 		/// interaction away, so a click beside it reaches nothing in the scene), away from it slides
 		/// it out; a click opens the inventory; without user interaction it is locked and stays out.
 		/// </summary>
@@ -84,7 +84,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 6, C: an added item slides in on the panel with the put-in sound and out again;
+		/// IncomingItemVisualizationSystemC: an added item slides in on the panel with the put-in sound and out again;
 		/// opening the inventory takes it away at once, and leaves the panel out when it shows nothing.
 		/// </summary>
 		[UnitTest()]
@@ -111,7 +111,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 6, B (on a game that has it instead of C): the blink texture fades in and out; an item
+		/// IncomingItemVisualizationSystemB (on a game that has it instead of C): the blink texture fades in and out; an item
 		/// added meanwhile shows after it.
 		/// </summary>
 		[UnitTest()]

@@ -37,14 +37,14 @@ namespace Zallelia.Mynos.Tests
 			}
 			inventory = new GameObject("Inventory");
 			inventory.AddComponent<EntityComponent>().Id = 50;
-			InventoryMediator m = inventory.AddComponent<InventoryMediator>();
-			m.joeId = 1;
-			m.christineId = 2;
-			m.itemsPerColumn = 2;
-			m.columnWidth = 0.01f;
-			m.itemStartY = m.itemSlotWidth = m.itemHeight = 10f;
-			m.itemStartX = 62f;
-			m.itemSlotHeight = 15f;
+			InventoryMediator mediator = inventory.AddComponent<InventoryMediator>();
+			mediator.joeId = 1;
+			mediator.christineId = 2;
+			mediator.itemsPerColumn = 2;
+			mediator.columnWidth = 0.01f;
+			mediator.itemStartY = mediator.itemSlotWidth = mediator.itemHeight = 10f;
+			mediator.itemStartX = 62f;
+			mediator.itemSlotHeight = 15f;
 			GameObject folder = Child(inventory, "Folder");
 			MoveInOutHelper mover = folder.AddComponent<MoveInOutHelper>();
 			mover.fadePosition = new Vector3(-1f, 0f, 0f);
@@ -144,7 +144,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 1: opening builds a button per item and three columns at least; an added item gets
+		/// Opening builds a button per item and three columns at least; an added item gets
 		/// its button; closing slides the folder out and destroys the entity.
 		/// </summary>
 		[UnitTest()]
@@ -162,7 +162,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 2: select, unselect (cursor texts reset), target; right click speaks; hover text.
+		/// Select, unselect (cursor texts reset), target; right click speaks; hover text.
 		/// </summary>
 		[UnitTest()]
 		public void TestItems()
@@ -185,7 +185,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 3: the tabs switch the shown inventory, the character button queues SwitchCharacter
+		/// The tabs switch the shown inventory, the character button queues SwitchCharacter
 		/// unless paused, help shows the objectives, the menu button closes and opens the menu.
 		/// </summary>
 		[UnitTest()]
@@ -214,7 +214,7 @@ namespace Zallelia.Mynos.Tests
 		}
 
 		/// <summary>
-		/// Job 4: locking locks every button, the character buttons stay locked while switching is
+		/// Locking locks every button, the character buttons stay locked while switching is
 		/// off; inverting inverts the item buttons and not the tabs.
 		/// </summary>
 		[UnitTest()]

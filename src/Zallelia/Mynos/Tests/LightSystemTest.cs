@@ -39,8 +39,7 @@ namespace Zallelia.Mynos.Tests
 			testLight = new GameObject("Entity");
 			// The entity must be registered before the Light is added; FindComponents runs after
 			// the id is set so id 33 is found.
-			EntityComponent entityComp = testLight.AddComponent<EntityComponent>();
-			entityComp.Id = entityId;
+			testLight.AddComponent<EntityComponent>().Id = entityId;
 			Game.EntitySystem.FindComponents();
 			testLight.AddComponent<Light>();
 		}

@@ -48,18 +48,18 @@ namespace Zallelia.Mynos.Tests
 
 		private GameObject Objective(GameObject parent, int character, string title)
 		{
-			GameObject o = new GameObject(title);
-			o.transform.parent = parent.transform;
-			ObjectiveComponent objective = o.AddComponent<ObjectiveComponent>();
+			GameObject objectiveObject = new GameObject(title);
+			objectiveObject.transform.parent = parent.transform;
+			ObjectiveComponent objective = objectiveObject.AddComponent<ObjectiveComponent>();
 			objective.BelongsToCharacter = character;
 			objective.DescriptiveSound = new AudioClip { name = title };
 			foreach (string part in new[] { "Title", "Description" })
 			{
 				GameObject text = new GameObject(part);
-				text.transform.parent = o.transform;
+				text.transform.parent = objectiveObject.transform;
 				text.AddComponent<TextComponent>().Text = part[0] + title;
 			}
-			return o;
+			return objectiveObject;
 		}
 
 		/// <summary>

@@ -137,11 +137,10 @@ namespace Zallelia.Mynos.Tests
 		public void TestLookAt()
 		{
 			// Create a unit test entity looking to.
-			EntityComponent lookEntity;
 			GameObject lookEntityObject = new GameObject("EntityLook");
 			// Under the game's object, so TearDown removes it even when the test fails.
 			lookEntityObject.transform.parent = GameObject.transform;
-			lookEntity = lookEntityObject.AddComponent<EntityComponent>();
+			EntityComponent lookEntity = lookEntityObject.AddComponent<EntityComponent>();
 			// Id 34 must differ from entityId 33, or the lookup would be ambiguous.
 			lookEntity.Id = 34;
 			Game.EntitySystem.FindComponents();

@@ -35,10 +35,9 @@ namespace Zallelia.Mynos.Tests
 		[UnitTest()]
 		public void TestAddAndGetSystem()
 		{
-			ISystem tsystem = Game.SystemManager.GetSystem(typeof(TestSystem));
-			// The casts to object make this compare references, so the manager must return the
-			// same instance that was added.
-			Assert.Equal((object)tsystem, (object)system);
+			ISystem testSystem = Game.SystemManager.GetSystem(typeof(TestSystem));
+			// The manager must return the same instance that was added.
+			Assert.Equal(testSystem, system);
 		}
 		
 		/// <summary>
@@ -51,7 +50,7 @@ namespace Zallelia.Mynos.Tests
 			{
 				// A null type must give an ArgumentException; any other exception type fails the
 				// test.
-				ISystem system = Game.SystemManager.GetSystem(null);
+				Game.SystemManager.GetSystem(null);
 				// Reached only when no exception was thrown.
 				Assert.Fail("ArgumentException expected but not thrown.");
 			}

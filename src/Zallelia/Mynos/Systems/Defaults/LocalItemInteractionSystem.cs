@@ -14,7 +14,7 @@ namespace Zallelia.Mynos.Systems.Defaults {
 		public const int variableEmptyValue = -1;
 
 		private VariableSystem variableSystem;
-		private int targetHotSpot = -1;
+		private int targetHotSpot = variableEmptyValue;
 
 		public override void InitSystem(IGame game) {
 			base.InitSystem (game);
@@ -59,9 +59,9 @@ namespace Zallelia.Mynos.Systems.Defaults {
 
 		void OnSetLocalItemHotspotInteraction (MynosEvent e) {
 			// The event data must be a boxed int, or the cast throws.
-			int hostspotId = (int)e.EventData;
+			int hotspotId = (int)e.EventData;
 
-			variableSystem.SetIntValue(ReservedVariable.LocalItemVerbInteraction.ToString(), hostspotId);
+			variableSystem.SetIntValue(ReservedVariable.LocalItemVerbInteraction.ToString(), hotspotId);
 		}
 
 		private void OnPickUpLocalItem(MynosEvent e) {

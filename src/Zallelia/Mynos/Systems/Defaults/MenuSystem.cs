@@ -58,14 +58,14 @@ namespace Zallelia.Mynos.Systems.Defaults {
         if (this.menuVisualization == null) {
           this.menuVisualization = Game.EntitySystem
             .GetEntity(guiId)
-            .gameObject.GetComponent<MenuComponent>();
+            .GetComponent<MenuComponent>();
         }
 
         if (this.menuVisualization != null) {
           call();
 			
 					// MenuOpen is set immediately, so it already holds the new state before the
-					// queued eventMenu reaches its listeners.
+					// queued MenuShowing reaches its listeners.
 					SetBoolActionData actionData = new SetBoolActionData ();
 					actionData.VariableName = ReservedVariable.MenuOpen.ToString ();
 					actionData.VariableValue = menuOpenAfterCall;

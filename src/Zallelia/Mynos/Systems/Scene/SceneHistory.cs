@@ -116,8 +116,8 @@ namespace Zallelia.Mynos.Systems.Scene
 						// EventData is assumed to be a boxed int entity id; any other payload
 						// throws an InvalidCastException.
 						var id = (int)e.EventData;
-						// Once an entity is destroyed, later Show or Hide actions for it are
-						// dropped, so the Destroy entry stays as its final visibility state.
+						// Once an entity is destroyed, later ActivateEntity or DeactivateEntity actions for it are
+						// dropped, so the DestroyEntity entry stays as its final visibility state.
 						if(!destroyedEntities.Contains(id))
 							entityActions.Dictionary.AddOrUpdate(id, e);
 						
@@ -144,7 +144,7 @@ namespace Zallelia.Mynos.Systems.Scene
 						break;
 					}
 					
-					// Shares the position table with MoveToPos, so whichever of the two came last
+					// Shares the position table with SetPosition, so whichever of the two came last
 					// wins for an entity.
 					case MynosActionType.MoveTo:
 					{
