@@ -183,7 +183,7 @@ public class AssetBundleSystem : MynosSystem, IAssetSystem
     {
         string sceneName = e.EventData as string;
 
-        // Bundles are loaded before the LoadScene event is queued, so the scene's assets are
+        // Bundles are loaded before the SceneAssetsLoaded event is queued, so the scene's assets are
         // available when it loads.
         if (!lastSceneToLoad.Equals(sceneName))
         {

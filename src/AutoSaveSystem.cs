@@ -44,7 +44,7 @@ public class AutoSaveSystem: MynosSystem
     }
 
     /// <summary>
-    /// Starting or resuming from the GameUnpaused event resets the countdown, while the UnpauseGame
+    /// Starting or resuming from the GameResumed event resets the countdown, while the UnpauseGame
     /// action only resumes it.
     /// </summary>
     private void OnStartTimer(MynosEvent e)

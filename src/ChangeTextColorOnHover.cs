@@ -5,7 +5,7 @@ using UnityEngine;
 /// priority over hover.
 /// </summary>
 public class ChangeTextColorOnHover : MonoBehaviour, MonoObserver {
-    private GuiButton buttonBeloningTo;
+    private GuiButton buttonBelongingTo;
 
     private Font baseFont;
     public Font hoverFont;
@@ -40,9 +40,9 @@ public class ChangeTextColorOnHover : MonoBehaviour, MonoObserver {
         baseFont = guiText.font;
         // The button is looked up on the parent, so this component must sit on a direct child of
         // the button.
-        buttonBeloningTo = transform.parent.gameObject.GetComponent<GuiButton>();
-        if (buttonBeloningTo != null) {
-            buttonBeloningTo.AddObserver(this);
+        buttonBelongingTo = transform.parent.gameObject.GetComponent<GuiButton>();
+        if (buttonBelongingTo != null) {
+            buttonBelongingTo.AddObserver(this);
         } else {
             Debug.LogError("ERROR: Put a ButtonGuiHelperMover on non-button-GuiTextHelper: " + gameObject.name);
         }

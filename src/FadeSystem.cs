@@ -89,7 +89,7 @@ public class FadeSystem : MynosSystem {
 		if (timeLeft < 0f) {
 			timeLeft = 0f;
 			if (fadeIn) {
-				// FadedAway follows a fade in and FadedIn follows a fade out. Only the fade in
+				// FadeInEnd follows a fade in and FadeOutEnd follows a fade out. Only the fade in
 				// stops painting, so after a fade out the overlay stays on screen at full alpha.
 				Game.EventManager.QueueEvent(MynosEventType.FadeInEnd, null, "FadeSystem.UpdateSystem");
 				paintToScreen = false;

@@ -365,7 +365,7 @@ public class InputSystem : MynosSystem
 				}
 			}
 			// Only keys enabled in the input settings are polled. A key that is held down sends a
-			// key_passed event every frame while that mode is enabled. While it is enabled, key_up
+			// KeyPressed event every frame while that mode is enabled. While it is enabled, KeyUp
 			// is never sent for a key that was held earlier on the same frame.
 			foreach (var key in keyCodes)
 			{

@@ -8,7 +8,7 @@ public class MoveGuiHelperOnHover : MonoBehaviour, MonoObserver {
     public float hoverMovement = 10;
     public float activeMovement = 5;
 
-    private GuiButton buttonBeloningTo;
+    private GuiButton buttonBelongingTo;
     private float basePosition;
 
     private GuiHelper helper;
@@ -32,9 +32,9 @@ public class MoveGuiHelperOnHover : MonoBehaviour, MonoObserver {
         // The resting position is captured once, so later changes to xPosInScreenPercent by other
         // code are overwritten on the next button update.
         basePosition = helper.xPosInScreenPercent;
-        buttonBeloningTo = transform.parent.gameObject.GetComponent<GuiButton>();
-        if (buttonBeloningTo != null) {
-            buttonBeloningTo.AddObserver(this);
+        buttonBelongingTo = transform.parent.gameObject.GetComponent<GuiButton>();
+        if (buttonBelongingTo != null) {
+            buttonBelongingTo.AddObserver(this);
         } else {
             Debug.LogError("ERROR: Put a ButtonGuiHelperMover on non-button-GuiHelper: " + gameObject.name);
         }

@@ -16,7 +16,7 @@ public class MoveInOutHelper : MonoBehaviour {
 
     public Vector3 fadePosition;
 
-    private float timePassed;
+    private float progress;
 
     public bool startsAtFadePosition;
 
@@ -46,22 +46,22 @@ public class MoveInOutHelper : MonoBehaviour {
     protected void Update ()
     {
         if (isFadingIn) {
-            // timePassed is normalised progress from 0 to 1. Example: secondsToMove 2 at 0.02s per
+            // progress runs from 0 to 1. Example: secondsToMove 2 at 0.02s per
             // frame adds 0.01 each frame, so the slide finishes after about 100 frames.
-            timePassed += Time.deltaTime / secondsToMove;
-            Vector3 newPos = Vector3.Lerp(fadePosition, usualPosition, timePassed);
+            progress += Time.deltaTime / secondsToMove;
+            Vector3 newPos = Vector3.Lerp(fadePosition, usualPosition, progress);
             transform.localPosition = newPos;
             
-            if (timePassed >= 1f) {
+            if (progress >= 1f) {
                 isFadingIn = false;
                 isFadedIn = true;
             }
         } else if (isFadingOut) {
-            timePassed += Time.deltaTime / secondsToMove;
-            Vector3 newPos = Vector3.Lerp(usualPosition, fadePosition, timePassed);
+            progress += Time.deltaTime / secondsToMove;
+            Vector3 newPos = Vector3.Lerp(usualPosition, fadePosition, progress);
             transform.localPosition = newPos;
             
-            if (timePassed >= 1f) {
+            if (progress >= 1f) {
                 isFadingOut = false;
                 isFadedOut = true;
             }
@@ -78,7 +78,7 @@ public class MoveInOutHelper : MonoBehaviour {
         
         isFadingIn = true;
         isFadingOut = false;
-        timePassed = 0;
+        progress = 0;
         isFadedOut = false;
         isFadedIn = false;
     }
@@ -98,7 +98,7 @@ public class MoveInOutHelper : MonoBehaviour {
         
         isFadingOut = true;
         isFadingIn = false;
-        timePassed = 0;
+        progress = 0;
         isFadedOut = false;
         isFadedIn = false;
     }

@@ -126,7 +126,7 @@ using System.Collections.Generic;
                     // Step length is direction * speed * dt, clamped to the remaining distance.
                     // Example: speed 5, dt 0.02 gives a 0.1 step; with 0.04 left the step becomes
                     // exactly the remaining vector, so the entity lands on the destination.
-                    var movementVector = (direction.normalized * dt * destinationSpeed);
+                    var movementVector = direction.normalized * dt * destinationSpeed;
                     if (movementVector.magnitude > direction.magnitude)
                     {
                         movementVector = direction;
@@ -175,13 +175,13 @@ using System.Collections.Generic;
                     // Difference is the signed shortest turn in degrees, so each frame turns
                     // Difference * dt * Speed. Example: Difference 90, speed 3, dt 0.02 gives 5.4
                     // degrees per frame, finishing in about 17 frames regardless of the sign.
-                    var rotationVector = rotatingData.Difference * dt * rotatingSpeed;
-                    entityRotation.Y += rotationVector;
+                    var rotationStep = rotatingData.Difference * dt * rotatingSpeed;
+                    entityRotation.Y += rotationStep;
 
                     // RemainingAngle counts down the absolute turn so the end is detected even
                     // when Y wraps past 0 or 360, where comparing CurrentRotation with
                     // FinalRotation would fail.
-                    rotatingData.RemainingAngle -= Mathf.Abs(rotationVector);
+                    rotatingData.RemainingAngle -= Mathf.Abs(rotationStep);
                     if (rotatingData.RemainingAngle <= 0)
                     {
                         // Snapping to FinalRotation removes the overshoot of the last step.
@@ -211,7 +211,7 @@ using System.Collections.Generic;
             }
 
             // Movement stops run after rotation cleanup so queued arrival events are already in
-            // place when STOP_ANIMATION fires immediately inside StopMovingEntity.
+            // place when StopAnimation fires immediately inside StopMovingEntity.
             foreach (int id in stopMovementIds)
             {
                 StopMovingEntity(id);
@@ -227,7 +227,7 @@ using System.Collections.Generic;
         #region Events
         protected virtual void OnMoveTo(MynosEvent e)
         {
-            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            IntVector3FData eventData = (IntVector3FData)e.EventData;
             int entityId = eventData.Int;
             Vector3F destination = eventData.Vector3F;
 
@@ -242,7 +242,7 @@ using System.Collections.Generic;
 
         private void OnMoveToWithoutNav(MynosEvent e)
         {
-            IntFloatVector3FData eventData = ((IntFloatVector3FData)e.EventData);
+            IntFloatVector3FData eventData = (IntFloatVector3FData)e.EventData;
             int entityId = eventData.Int;
             float destinationSpeed = eventData.Float;
             Vector3F destination = eventData.Vector3F;
@@ -252,7 +252,7 @@ using System.Collections.Generic;
 
         protected virtual void OnMoveTowardsEntity(MynosEvent e)
         {
-            IntIntData eventData = ((IntIntData)e.EventData);
+            IntIntData eventData = (IntIntData)e.EventData;
             int originId = eventData.FirstInt;
             int goalId = eventData.SecondInt;
 
@@ -266,10 +266,10 @@ using System.Collections.Generic;
 
         private void OnMoveTowardsEntityWithoutNav(MynosEvent e)
         {
-            IntIntFloatData eventData = ((IntIntFloatData)e.EventData);
+            IntIntFloatData eventData = (IntIntFloatData)e.EventData;
             int originId = eventData.FirstInt;
             int goalId = eventData.SecondInt;
-            float goalDest = eventData.FloatValue;
+            float speed = eventData.FloatValue;
 
             GameObject goal = Game.EntitySystem.GetEntity(goalId);
             if (goal != null)
@@ -277,17 +277,17 @@ using System.Collections.Generic;
                 var destination = new Vector3F(goal.transform.position.x, goal.transform.position.y, goal.transform.position.z);
                 // This float is passed as the forced speed; zero or negative still falls back to
                 // walk or run.
-                MoveEntity(originId, goalDest, destination);
+                MoveEntity(originId, speed, destination);
             }
         }
 
         private void OnRotateTo(MynosEvent e)
         {
-            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            IntVector3FData eventData = (IntVector3FData)e.EventData;
             int entityId = eventData.Int;
             float rotation = eventData.Vector3F.Y;
             // The speed travels in X and the target yaw in Y of the vector, matching what
-            // MoveEntity queues in ROTATE_TO.
+            // MoveEntity queues in RotateTo.
             float speed = eventData.Vector3F.X;
 
             RotateTo(entityId, rotation, speed);
@@ -295,7 +295,7 @@ using System.Collections.Generic;
 
         private void OnRotateToId(MynosEvent e)
         {
-            IntIntVector3FData eventData = ((IntIntVector3FData)e.EventData);
+            IntIntVector3FData eventData = (IntIntVector3FData)e.EventData;
             int entityId = eventData.FirstInt;
 
             var rotation = PositionSystem.Looking(Game, eventData.FirstInt, eventData.SecondInt).Y;
@@ -306,7 +306,7 @@ using System.Collections.Generic;
 
         private void OnRotateTheSameAsId(MynosEvent e)
         {
-            IntIntVector3FData eventData = ((IntIntVector3FData)e.EventData);
+            IntIntVector3FData eventData = (IntIntVector3FData)e.EventData;
             int entityId = eventData.FirstInt;
 
             var rotation = Game.EntitySystem.GetEntity(eventData.SecondInt).transform.rotation.eulerAngles.y;
@@ -325,9 +325,7 @@ using System.Collections.Generic;
             {
                 try
                 {
-                    // A duplicated name changes nothing; the check only asks whether a playing
-                    // clip is outside this set.
-                    string[] checkedAnimations = new string[] { "idle", "run", "walk", "walk", "walk" };
+                    string[] checkedAnimations = new string[] { "idle", "run", "walk" };
                     if (!CheckIfAnimationIsOtherThan(id, checkedAnimations))
                     {
                         Game.EventManager.FireImmediately(MynosActionType.StopAnimation, id, "MovementBasicSystem.OnRotateToFinished");
@@ -342,7 +340,7 @@ using System.Collections.Generic;
 
         protected virtual void OnSetPosition(MynosEvent e)
         {
-            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            IntVector3FData eventData = (IntVector3FData)e.EventData;
             int entityId = eventData.Int;
 
             StopMovingEntity(entityId);
@@ -350,7 +348,7 @@ using System.Collections.Generic;
 
         protected virtual void OnSetPositionByEntity(MynosEvent e)
         {
-            IntIntData eventData = ((IntIntData)e.EventData);
+            IntIntData eventData = (IntIntData)e.EventData;
             int entityId = eventData.FirstInt;
 
             StopMovingEntity(entityId);
@@ -383,7 +381,7 @@ using System.Collections.Generic;
         {
             float speed = (float)e.EventData;
             this.runSpeed = speed;
-            // The run speed is reported on the same WALK_SPEED_CHANGED event as walk speed.
+            // The run speed is reported on the same CharacterMovementSpeedChanged event as walk speed.
             Game.EventManager.QueueEvent(MynosEventType.CharacterMovementSpeedChanged, runSpeed, "MovementBasicSystem.OnSetCharacterRunSpeed");
         }
 
@@ -398,8 +396,7 @@ using System.Collections.Generic;
 
         private void OnEnableRunningMovement(MynosEvent e)
         {
-            bool value = (bool)e.EventData;
-            this.runningEnabled = value;
+            this.runningEnabled = (bool)e.EventData;
         }
 
         protected virtual void OnSkipCutscene(MynosEvent e)
@@ -431,7 +428,7 @@ using System.Collections.Generic;
         #region Skip Events
         protected virtual void OnSkipMoveTo(MynosEvent e)
         {
-            IntVector3FData eventData = ((IntVector3FData)e.EventData);
+            IntVector3FData eventData = (IntVector3FData)e.EventData;
             int entityId = eventData.Int;
 
             if (this.movingEntities.ContainsKey(entityId))
@@ -447,7 +444,7 @@ using System.Collections.Generic;
 
         private void OnSkipMoveToWithoutNav(MynosEvent e)
         {
-            IntFloatVector3FData eventData = ((IntFloatVector3FData)e.EventData);
+            IntFloatVector3FData eventData = (IntFloatVector3FData)e.EventData;
             int entityId = eventData.Int;
 
             if (this.movingEntities.ContainsKey(entityId))
@@ -466,7 +463,7 @@ using System.Collections.Generic;
 
         protected virtual void OnSkipMoveTowardsEntity(MynosEvent e)
         {
-            IntIntData eventData = ((IntIntData)e.EventData);
+            IntIntData eventData = (IntIntData)e.EventData;
             int originId = eventData.FirstInt;
 
             if (this.movingEntities.ContainsKey(originId))
@@ -485,7 +482,7 @@ using System.Collections.Generic;
         }
         protected virtual void OnSkipMoveTowardsEntityWithoutNav(MynosEvent e)
         {
-            IntIntFloatData eventData = ((IntIntFloatData)e.EventData);
+            IntIntFloatData eventData = (IntIntFloatData)e.EventData;
             int originId = eventData.FirstInt;
 
             if (this.movingEntities.ContainsKey(originId))
@@ -538,10 +535,10 @@ using System.Collections.Generic;
             {
                 speed = this.walkSpeed;
 
-                Vector3 distance = entityOriginPosition.ToUnityVector() - destination.ToUnityVector();
-                float magnitude = distance.magnitude;
+                Vector3 offset = entityOriginPosition.ToUnityVector() - destination.ToUnityVector();
+                float distance = offset.magnitude;
 
-                if (this.runningEnabled && magnitude >= this.minimumDistanceToRun)
+                if (this.runningEnabled && distance >= this.minimumDistanceToRun)
                 {
                     speed = this.runSpeed;
                 }
@@ -602,7 +599,7 @@ using System.Collections.Generic;
 
         private void StopMovingEntity(int id)
         {
-            // STOP_ANIMATION fires only when the entity was actually moving; stopping an idle
+            // StopAnimation fires only when the entity was actually moving; stopping an idle
             // entity is a no-op.
             if (movingEntities.ContainsKey(id))
             {
@@ -620,9 +617,6 @@ using System.Collections.Generic;
         {
             Transform entityTransform = Game.EntitySystem.GetEntity(entityId).transform;
 
-            // Get angle between entity and old looking direction
-            var difference = 0f;
-
             // Target yaw is normalised into [0, 360]. Example: -90 becomes 270, 450 becomes 90;
             // exactly 360 is left as is.
             if (rotation > 360)
@@ -637,9 +631,8 @@ using System.Collections.Generic;
 
             }
 
-            float desiredYAngle = rotation;
-
-            difference = desiredYAngle - entityTransform.rotation.eulerAngles.y;
+            // Get angle between entity and old looking direction
+            float difference = rotation - entityTransform.rotation.eulerAngles.y;
 
             // Wrapping into [-180, 180] picks the shorter direction. Example: current 350, target
             // 10 gives -340, then +20.
@@ -686,10 +679,6 @@ using System.Collections.Generic;
             {
                 //animation
                 string animation = "walk";
-                if (difference > 0)
-                {
-                    animation = "walk";
-                }
 
                 var data = new AnimationData
                 {
@@ -709,7 +698,7 @@ using System.Collections.Generic;
         private bool CheckIfAnimationIsOtherThan(int id, string[] animationNames)
         {
             Animation entityAnimation = null;
-            bool checkAnimation = false;
+            bool otherIsPlaying = false;
             try
             {
                 entityAnimation = Game.EntitySystem.GetEntity(id).GetComponentInChildren<Animation>();
@@ -731,19 +720,19 @@ using System.Collections.Generic;
                 {
                     if (entityAnimation.IsPlaying(animation.name))
                     {
-                        var check = true;
+                        var isOther = true;
                         foreach (var name in animationNames)
                         {
-                            // check stays true only if the clip's name matches none of the listed
+                            // isOther stays true only if the clip's name matches none of the listed
                             // names.
-                            check &= !animation.name.Equals(name);
+                            isOther &= !animation.name.Equals(name);
                         }
-                        checkAnimation |= check;
+                        otherIsPlaying |= isOther;
                     }
                 }
             }
 
-            return checkAnimation;
+            return otherIsPlaying;
         }
         #endregion
     }

@@ -310,24 +310,24 @@ public class ObjectiveViewSystem : MynosSystem
 
                 titleText.GetComponent<GuiButton>().SetOnClickAction(() =>
                 {
-                    SpeechActionData speeach = new SpeechActionData();
-                    speeach.AnimationName = "talk";
-                    speeach.Delay = 0f;
-                    speeach.Duration = 0f;
+                    SpeechActionData speech = new SpeechActionData();
+                    speech.AnimationName = "talk";
+                    speech.Delay = 0f;
+                    speech.Duration = 0f;
                     if (currentlyShownID == globalJoeID)
                     {
-                        speeach.EntityId = localJoeID;
+                        speech.EntityId = localJoeID;
                     }
                     else
                     {
-                        speeach.EntityId = localChristineID;
+                        speech.EntityId = localChristineID;
                     }
-                    speeach.LoopAnimation = true;
-                    speeach.SoundName = objectiveCopy.GetComponent<ObjectiveComponent>().DescriptiveSound.name;
-                    speeach.Volume = 1f;
-                    speeach.IdleAfterSpeech = true;
+                    speech.LoopAnimation = true;
+                    speech.SoundName = objectiveCopy.GetComponent<ObjectiveComponent>().DescriptiveSound.name;
+                    speech.Volume = 1f;
+                    speech.IdleAfterSpeech = true;
 
-                    Game.EventManager.QueueEvent(MynosActionType.SpeakText, speeach);
+                    Game.EventManager.QueueEvent(MynosActionType.SpeakText, speech);
                 });
                 
                 ChangeTextColorOnHover hoverMouseBehaviour = titleText.GetComponentInChildren<GUIText>().gameObject.AddComponent<ChangeTextColorOnHover>();

@@ -40,11 +40,11 @@ public class SceneSystem: MynosSystem
 	{
 		base.InitSystem(game);
 		
-		game.EventManager.RegisterListener((object)MynosActionType.ChangeScene, OnChangeScene);
-		game.EventManager.RegisterListener((object)MynosEventType.SceneAssetsLoaded, OnSceneAssetsLoaded);
-		game.EventManager.RegisterListener((object)MynosActionType.LoadGame, OnLoadGame);
-		game.EventManager.RegisterListener((object)MynosActionType.StartNewGame, OnStartNewGame);
-		game.EventManager.RegisterListener((object)MynosActionType.ResetScene, OnResetScene);
+		game.EventManager.RegisterListener(MynosActionType.ChangeScene, OnChangeScene);
+		game.EventManager.RegisterListener(MynosEventType.SceneAssetsLoaded, OnSceneAssetsLoaded);
+		game.EventManager.RegisterListener(MynosActionType.LoadGame, OnLoadGame);
+		game.EventManager.RegisterListener(MynosActionType.StartNewGame, OnStartNewGame);
+		game.EventManager.RegisterListener(MynosActionType.ResetScene, OnResetScene);
 		game.EventManager.RegisterListener(OnEvent);
 		
 		CurrentScene = Application.loadedLevelName;
@@ -80,13 +80,13 @@ public class SceneSystem: MynosSystem
 				LoadSceneHistory(Application.loadedLevelName);
 		}
 		
-		// ApplyScene is queued two updates after a level load so components have been refreshed
+		// SceneChanged is queued two updates after a level load so components have been refreshed
 		// first.
 		if(counterToApplySceneChange > 0)
 		{
 			counterToApplySceneChange--;
 			if (counterToApplySceneChange == 0)
-				Game.EventManager.QueueEvent((object) MynosEventType.SceneChanged, currentScene, "SceneSystem.UpdateSystem");
+				Game.EventManager.QueueEvent(MynosEventType.SceneChanged, currentScene, "SceneSystem.UpdateSystem");
 		}
 	}
 	
@@ -103,13 +103,13 @@ public class SceneSystem: MynosSystem
 		//######### player visibility ######### //
 		foreach (var id in Game.EntitySystem.EntityIds)
 		{
-			var obj = Game.EntitySystem.GetEntity(id);
+			var entity = Game.EntitySystem.GetEntity(id);
 			// Menu and inventory objects are excluded so their visibility is never saved as scene
 			// state.
-			if (obj != null && obj.GetComponent<MenuMediator>() == null && obj.GetComponent<InventoryMediator>() == null)
+			if (entity != null && entity.GetComponent<MenuMediator>() == null && entity.GetComponent<InventoryMediator>() == null)
 			{
 				MynosActionType action =  MynosActionType.ActivateEntity;
-				if (!obj.activeSelf)
+				if (!entity.activeSelf)
 				{
 					action = MynosActionType.DeactivateEntity;
 				}
@@ -126,34 +126,34 @@ public class SceneSystem: MynosSystem
 		foreach (var entityId in movedEntities)
 		{
 			Debug.LogWarning("Moved entity: " + entityId);
-			GameObject obj = Game.EntitySystem.GetEntity(entityId);
-			if (obj == null)
+			GameObject entity = Game.EntitySystem.GetEntity(entityId);
+			if (entity == null)
 			{
 				continue;
 			}
-			int id = obj.GetComponent<EntityComponent>().EntityId;
-			var pos = obj.transform.position;
-			var rot = obj.transform.rotation.eulerAngles;
-			var corrector = obj.GetComponent<InScene3DPropCorrection>();
+			int id = entity.GetComponent<EntityComponent>().EntityId;
+			var pos = entity.transform.position;
+			var rot = entity.transform.rotation.eulerAngles;
+			var corrector = entity.GetComponent<InScene3DPropCorrection>();
 			// With an enabled corrector the uncorrected base position is saved, so replay does not
 			// apply the correction twice.
 			if (corrector != null && corrector.enabled) {
-				pos = new UnityEngine.Vector3(corrector.GetBasePosition().x, corrector.GetBasePosition().y, corrector.GetBasePosition().z);	
+				pos = corrector.GetBasePosition();
 			}
 			var posData = new IntVector3FData();
 			posData.Int = id;
 			posData.Vector3F = new Vector3F(pos.x, pos.y, pos.z);
-			var e1 = new MynosEvent(MynosActionType.SetPosition, posData);
-			e1.EventSource = "SceneSystem.SaveMovedCharacterPositions";
-			ActionHistory.AddAction(CurrentScene, e1);
-			Debug.Log(e1.ToString());
+			var positionEvent = new MynosEvent(MynosActionType.SetPosition, posData);
+			positionEvent.EventSource = "SceneSystem.SaveMovedCharacterPositions";
+			ActionHistory.AddAction(CurrentScene, positionEvent);
+			Debug.Log(positionEvent.ToString());
 			var rotData = new IntVector3FData();
 			rotData.Int = id;
 			rotData.Vector3F = new Vector3F(rot.x, rot.y, rot.z);
-			var e2 = new MynosEvent(MynosActionType.SetRotation, rotData);
-			e2.EventSource = "SceneSystem.SaveMovedCharacterPositions";
-			ActionHistory.AddAction(CurrentScene, e2);
-			Debug.Log(e2.ToString());
+			var rotationEvent = new MynosEvent(MynosActionType.SetRotation, rotData);
+			rotationEvent.EventSource = "SceneSystem.SaveMovedCharacterPositions";
+			ActionHistory.AddAction(CurrentScene, rotationEvent);
+			Debug.Log(rotationEvent.ToString());
 		}
 	}
 		
@@ -170,13 +170,13 @@ public class SceneSystem: MynosSystem
 		CurrentScene = scene;
 		if(Game != null)
 		{
-			Game.EventManager.FireImmediately((object) MynosActionType.ResetIsInLoadingProcess, null, "SceneSystem.OnLevelWasLoaded");
+			Game.EventManager.FireImmediately(MynosActionType.ResetIsInLoadingProcess, null, "SceneSystem.OnLevelWasLoaded");
 			
-			var event2 = new SetStringActionData();
-			event2.VariableName = ReservedVariable.CurrentScene.ToString();
-			event2.VariableValue = CurrentScene;
+			var setStringData = new SetStringActionData();
+			setStringData.VariableName = ReservedVariable.CurrentScene.ToString();
+			setStringData.VariableValue = CurrentScene;
 			
-			Game.EventManager.QueueEvent((object) MynosActionType.SetString, event2, "SceneSystem.OnLevelWasLoaded");
+			Game.EventManager.QueueEvent(MynosActionType.SetString, setStringData, "SceneSystem.OnLevelWasLoaded");
 
 			// The flag is written only when loading or when it is currently true, so it is set to
 			// true on load and reset to false on an ordinary scene change.
@@ -186,7 +186,7 @@ public class SceneSystem: MynosSystem
 				setBoolData.VariableName = ReservedVariable.ScriptOnLoadDone.ToString ();
 				setBoolData.VariableValue = isLoadingSavegame;
 				
-				Game.EventManager.QueueEvent((object) MynosActionType.SetBool, setBoolData, "SceneSystem.OnLevelWasLoaded");
+				Game.EventManager.QueueEvent(MynosActionType.SetBool, setBoolData, "SceneSystem.OnLevelWasLoaded");
 			}
 		}
 		
@@ -280,8 +280,6 @@ public class SceneSystem: MynosSystem
 	#region private methods
 	private void OnChangeScene(MynosEvent e)
 	{
-		var ids = Game.EntitySystem.EntityIds;
-		
 		// let scene cleanup itself
 		if (!isResettingScene)
 		{
@@ -293,7 +291,7 @@ public class SceneSystem: MynosSystem
 		else
 			isResettingScene = false;
 		
-		Game.EventManager.FireImmediately((object) MynosEventType.SceneEnded, null, "SceneSystem.ChangeScene");
+		Game.EventManager.FireImmediately(MynosEventType.SceneEnded, null, "SceneSystem.ChangeScene");
 	}
 	
 	private void OnSceneAssetsLoaded(MynosEvent e)
@@ -311,7 +309,7 @@ public class SceneSystem: MynosSystem
 		isStartingNewGame = true;
 		ActionHistory = new ActionHistory();
 		
-		Game.EventManager.QueueEvent((object) MynosEventType.NewGameStarted, null);
+		Game.EventManager.QueueEvent(MynosEventType.NewGameStarted, null);
 	}
 	
 	private void OnResetScene(MynosEvent e)
@@ -328,7 +326,7 @@ public class SceneSystem: MynosSystem
 		if (scene.Equals(currentScene))
 		{
 			isResettingScene = true;
-			Game.EventManager.QueueEvent((object) MynosActionType.ChangeScene, currentScene);
+			Game.EventManager.QueueEvent(MynosActionType.ChangeScene, currentScene);
 		}
 	}
 	

@@ -26,11 +26,11 @@ internal class ScreenshotSystem : MynosSystem {
 			Directory.CreateDirectory(ScreenshotPath);
 		}
 
-		Game.EventManager.RegisterListener((object) MynosActionType.TakeScreenshot, OnTakeScreenshot);
-		Game.EventManager.RegisterListener((object) MynosActionType.TakeScreenshotByDate, OnTakeScreenshotByDate);
-		Game.EventManager.RegisterListener((object) MynosActionType.DeleteScreenshot, OnDeleteScreenshot);
-		Game.EventManager.RegisterListener((object) MynosEventType.GameSaved, OnGameSaved);
-		Game.EventManager.RegisterListener((object) MynosEventType.SavegameDeleted, OnSavegameDeleted);
+		Game.EventManager.RegisterListener(MynosActionType.TakeScreenshot, OnTakeScreenshot);
+		Game.EventManager.RegisterListener(MynosActionType.TakeScreenshotByDate, OnTakeScreenshotByDate);
+		Game.EventManager.RegisterListener(MynosActionType.DeleteScreenshot, OnDeleteScreenshot);
+		Game.EventManager.RegisterListener(MynosEventType.GameSaved, OnGameSaved);
+		Game.EventManager.RegisterListener(MynosEventType.SavegameDeleted, OnSavegameDeleted);
 	}
 
 	private void OnTakeScreenshot(MynosEvent e)
@@ -107,7 +107,7 @@ internal class ScreenshotSystem : MynosSystem {
 		while(!File.Exists(filepath))
 			yield return null;
 		
-		Game.EventManager.QueueEvent((object) MynosEventType.ScreenshotTaken, filepath,"ScreenshotSystem.TakeScreenshot");
+		Game.EventManager.QueueEvent(MynosEventType.ScreenshotTaken, filepath,"ScreenshotSystem.TakeScreenshot");
 	}
 	
 	private void DeleteScreenshot(string filepath)
@@ -132,7 +132,7 @@ internal class ScreenshotSystem : MynosSystem {
 		// only when the file is actually gone.
 		if (!File.Exists(filepath))
 		{
-			Game.EventManager.QueueEvent((object) MynosEventType.ScreenshotDeleted, filepath,"ScreenshotSystem.DeleteScreenshot");
+			Game.EventManager.QueueEvent(MynosEventType.ScreenshotDeleted, filepath,"ScreenshotSystem.DeleteScreenshot");
 		}
 		else
 		{

@@ -17,15 +17,15 @@ public class SliderValueText : MonoBehaviour
         // The percentage is truncated, not rounded: 0.999 shows as 99.
         float sliderPercent = sliderToGetValueFrom.sliderValue * 100;
 
-        string text = string.Empty;
-        string input = string.Empty + (int) sliderPercent;
+        string padding = string.Empty;
+        string percentText = string.Empty + (int) sliderPercent;
         // Pads with two spaces per missing digit so numbers up to three digits stay roughly
         // aligned. Example: "7" gets four spaces and "42" gets two.
-        for (int i = 3 - input.Length; i > 0; i--)
+        for (int i = 3 - percentText.Length; i > 0; i--)
         {
-            text += "  ";
+            padding += "  ";
         }
 
-        guiText.text = text + input;
+        guiText.text = padding + percentText;
     }
 }

@@ -101,7 +101,7 @@ public class SoundSystem : MynosSystem {
 		base.UpdateSystem(dt);
 
 		//SoundSource early destroyer, to reuse them
-		List<int> workDelayedIDs = new List<int>();
+		List<int> finishedIds = new List<int>();
 
 		//Stop already finished audio sources and remove them from the whole memory, except its ID should live longer(sound and volume)
 		foreach (KeyValuePair<int, SoundSourceData> pair in playingSoundsData) {
@@ -110,13 +110,13 @@ public class SoundSystem : MynosSystem {
 				// silence. A one-shot source counts as finished as soon as it is no longer
 				// playing.
 				if (!pair.Value.AudioSource.loop || pair.Value.CurrentVolume <= 0.000001f) {
-					workDelayedIDs.Add(pair.Key);
+					finishedIds.Add(pair.Key);
 				}
 			}
 		}
-		foreach (int id in workDelayedIDs) {
+		foreach (int id in finishedIds) {
 			SoundSourceData dataOfSound = playingSoundsData[id];
-			// Ending a voice line clears the speaking character and reports SpeakingFinished with
+			// Ending a voice line clears the speaking character and reports SpeakTextStopped with
 			// the line's IdleAfterSpeech flag, keyed by the speaking entity's ID.
 			if (dataOfSound.SoundType == MynosSoundType.Speech) {
 				IntBoolData finishedSpeakingData = new IntBoolData();
@@ -131,18 +131,18 @@ public class SoundSystem : MynosSystem {
 		}
 
 		//Fire events when speech delaying is done
-		List<DeadSpeaktextHolder> workDeadSpeakTexts = new List<DeadSpeaktextHolder>();
+		List<DeadSpeaktextHolder> expiredHolders = new List<DeadSpeaktextHolder>();
 		foreach (DeadSpeaktextHolder holder in deadSpeakTexts) {
 			holder.TimeRemaining -= dt;
 			if (holder.TimeRemaining <= 0) {
 				Game.EventManager.QueueEvent(MynosActionType.SetSpeakCharacter, new SetIntActionData(ReservedVariable.DeactivatedVariable.ToString(), holder.CharacterID), "SoundSystem.UpdateSystem");
 				Game.EventManager.QueueEvent(MynosEventType.SpeakTextStopped, new IntBoolData(holder.CharacterID, holder.IdleAfterSpeech), "SoundSystem.UpdateSystem");
 
-				workDeadSpeakTexts.Add(holder);
+				expiredHolders.Add(holder);
 			}
 		}
-		//Remove workDeadSpeakTexts from deadSpeakTexts
-		foreach (DeadSpeaktextHolder drop in workDeadSpeakTexts) {
+		//Remove expiredHolders from deadSpeakTexts
+		foreach (DeadSpeaktextHolder drop in expiredHolders) {
 			deadSpeakTexts.Remove(drop);
 		}
 	}
@@ -163,13 +163,13 @@ public class SoundSystem : MynosSystem {
 	}
 	private void OnSceneChanged(MynosEvent e) {
 		//Forget all sounds that are not kept alive over the scene change
-		List<int> speakerKeys = new List<int>();
+		List<int> forgottenIds = new List<int>();
 		foreach (KeyValuePair<int, SoundSourceData> pair in playingSoundsData) {
 			if (!pair.Value.DontStopOnSceneChange) {
-				speakerKeys.Add(pair.Key);
+				forgottenIds.Add(pair.Key);
 			}
 		}
-		foreach (int id in speakerKeys) {
+		foreach (int id in forgottenIds) {
 			playingSoundsData.Remove(id);
 		}
 		audioClips.Clear();
@@ -242,21 +242,21 @@ public class SoundSystem : MynosSystem {
 
 		SpeechActionData data = (SpeechActionData)e.EventData;
 
-		// The speaker is set and SpeakingStarted is fired immediately rather than queued, so
+		// The speaker is set and SpeakTextStarted is fired immediately rather than queued, so
 		// listeners see the start before the sound is created.
 		Game.EventManager.FireImmediately(MynosActionType.SetSpeakCharacter, new SetIntActionData(ReservedVariable.DeactivatedVariable.ToString(), data.EntityId), "SoundSystem.OnSpeakText");
 		Game.EventManager.FireImmediately(MynosEventType.SpeakTextStarted, null, "SoundSystem.OnSpeakText");
 
 		PlaySound(data.SoundName, MynosSoundType.Speech, data.Volume, false, data.EntityId, false, 0, false);
 		// The entry is missing when PlaySound could not find the clip and destroyed it. The holder
-		// then stands in for the sound, so listeners still get SpeakingFinished after the line's
+		// then stands in for the sound, so listeners still get SpeakTextStopped after the line's
 		// Duration.
 		if (playingSoundsData.ContainsKey(data.EntityId)) {
 			// Simple case, just set the flag
 			playingSoundsData[data.EntityId].IdleAfterSpeech = data.IdleAfterSpeech;
 		} else {
 			// The current SoundSource will be destroy in the next update, therefore no sound will actually be played.
-			// We will instead, fire the SpeakingFinished event after the sound would have ended.
+			// We will instead, fire the SpeakTextStopped event after the sound would have ended.
 			DeadSpeaktextHolder holder = new DeadSpeaktextHolder();
 			holder.CharacterID = data.EntityId;
 			holder.IdleAfterSpeech = data.IdleAfterSpeech;
@@ -324,12 +324,12 @@ public class SoundSystem : MynosSystem {
 	private void PlaySound(string clipName, MynosSoundType soundType, float volume, bool loop, Vector3 position, bool alive, float fadeTime) {
 		// Creates a throwaway entity holding only an AudioSource. It is destroyed when the sound
 		// finishes.
-		GameObject gameObject = new GameObject();
-		gameObject.name = audioSourceNamePrefix + clipName;
-		gameObject.transform.position = position;
-		gameObject.AddComponent<AudioSource>();
-		Game.EntitySystem.AddEntity(gameObject);
-		PlaySound(clipName, soundType, volume, loop, gameObject.GetComponent<EntityComponent>().Id, alive, fadeTime, true);
+		GameObject soundObject = new GameObject();
+		soundObject.name = audioSourceNamePrefix + clipName;
+		soundObject.transform.position = position;
+		soundObject.AddComponent<AudioSource>();
+		Game.EntitySystem.AddEntity(soundObject);
+		PlaySound(clipName, soundType, volume, loop, soundObject.GetComponent<EntityComponent>().Id, alive, fadeTime, true);
 	}
 	private void PlaySound(string clipName, MynosSoundType soundType, float volume, bool loop, int entityId, bool alive, float fadeTime, bool destroyWhenFinished) {
 		if (soundType == MynosSoundType.Speech) {
@@ -530,8 +530,8 @@ public class SoundSystem : MynosSystem {
 			case MynosSoundType.Speech:
 				// Voice is further scaled by the default settings' level for the lower-cased voice
 				// language.
-				float VoiceLanguageVolume = Game.SystemManager.GetSystemDerivedFrom<ISettingsSystem>().GetDefaultSettings().MasterVoiceAudioLevel.GetValue(Game.VoiceLanguage.ToLower());
-				result = volume * OverallVolume * SpeechVolume * VoiceLanguageVolume;
+				float voiceLanguageVolume = Game.SystemManager.GetSystemDerivedFrom<ISettingsSystem>().GetDefaultSettings().MasterVoiceAudioLevel.GetValue(Game.VoiceLanguage.ToLower());
+				result = volume * OverallVolume * SpeechVolume * voiceLanguageVolume;
 				break;
 			case MynosSoundType.Video:
 				result = volume * OverallVolume * VideoVolume;
