@@ -40,17 +40,17 @@ class AnimationCheckingSystem: MynosSystem
         {
             if (!animation.isPlaying && animation.GetClipCount() > 0)
             {
-                EntityComponent com = animation.GetComponentInChildren<EntityComponent>();
+                EntityComponent entityComponent = animation.GetComponentInChildren<EntityComponent>();
                 // When there is a parent, the entity is searched from the parent, which takes
                 // precedence over the animation's own children.
                 if (animation.transform.parent != null)
                 {
-                    com = animation.transform.parent.GetComponentInChildren<EntityComponent>();
+                    entityComponent = animation.transform.parent.GetComponentInChildren<EntityComponent>();
                 }
-                if (com != null && !triedLastFrame.Contains(animation))
+                if (entityComponent != null && !triedLastFrame.Contains(animation))
                 {
-                    int id = com.Id;
-                    if (com.GetComponentInChildren<Animation>() != null)
+                    int id = entityComponent.Id;
+                    if (entityComponent.GetComponentInChildren<Animation>() != null)
                     {
                         Game.EventManager.FireImmediately(MynosActionType.PlayAnimationIdle, id, "AnimationCheckingSystem.Update");
                         triedLastFrame.Add(animation);

@@ -67,7 +67,7 @@ public class AssetBundleSystem : MynosSystem, IAssetSystem
         }
         
         
-        if (!System.IO.File.Exists(path))
+        if (!File.Exists(path))
         {
             Debug.LogError("Asset bundle does not exist! " + path);
             
@@ -196,23 +196,23 @@ public class AssetBundleSystem : MynosSystem, IAssetSystem
     private void LoadSceneStuffWithDependencies(string sceneName)
     {
         LoadSceneStuff(sceneName);
-        // The game object is cast to Component to find the optional dependency list; without it
-        // only the scene's own bundles load.
-        AssetOverviewComponent com = ((Component)Game).GetComponent<AssetOverviewComponent>();
-        if (com != null)
+        // The game object's optional dependency list names more bundles; without it only the
+        // scene's own bundles load.
+        AssetOverviewComponent assetOverview = Game.GetComponent<AssetOverviewComponent>();
+        if (assetOverview != null)
         {
-            AssetOverviewComponent.SceneAssetDependency dep = com.Get(sceneName);
-            if (dep != null)
+            AssetOverviewComponent.SceneAssetDependency dependency = assetOverview.Get(sceneName);
+            if (dependency != null)
             {
-                foreach (string assetScene in dep.VoiceAssetScenes)
+                foreach (string assetScene in dependency.VoiceAssetScenes)
                 {
                     LoadAssetBundle(Application.dataPath + "/GameData/Sounds/Voice/" + assetScene + "/" + Game.VoiceLanguage + ".unity3d", "Voice" + assetScene);
                 }
-                foreach (string assetScene in dep.EffectAssetScenes)
+                foreach (string assetScene in dependency.EffectAssetScenes)
                 {
                     LoadAssetBundle(Application.dataPath + "/GameData/Sounds/SFX/" + assetScene + ".unity3d", "SFX" + assetScene);
                 }
-                foreach (string assetScene in dep.MusicAssetScenes)
+                foreach (string assetScene in dependency.MusicAssetScenes)
                 {
                     LoadAssetBundle(Application.dataPath + "/GameData/Sounds/Music/" + assetScene + ".unity3d", "Music" + assetScene);
                 }

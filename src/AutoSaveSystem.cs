@@ -78,10 +78,10 @@ public class AutoSaveSystem: MynosSystem
 
         // The previous autosave's name is kept in PlayerPrefs so it can be deleted across
         // sessions; an empty value means there is nothing to delete.
-        string ownKey = PlayerPrefs.GetString(autoSaveStateKey);
-        if (!ownKey.Equals(string.Empty))
+        string lastAutoSaveName = PlayerPrefs.GetString(autoSaveStateKey);
+        if (!lastAutoSaveName.Equals(string.Empty))
         {
-            DeleteGame(ownKey);
+            DeleteGame(lastAutoSaveName);
         }
             
 

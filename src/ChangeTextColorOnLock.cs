@@ -8,7 +8,7 @@ class ChangeTextColorOnLock : MonoBehaviour
     public Font LockFont;
 
     private Font standardFont;
-    private bool currenLockState = false;
+    private bool currentLockState = false;
     private GuiButton button;
 
     void Start()
@@ -20,10 +20,10 @@ class ChangeTextColorOnLock : MonoBehaviour
     public void Update()
     {
         // The font is only touched when the lock state flips, not every frame.
-        if (currenLockState != button.IsLocked)
+        if (currentLockState != button.IsLocked)
         {
-            currenLockState = button.IsLocked;
-            if (currenLockState == true)
+            currentLockState = button.IsLocked;
+            if (currentLockState)
             {
                 guiText.font = LockFont;
             }

@@ -16,7 +16,7 @@ public class FlickerLightObservable : MonoObservable
     public float onIntensity = 1;
     public float offIntensity = .5f;
 
-    private float timePassed;
+    private float timeLeft;
     private bool on;
 
     void Start()
@@ -27,21 +27,21 @@ public class FlickerLightObservable : MonoObservable
 
     void Update()
     {
-        timePassed -= Time.deltaTime;
+        timeLeft -= Time.deltaTime;
 
-        if (timePassed <= 0)
+        if (timeLeft <= 0)
         {
             on = !on;
             if (on)
             {
                 // The duration is uniform between min and max. Example: min 0.5, max 2 and a
                 // random value of 0.5 gives 1.25 seconds.
-                timePassed = UnityEngine.Random.value*(maxSecsOn - minSecsOn) + minSecsOn;
+                timeLeft = UnityEngine.Random.value*(maxSecsOn - minSecsOn) + minSecsOn;
                 light.intensity = onIntensity;
             }
             else
             {
-                timePassed = UnityEngine.Random.value*(maxSecsOff - minSecsOff) + minSecsOff;
+                timeLeft = UnityEngine.Random.value*(maxSecsOff - minSecsOff) + minSecsOff;
                 light.intensity = offIntensity;
             }
                 

@@ -16,7 +16,7 @@ public class FlickerTextureObservable : MonoObservable
     public Texture imageOn;
     public Texture imageOff;
 
-    private float timePassed;
+    private float timeLeft;
     private bool on;
 
     void Start()
@@ -31,19 +31,19 @@ public class FlickerTextureObservable : MonoObservable
 
     void Update()
     {
-        timePassed -= Time.deltaTime;
+        timeLeft -= Time.deltaTime;
 
-        if (timePassed <= 0)
+        if (timeLeft <= 0)
         {
             on = !on;
             if (on)
             {
-                timePassed = UnityEngine.Random.value*(maxSecsOn - minSecsOn) + minSecsOn;
+                timeLeft = UnityEngine.Random.value*(maxSecsOn - minSecsOn) + minSecsOn;
                 UpdateTexture(imageOn);
             }
             else
             {
-                timePassed = UnityEngine.Random.value*(maxSecsOff - minSecsOff) + minSecsOff;
+                timeLeft = UnityEngine.Random.value*(maxSecsOff - minSecsOff) + minSecsOff;
                 UpdateTexture(imageOff);
             }
                 

@@ -7,7 +7,7 @@ using Zallelia.Mynos.EventData;
 /// </summary>
 public class FollowerInteractSystem : MynosSystem {
 
-	private const int PositionFromCamera = 10;
+	private const int DistanceFromCamera = 10;
 
     private FollowerComponent follower;
     private Vector3 lastFollowerPosition;
@@ -29,7 +29,7 @@ public class FollowerInteractSystem : MynosSystem {
         // camera.
         if (followerPickedUp) {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            follower.transform.position = ray.GetPoint(PositionFromCamera);
+            follower.transform.position = ray.GetPoint(DistanceFromCamera);
         }
     }
 

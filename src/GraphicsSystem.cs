@@ -99,7 +99,7 @@ public class GraphicsSystem : MynosSystem
         private set;
     }
 
-    public override void InitSystem(Zallelia.Mynos.IGame game)
+    public override void InitSystem(IGame game)
     {
         base.InitSystem(game);
 
@@ -166,14 +166,14 @@ public class GraphicsSystem : MynosSystem
         InitializeGraphicsSettings();
     }
 
-    private void OnSetFullScreenMode(Zallelia.Mynos.MynosEvent e)
+    private void OnSetFullScreenMode(MynosEvent e)
     {
         FullScreenMode = (bool)e.EventData;
 
         Screen.fullScreen = FullScreenMode;
     }
 
-    private void OnSetResolution(Zallelia.Mynos.MynosEvent e)
+    private void OnSetResolution(MynosEvent e)
     {
         ResolutionData resolutionData = (ResolutionData)e.EventData;
         ResolutionWidth = resolutionData.Width;
@@ -184,14 +184,14 @@ public class GraphicsSystem : MynosSystem
         Screen.SetResolution(ResolutionWidth, ResolutionHeight, FullScreenMode, ResolutionRefreshRate);
     }
 
-    private void OnSetPixelLightCount(Zallelia.Mynos.MynosEvent e)
+    private void OnSetPixelLightCount(MynosEvent e)
     {
         PixelLightCount = (int)e.EventData;
 
         QualitySettings.pixelLightCount = PixelLightCount;
     }
 
-    private void OnSetAnisotropicFiltering(Zallelia.Mynos.MynosEvent e)
+    private void OnSetAnisotropicFiltering(MynosEvent e)
     {
         // The event data is unboxed as int first, so senders must box an int or this enum type's
         // value; a boxed value of another type throws InvalidCastException.
@@ -200,56 +200,56 @@ public class GraphicsSystem : MynosSystem
         QualitySettings.anisotropicFiltering = AnisotropicFiltering;
     }
 
-    private void OnSetAntiAliasing(Zallelia.Mynos.MynosEvent e)
+    private void OnSetAntiAliasing(MynosEvent e)
     {
         AntiAliasing = (int)e.EventData;
 
         QualitySettings.antiAliasing = AntiAliasing;
     }
 
-    private void OnSetShadowProjection(Zallelia.Mynos.MynosEvent e)
+    private void OnSetShadowProjection(MynosEvent e)
     {
         ShadowProjection = (ShadowProjection)(int)e.EventData;
 
         QualitySettings.shadowProjection = ShadowProjection;
     }
 
-    private void OnSetShadowCascades(Zallelia.Mynos.MynosEvent e)
+    private void OnSetShadowCascades(MynosEvent e)
     {
         ShadowCascades = (int)e.EventData;
 
         QualitySettings.shadowCascades = ShadowCascades;
     }
 
-    private void OnSetShadowDistance(Zallelia.Mynos.MynosEvent e)
+    private void OnSetShadowDistance(MynosEvent e)
     {
         ShadowDistance = (float)e.EventData;
 
         QualitySettings.shadowDistance = ShadowDistance;
     }
 
-    private void OnSetBlendWeights(Zallelia.Mynos.MynosEvent e)
+    private void OnSetBlendWeights(MynosEvent e)
     {
         BlendWeights = (BlendWeights)(int)e.EventData;
 
         QualitySettings.blendWeights = BlendWeights;
     }
 
-    private void OnSetVsyncCount(Zallelia.Mynos.MynosEvent e)
+    private void OnSetVsyncCount(MynosEvent e)
     {
         VsyncCount = (int)e.EventData;
 
         QualitySettings.vSyncCount = VsyncCount;
     }
 
-    private void OnSetLodBias(Zallelia.Mynos.MynosEvent e)
+    private void OnSetLodBias(MynosEvent e)
     {
         LodBias = (float)e.EventData;
 
         QualitySettings.lodBias = LodBias;
     }
 
-    private void OnSetMaximumLodLevel(Zallelia.Mynos.MynosEvent e)
+    private void OnSetMaximumLodLevel(MynosEvent e)
     {
         MaximumLodLevel = (int)e.EventData;
 
@@ -261,7 +261,7 @@ public class GraphicsSystem : MynosSystem
     /// are written back from the cached values and every other cached field is then re-read to
     /// match the new level.
     /// </summary>
-    private void OnSetQualityLevel(Zallelia.Mynos.MynosEvent e)
+    private void OnSetQualityLevel(MynosEvent e)
     {
         QualityLevel = (int)e.EventData;
 

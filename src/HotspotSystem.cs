@@ -21,7 +21,7 @@ public class HotspotSystem : MynosSystem
     /// FirstInt names the hotspot entity and SecondInt the walk-to-point entity. A missing hotspot
     /// component throws when assigned below.
     /// </summary>
-    private void OnSetWalkToPoint(Zallelia.Mynos.MynosEvent e)
+    private void OnSetWalkToPoint(MynosEvent e)
     {
         IntIntData eventData = (IntIntData)e.EventData;
         HotspotComponent hotspotComponent = Game.EntitySystem.GetMynosComponent<HotspotComponent>(eventData.FirstInt);
@@ -32,7 +32,7 @@ public class HotspotSystem : MynosSystem
     /// <summary>
     /// Int names the hotspot entity and Bool sets whether it can be reached.
     /// </summary>
-    private void OnSetHotspotReachable(Zallelia.Mynos.MynosEvent e)
+    private void OnSetHotspotReachable(MynosEvent e)
     {
         IntBoolData eventData = (IntBoolData)e.EventData;
         HotspotComponent hotspotComponent = Game.EntitySystem.GetMynosComponent<HotspotComponent>(eventData.Int);

@@ -85,7 +85,7 @@ internal class IncomingItemVisualizationSystemB : MynosSystem
         float calculatedItemHeight = Camera.mainCamera.rect.height;
         // Width keeps the blink texture's aspect ratio in screen-relative units. Example: a
         // 200x100 texture, height 1 and a 1600x900 screen give 2 * 1 * 900 / 1600 = 1.125.
-        float calculatedItemWidth = (((float)blinkTexture.width / (float)blinkTexture.height) * calculatedItemHeight) * Screen.height / Screen.width;
+        float calculatedItemWidth = (float)blinkTexture.width / (float)blinkTexture.height * calculatedItemHeight * Screen.height / Screen.width;
 
         texture.gameObject.transform.position = new Vector3(xPos, yPos, 0.0f);
         texture.gameObject.transform.localScale = new Vector3(calculatedItemWidth, calculatedItemHeight, 1);

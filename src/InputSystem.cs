@@ -4,6 +4,7 @@ using Zallelia.Mynos.EventData;
 using Zallelia.Mynos.Extensions;
 using Zallelia.Mynos.Math;
 using Zallelia.Mynos.Systems;
+using Zallelia.Mynos.Systems.Defaults;
 using Zallelia.Mynos.Systems.Input;
 using Zallelia.Mynos.Triggers;
 using Zallelia.Mynos.Util;
@@ -21,7 +22,7 @@ public class InputSystem : MynosSystem
 	private bool hotspotActive = true;
 	private bool localItemActive = true;
 	private List<KeyCode> keyCodes = new List<KeyCode>();
-	private float timeLastLeftClick;
+	private float timeSinceLastLeftClick;
 	private const float DoubleClickTime = 0.5f;
 	private Vector3 positionLastLeftClick = new Vector3();
 	private bool userInteractionEnabled = true;
@@ -115,7 +116,7 @@ public class InputSystem : MynosSystem
 		}
 		// The elapsed time since the last primary click builds up every frame, even while input is
 		// ignored. Each primary click resets it to zero.
-		timeLastLeftClick += deltaTime;
+		timeSinceLastLeftClick += deltaTime;
 		
 		if (!ignoreInputCompletely && !isChangingScene) {
 
@@ -242,7 +243,7 @@ public class InputSystem : MynosSystem
 					data.WorldPosition = Input.mousePosition.ToMynosVector();
 				}
 
-				string itemOverId = variableSystem.GetStringValue (ReservedVariable.ItemSelected.ToString());
+				string selectedItem = variableSystem.GetStringValue (ReservedVariable.ItemSelected.ToString());
 				int localItemOperatedUponId = variableSystem.GetIntValue (ReservedVariable.LocalItemEntityId.ToString());
 
 				// Primary click: the left button, or the right when swapped. With the two-click
@@ -254,63 +255,62 @@ public class InputSystem : MynosSystem
 				    (Input.GetMouseButtonDown(0) && ReverseMouseButtons && !Game.UseTwoClickCursor))
 				{
 					//Check for double click
-					var doubleClick = timeLastLeftClick <= DoubleClickTime && Input.mousePosition.Equals(positionLastLeftClick);
+					var doubleClick = timeSinceLastLeftClick <= DoubleClickTime && Input.mousePosition.Equals(positionLastLeftClick);
 					if (doubleClick)
 					{
 						//Check for previously performed double click
-						var data1 = data;
 						// The data object is captured in the lambda, so the skip flag is written
 						// into the event that is queued next.
-						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data1.DoubleClicked = system.CanSkipEffect());
+						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data.DoubleClicked = system.CanSkipEffect());
 						Game.EventManager.QueueEvent(MynosEventType.DoubleLeftMouseClick, data);
 						//Reset for tripple clicks :)
 						positionLastLeftClick = new Vector3();
 					}
 					else
 					{
-						if (itemOverId.Equals("None") && localItemOperatedUponId.Equals(-1))
+						if (selectedItem.Equals("None") && localItemOperatedUponId.Equals(LocalItemInteractionSystem.variableEmptyValue))
 						{
 							if (hoveredHotspot != null) {
 								Game.EventManager.QueueEvent(MynosEventType.HotspotClicked, hoveredHotspot.EntityId);
 							} else if (hoveredLocalItem != null) {
-								variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+								variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), LocalItemInteractionSystem.variableEmptyValue);
 								variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), hoveredLocalItem.EntityId);
 								Game.EventManager.QueueEvent(MynosEventType.LocalItemClicked, hoveredLocalItem.EntityId);
 							} else {
 								Game.EventManager.QueueEvent(MynosEventType.LeftMouseClick, data);
 							}
 						}
-						else if (hoveredHotspot != null && !itemOverId.Equals("None"))
+						else if (hoveredHotspot != null && !selectedItem.Equals("None"))
 						{
 							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedWithItem, hoveredHotspot.EntityId);
 						}
-						else if (hoveredHotspot != null && !localItemOperatedUponId.Equals(-1))
+						else if (hoveredHotspot != null && !localItemOperatedUponId.Equals(LocalItemInteractionSystem.variableEmptyValue))
 						{
-							var inventoryId = variableSystem.GetIntValue(ReservedVariable.LocalItemEntityId.ToString());
-							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedWithLocalItem, inventoryId);
+							var localItemId = variableSystem.GetIntValue(ReservedVariable.LocalItemEntityId.ToString());
+							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedWithLocalItem, localItemId);
 						}
 						else if (hoveredLocalItem != null)
 						{
-							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), LocalItemInteractionSystem.variableEmptyValue);
 							variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), hoveredLocalItem.EntityId);
 							Game.EventManager.QueueEvent(MynosEventType.LocalItemClicked, hoveredLocalItem.EntityId);
 						}
-						else if (hoveredLocalItem == null && !localItemOperatedUponId.Equals(-1))
+						else if (hoveredLocalItem == null && !localItemOperatedUponId.Equals(LocalItemInteractionSystem.variableEmptyValue))
 						{
-							variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), -1);
-							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), -1);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemEntityId.ToString(), LocalItemInteractionSystem.variableEmptyValue);
+							variableSystem.SetIntValue (ReservedVariable.LocalItemActionCurrent.ToString(), LocalItemInteractionSystem.variableEmptyValue);
 							Game.EventManager.QueueEvent(MynosEventType.LeftMouseClick, data);
 						}
 						positionLastLeftClick = Input.mousePosition;
 					}
-					timeLastLeftClick = 0;
+					timeSinceLastLeftClick = 0;
 				}
 				// Secondary click: the right button, or the left when swapped. While an item is
 				// carried, this cycles the cursor instead of acting on a hotspot.
 				if ((Input.GetMouseButtonDown(1) && !ReverseMouseButtons) ||
 				    (Input.GetMouseButtonDown(0) && ReverseMouseButtons))
 				{
-					if (itemOverId.Equals("None"))
+					if (selectedItem.Equals("None"))
 					{
 						if (hoveredHotspot != null && Game.UseTwoClickCursor) {
 							Game.EventManager.QueueEvent(MynosEventType.HotspotClickedSecondary, hoveredHotspot.EntityId);
@@ -337,12 +337,11 @@ public class InputSystem : MynosSystem
 				    (Input.GetMouseButtonDown(0) && ReverseMouseButtons && !Game.UseTwoClickCursor))
 				{
 					//Check for double click
-					var doubleClick = timeLastLeftClick <= DoubleClickTime && Input.mousePosition.Equals(positionLastLeftClick);
+					var doubleClick = timeSinceLastLeftClick <= DoubleClickTime && Input.mousePosition.Equals(positionLastLeftClick);
 					if (doubleClick)
 					{
 						//Check for previously performed double click
-						var data1 = data;
-						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data1.DoubleClicked = system.CanSkipEffect());
+						Game.SystemManager.IterateSystems<EffectSkipSystem>((system) => data.DoubleClicked = system.CanSkipEffect());
 						Game.EventManager.QueueEvent(MynosEventType.DoubleLeftMouseClick, data);
 						//Reset for tripple clicks :)
 						positionLastLeftClick = new Vector3();
@@ -352,7 +351,7 @@ public class InputSystem : MynosSystem
 						positionLastLeftClick = Input.mousePosition;
 						// On this path the timer is reset only for a single click, unlike the
 						// interactive path above.
-						timeLastLeftClick = 0;
+						timeSinceLastLeftClick = 0;
 					}
 				}
 				if ((Input.GetMouseButtonDown(1) && !ReverseMouseButtons) ||
@@ -458,8 +457,7 @@ public class InputSystem : MynosSystem
 
 	private void OnIgnoreAllInput(MynosEvent e)
 	{
-		bool ignore = (bool)e.EventData;
-		this.ignoreInputCompletely = ignore;
+		this.ignoreInputCompletely = (bool)e.EventData;
 	}
 
 	private void OnShowMenu(MynosEvent e)

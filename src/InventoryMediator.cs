@@ -115,8 +115,7 @@ public class InventoryMediator : InventoryComponent
     /// </summary>
     public override void Lock(bool doLock)
     {
-        IList<GuiButton> guiButtonComponents;
-        guiButtonComponents = GetComponentsInChildren<GuiButton>();
+        IList<GuiButton> guiButtonComponents = GetComponentsInChildren<GuiButton>();
         foreach (GuiButton guiButton in guiButtonComponents)
         {
             guiButton.IsLocked = doLock;
@@ -132,13 +131,12 @@ public class InventoryMediator : InventoryComponent
 
     public override void InvertMouseInput(bool inverted)
     {
-        IList<GuiButton> guiButtonComponents;
-        guiButtonComponents = GetComponentsInChildren<GuiButton>();
+        IList<GuiButton> guiButtonComponents = GetComponentsInChildren<GuiButton>();
         foreach (GuiButton guiButton in guiButtonComponents)
         {
             // The character and inventory tab buttons keep normal mouse buttons. Only the item and
             // menu buttons follow the inverted setting.
-            if (guiButton != joeCharacterButton && (guiButton != joeInvButton && (guiButton != christineCharacterButton)) && (guiButton != christineInvButton))
+            if (guiButton != joeCharacterButton && guiButton != joeInvButton && guiButton != christineCharacterButton && guiButton != christineInvButton)
             {
                 guiButton.mouseInverted = inverted;
             }
@@ -339,8 +337,7 @@ public class InventoryMediator : InventoryComponent
 
     private void AddItemsToWatch(int characterID, string prefix)
     {
-        ISerializableDictionary<string, int> intVars;
-        intVars = game.VariableSystem.VariableTable.GetSerializedIntVariables();
+        ISerializableDictionary<string, int> intVars = game.VariableSystem.VariableTable.GetSerializedIntVariables();
         foreach (KeyValuePair<string, int> entry in intVars)
         {
             string key = entry.Key;
@@ -545,8 +542,7 @@ public class InventoryMediator : InventoryComponent
                     .SetOnHoverAction(
                         () =>
                         {
-                            GameObject hoverTextsRootObject;
-                            hoverTextsRootObject = GameObject.Find("/Inventory/HoverTexts");
+                            GameObject hoverTextsRootObject = GameObject.Find("/Inventory/HoverTexts");
                             string hoveredText = string.Empty;
                             foreach (Transform child in hoverTextsRootObject.transform)
                             {
@@ -620,7 +616,7 @@ public class InventoryMediator : InventoryComponent
         // The entity is destroyed only after the folder has finished sliding out.
         folderFader.FadeOut();
 
-        while (folderFader.IsMoving() || folderFader.IsMoving())
+        while (folderFader.IsMoving())
         {
             yield return null;
         }
@@ -660,10 +656,9 @@ public class InventoryMediator : InventoryComponent
             actionData.SoundName = itemName;
             actionData.EntityId = game.GetComponent<CharacterSystem>().MainCharacterId;
 
-            GameObject MemorySpeakTextsRootObject;
-            MemorySpeakTextsRootObject =GameObject.Find("/Inventory/SpeakTexts");
+            GameObject speakTextsRootObject = GameObject.Find("/Inventory/SpeakTexts");
 
-            Transform mainItem = MemorySpeakTextsRootObject.transform.FindChild(itemName);
+            Transform mainItem = speakTextsRootObject.transform.FindChild(itemName);
             if (mainItem == null)
             {
                 Debug.LogError("No subtitles found for inventory item: " + itemName);
@@ -675,7 +670,7 @@ public class InventoryMediator : InventoryComponent
             int followUpIndex = 1;
             while (true)
             {
-                Transform followUpItem = MemorySpeakTextsRootObject.transform.FindChild(itemName + "_" + followUpIndex);
+                Transform followUpItem = speakTextsRootObject.transform.FindChild(itemName + "_" + followUpIndex);
                 if (followUpItem == null)
                 {
                     break;

@@ -23,16 +23,16 @@ public class LanguageSystem : MynosSystem
         // languages.
         if (settingsSys != null)
         {
-            MynosGameSettings mgs = settingsSys.GetUserSettings<MynosGameSettings>("User");
-            if (mgs == null)
+            MynosGameSettings userSettings = settingsSys.GetUserSettings<MynosGameSettings>("User");
+            if (userSettings == null)
             {
                 // Falls back to the defaults when no "User" settings exist.
-                mgs = settingsSys.GetDefaultSettings();
+                userSettings = settingsSys.GetDefaultSettings();
             }
             // Queued rather than set directly, so the change goes through the same handlers and
             // notifications as any later switch.
-            Game.EventManager.QueueEvent(MynosActionType.SetLanguage, mgs.Language, "Language.InitSystem");
-            Game.EventManager.QueueEvent(MynosActionType.SetVoiceLanguage, mgs.VoiceLanguage, "Language.InitSystem");
+            Game.EventManager.QueueEvent(MynosActionType.SetLanguage, userSettings.Language, "Language.InitSystem");
+            Game.EventManager.QueueEvent(MynosActionType.SetVoiceLanguage, userSettings.VoiceLanguage, "Language.InitSystem");
         }
     }
 
